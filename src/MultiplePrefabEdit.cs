@@ -1,0 +1,5 @@
+using UnityEngine;
+
+///<summary>This is a dummy class. No functionality of itself.</summary>
+public class MultiplePrefabEdit : MonoBehaviour {
+}

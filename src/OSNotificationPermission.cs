@@ -1,0 +1,8 @@
+/// <summary>
+/// Notification permission state, starting from NotDetermined.
+/// </summary>
+public enum OSNotificationPermission {
+    NotDetermined,
+    Authorized,
+    Denied
+}

@@ -1,0 +1,13 @@
+namespace soltaLix.AssetClass
+{
+    using UnityEngine;
+    using soltaLix.Asset;
+
+	public class AssetColor : AssetBaseM
+	{
+        /// <summary>
+        /// White rather than default(Color), which is fully transparent black.
+        /// </summary>
+        public Color color = Color.white;
+    }
+}

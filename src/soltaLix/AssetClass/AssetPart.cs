@@ -1,0 +1,14 @@
+namespace soltaLix.AssetClass
+{
+    using UnityEngine;
+    using soltaLix.Asset;
+    using soltaLix.xDictionary;
+
+    public class AssetPart : AssetBaseM
+    {
+        /// <summary>
+        /// Performance values keyed by string.
+        /// </summary>
+        public StringFloat infoPerformance;
+    }
+}

@@ -1,0 +1,6 @@
+namespace soltaLix.Builders {
+    using UnityEngine;
+
+    public class BodyRefs : MonoBehaviour {
+    }
+}

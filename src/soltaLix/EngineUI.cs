@@ -1,0 +1,11 @@
+namespace soltaLix {
+    using UnityEngine;
+
+    public class EngineUI : MonoBehaviour {
+      public Transform rpmNeedle;
+
+      float smoothAngle;
+
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace soltaLix.Multi {
+    /// <summary>
+    /// Holds no members of its own beyond Singleton's single-instance rule.
+    /// </summary>
+    public class MnPhoton : Singleton<MnPhoton> {
+	}
+}

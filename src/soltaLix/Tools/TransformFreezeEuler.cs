@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace soltaLix.Tools {
+	public class TransformFreezeEuler : MonoBehaviour {
+		
+		/// <summary>
+		/// Entries 0..2 stand for x, y and z, so the array needs at least three.
+		/// </summary>
+		public bool[] freezeAxis = new bool[3];
+		public Vector3 target;
+		/// <summary>
+		/// Both flags may be set; then the freeze runs in Update and in FixedUpdate.
+		/// </summary>
+		public bool onUpdate;
+		public bool onFixedUpdate;
+		
+		Vector3 temp;
+
+		
+		void Update () {
+			if (onUpdate) Freeze();
+		}
+		
+		void FixedUpdate () {
+			if (onFixedUpdate) Freeze();
+		}
+		
+		void Freeze () {
+			temp = transform.eulerAngles;
+			if (freezeAxis[0]) temp.x = target.x;
+			if (freezeAxis[1]) temp.y = target.y;
+			if (freezeAxis[2]) temp.z = target.z;
+			transform.eulerAngles = temp;
+		}		
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace soltaLix.UI.Visionalize {
+    public class UIVisionalizeJoystick : UIVisionalize {
+
+        //=================
+        public string axisNameX;
+        public string axisNameY;
+
+        Vector2 rawVector, vector;
+
+        //=================
+        void Update() {
+            // axisName is swapped so the base reads X and then Y; afterwards axisName is left
+            // holding axisNameY.
+            axisName = axisNameX;
+            base.Update();
+            rawVector.x = rawValue;
+
+            axisName = axisNameY;
+            base.Update();
+            rawVector.y = rawValue;
+
+            // ClampMagnitude keeps diagonals inside the unit circle: (1, 1) becomes about (0.71,
+            // 0.71) before the multiplier sets the travel.
+            vector = Vector2.ClampMagnitude(rawVector, 1) * multiplier;
+            transform.localPosition = vector;
+        }
+
+        //=================
+    }
+
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using soltaLix.xKeyValue;
+
+namespace soltaLix.xDictionary
+{
+    [Serializable]
+    public class ByteTransform
+    {
+        public soltaLix.xKeyValue.ByteTransform[] array;
+
+        bool isInit = false;
+        public Dictionary<byte, soltaLix.xKeyValue.ByteTransform> dictionary = new Dictionary<byte, soltaLix.xKeyValue.ByteTransform>();
+
+        /// <summary>
+        /// Runs only once, so later array edits are ignored; duplicate keys keep the last entry,
+        /// and a null array leaves the dictionary empty.
+        /// </summary>
+        public void Init()
+        {
+            if (isInit) { return; }
+            isInit = true;
+
+            if (array == null) { return; }
+            for (int i = 0; i < array.Length; i++)
+            {
+                dictionary[array[i].key_] = array[i];
+            }
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace soltaLix.xProject {
+//--------------------------------------------------------------------------------
+	public class GridButtonWheel : MonoBehaviour {
+		public string key;
+		public GameObject prefab;
+		//
+		private Asset.DBM0 db;
+		private ButtonWheel[] button;
+//--------------------------------------------------------------------------------
+		private void Start() {
+			// The database must be fetched before buttons are built from it, and Refresh needs
+			// those buttons.
+			GetDB();
+			CreateButtons();
+			Refresh();
+		}
+//--------------------------------------------------------------------------------
+		private void GetDB() {
+			db = Singleton<MnAsset>.ins.database.GetDB(key);
+		}
+//--------------------------------------------------------------------------------
+		private void CreateButtons() {
+			button = new ButtonWheel[db.asset.Length];
+			// The byte counter only stays valid while the database holds fewer than 256 entries.
+			for (byte i = 0; i < db.asset.Length; i++) {
+				ButtonWheel bm0 = Instantiate(prefab).GetComponent<ButtonWheel>();
+				bm0.transform.SetParent(transform);
+				ExtTransform.Reset(bm0.transform);
+				button[i] = bm0;
+				bm0.index = i;
+				// Every entry in this database must be an AssetWheel, or the cast throws.
+				bm0.asset = (AssetWheel)db.asset[i];
+				bm0.Setup();
+			}
+		}
+//--------------------------------------------------------------------------------
+		public void Refresh() {
+			// The garage can call Refresh before Start has built the buttons.
+			if (button == null) return;
+			for (int i = 0; i < button.Length; i++) {
+				button[i].Refresh();
+			}
+		}
+//--------------------------------------------------------------------------------
+	}
+//--------------------------------------------------------------------------------
+}

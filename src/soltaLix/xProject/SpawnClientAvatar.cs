@@ -1,0 +1,21 @@
+namespace soltaLix.xProject {
+    using UnityEngine;
+
+    public class SpawnClientAvatar : MonoBehaviour {
+        public GameObject prefab;
+
+        /// <summary>
+        /// The body is built from saved data before SetAvatar, so its component lookups find the
+        /// built parts.
+        /// </summary>
+        public void Call() {
+            GameObject gameObject = Instantiate(prefab, transform.position, transform.rotation);
+
+            var builder = gameObject.GetComponent<Builder.BuilderData>();
+            builder.stringByte = MnSave.ins.asset.BodyCurrent.GetBuilderData();
+            builder.TryBuildBase();
+
+            MnAvatar.ins.SetAvatar(gameObject);
+        }
+    }
+}
