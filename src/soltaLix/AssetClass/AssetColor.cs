@@ -3,7 +3,7 @@ namespace soltaLix.AssetClass
     using UnityEngine;
     using soltaLix.Asset;
 
-	public class AssetColor : AssetBaseM
+	public class AssetColor : AssetMainM
 	{
         /// <summary>
         /// White rather than default(Color), which is fully transparent black.

@@ -4,7 +4,7 @@ namespace soltaLix.AssetClass
     using soltaLix.Asset;
     using soltaLix.xDictionary;
 
-    public class AssetPart : AssetBaseM
+    public class AssetPart : AssetMainM
     {
         /// <summary>
         /// Performance values keyed by string.

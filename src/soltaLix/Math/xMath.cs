@@ -105,6 +105,23 @@ namespace soltaLix.Math {
 		}
 	}
 
+	public static class MathFloat {
+		/// <summary>
+		/// Maps value from minIn..maxIn onto minOut..maxOut, clamped to the out range: with 0..10
+		/// in and 1..-1 out, 2.5 gives 0.5 and 12 gives -1. An empty in range gives minOut.
+		/// </summary>
+		public static float Normalize(float minOut, float maxOut, float minIn, float maxIn, float value) {
+			return Mathf.Lerp(minOut, maxOut, Normalize01(minIn, maxIn, value));
+		}
+
+		/// <summary>
+		/// Where value sits between min and max, clamped to 0..1: 0.45 in 0.3..0.6 gives 0.5.
+		/// </summary>
+		public static float Normalize01(float min, float max, float value) {
+			return Mathf.InverseLerp(min, max, value);
+		}
+	}
+
 	public static class MathVector2 {
 		public static Vector2 Clamp(Vector2 value, float min=-1, float max=+1){
 			value.x = Mathf.Clamp(value.x, min, max);
@@ -128,6 +145,18 @@ namespace soltaLix.Math {
 			current.x = Mathf.SmoothDampAngle(current.x, target.x, ref vel.x, t);
 			current.y = Mathf.SmoothDampAngle(current.y, target.y, ref vel.y, t);
 			return current;
+		}
+	}
+
+	public static class MathVector3 {
+		/// <summary>
+		/// Each axis is taken as degrees and moves the shorter way round.
+		/// </summary>
+		public static Vector3 LerpAngle(Vector3 from, Vector3 to, float t) {
+			from.x = Mathf.LerpAngle(from.x, to.x, t);
+			from.y = Mathf.LerpAngle(from.y, to.y, t);
+			from.z = Mathf.LerpAngle(from.z, to.z, t);
+			return from;
 		}
 	}
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using soltaLix;
 using soltaLix.xProject;
+using soltaLix.AssetClass;
 
 namespace soltaLix.xProject
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using soltaLix;
 using soltaLix.xProject;
+using soltaLix.AssetClass;
 
 using UnityEngine.EventSystems;
 
@@ -26,7 +27,7 @@ namespace soltaLix.xProject
         {
             image.sprite = asset.sprite;
 
-            image.color = asset.spriteTint;
+            image.color = asset.color;
         }
 
         public void Refresh()

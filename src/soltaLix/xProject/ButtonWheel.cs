@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using soltaLix.AssetClass;
 
 namespace soltaLix.xProject {
 //--------------------------------------------------------------------------------

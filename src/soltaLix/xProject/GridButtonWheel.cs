@@ -1,4 +1,5 @@
 using UnityEngine;
+using soltaLix.AssetClass;
 
 namespace soltaLix.xProject {
 //--------------------------------------------------------------------------------

@@ -1,5 +1,6 @@
 using UnityEngine;
 using soltaLix.Save;
+using soltaLix.AssetClass;
 
 namespace soltaLix.xProject {
 //--------------------------------------------------------------------------------

@@ -1,5 +1,6 @@
 namespace soltaLix.xProject {
     using UnityEngine;
+    using soltaLix.AssetClass;
 
     /// <summary>
     /// Player-car singleton. It turns smoothed key input into RCC controller inputs and counts

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using soltaLix.Save;
+using soltaLix.AssetClass;
 
 namespace soltaLix.xProject {
 //--------------------------------------------------------------------------------

@@ -1,0 +1,148 @@
+// Stand-in for the OneSignal Unity SDK (2.x API): the StartInit builder chain, the ids callback and
+// the notification types. No network and no push service: EndInit records the settings, the
+// player id is derived from the app id and SystemInfo.deviceUniqueIdentifier, and pushes come only
+// from the host (OneSignalPush.PushHost).
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+public static class OneSignal
+{
+    public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+
+    public delegate void NotificationReceived(OSNotification notification);
+    public delegate void NotificationOpened(OSNotificationOpenedResult result);
+    public delegate void IdsAvailableCallback(string playerID, string pushToken);
+
+    public class UnityBuilder
+    {
+        public string appID;
+        public string googleProjectNumber;
+        public NotificationReceived notificationReceivedDelegate;
+        public NotificationOpened notificationOpenedDelegate;
+        public OSInFocusDisplayOption displayOption = OSInFocusDisplayOption.InAppAlert;
+
+        public UnityBuilder HandleNotificationReceived(NotificationReceived inNotificationReceivedDelegate)
+        {
+            notificationReceivedDelegate = inNotificationReceivedDelegate;
+            return this;
+        }
+
+        public UnityBuilder HandleNotificationOpened(NotificationOpened inNotificationOpenedDelegate)
+        {
+            notificationOpenedDelegate = inNotificationOpenedDelegate;
+            return this;
+        }
+
+        public UnityBuilder InFocusDisplaying(OSInFocusDisplayOption display)
+        {
+            displayOption = display;
+            return this;
+        }
+
+        public void EndInit()
+        {
+            OneSignal.Init(this);
+        }
+    }
+
+    /// <summary>Receives the ids when they are asked for with IdsAvailable.</summary>
+    public static IdsAvailableCallback idsAvailableDelegate;
+
+    internal static UnityBuilder builder;
+    internal static string playerId;
+
+    public static UnityBuilder StartInit(string appID, string googleProjectNumber = null)
+    {
+        UnityBuilder b = new UnityBuilder();
+        b.appID = appID;
+        b.googleProjectNumber = googleProjectNumber;
+        return b;
+    }
+
+    /// <summary>
+    /// Asks for the ids: once EndInit has run, the callback gets the player id (a UUID derived
+    /// from the app id and the device id) and a null push token (no push service here).
+    /// </summary>
+    public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate)
+    {
+        idsAvailableDelegate = inIdsAvailableDelegate;
+        if (builder == null || idsAvailableDelegate == null) return;
+        idsAvailableDelegate(playerId, null);
+    }
+
+    private static void Init(UnityBuilder b)
+    {
+        if (string.IsNullOrEmpty(b.appID))
+        {
+            Debug.LogWarning("OneSignal: EndInit needs an app id");
+            return;
+        }
+        builder = b;
+        using (MD5 md5 = MD5.Create())
+        {
+            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(b.appID + "/" + SystemInfo.deviceUniqueIdentifier));
+            playerId = new Guid(hash).ToString();
+        }
+    }
+
+    /// <summary>Called by Host.Reset: no init, no callbacks.</summary>
+    internal static void ResetState()
+    {
+        builder = null;
+        playerId = null;
+        idsAvailableDelegate = null;
+    }
+}
+
+public class OSNotification
+{
+    public bool isAppInFocus;
+    public bool shown;
+    public OSNotificationPayload payload = new OSNotificationPayload();
+}
+
+public class OSNotificationPayload
+{
+    public string notificationID;
+    public string title;
+    public string body;
+}
+
+public class OSNotificationOpenedResult
+{
+    public OSNotification notification;
+}
+
+namespace OneSignalPush
+{
+    /// <summary>
+    /// Host hook (not part of the SDK): plays the push service's part so a test can deliver a
+    /// notification to the handlers given to the builder. Nothing is delivered before EndInit.
+    /// </summary>
+    public static class PushHost
+    {
+        /// <summary>A push arrives while the app runs. Returns false when OneSignal is not initialised.</summary>
+        public static bool Receive(OSNotification notification)
+        {
+            OneSignal.UnityBuilder b = OneSignal.builder;
+            if (b == null) return false;
+            notification.isAppInFocus = true;
+            notification.shown = b.displayOption == OneSignal.OSInFocusDisplayOption.Notification;
+            if (b.notificationReceivedDelegate != null) b.notificationReceivedDelegate(notification);
+            return true;
+        }
+
+        /// <summary>The user taps a notification. Returns false when OneSignal is not initialised.</summary>
+        public static bool Open(OSNotification notification)
+        {
+            OneSignal.UnityBuilder b = OneSignal.builder;
+            if (b == null) return false;
+            OSNotificationOpenedResult result = new OSNotificationOpenedResult();
+            result.notification = notification;
+            if (b.notificationOpenedDelegate != null) b.notificationOpenedDelegate(result);
+            return true;
+        }
+    }
+}

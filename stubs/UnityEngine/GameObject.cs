@@ -1,0 +1,279 @@
+// Stand-in for UnityEngine (engine): GameObject, Component, Behaviour and MonoBehaviour with Unity's
+// lifecycle rules (Awake, OnEnable, Start, OnDisable, OnDestroy), Invoke, coroutines and SendMessage.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    public sealed partial class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfField = true;
+        internal bool dontDestroy;
+        internal bool isTemplate;
+        private string tagField = "Untagged";
+        private Transform transformField;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, new Type[0]) { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            isTemplate = Host.IsBuilding;
+            transformField = new Transform();
+            transformField.gameObjectField = this;
+            this.components.Add(transformField);
+            Host.Register(this);
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        public Transform transform { get { return transformField; } }
+        public GameObject gameObject { get { return this; } }
+        public string tag { get { return tagField; } set { tagField = value; } }
+        public int layer { get; set; }
+        public bool activeSelf { get { return activeSelfField; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed || !activeSelfField || !InScene) return false;
+                Transform p = transformField.parent;
+                return p == null || p.gameObject.activeInHierarchy;
+            }
+        }
+        internal bool InScene { get { return !transformField.root.gameObject.isTemplate; } }
+        public UnityEngine.SceneManagement.Scene scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene(); } }
+
+        public bool CompareTag(string tag) { return tagField == tag; }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfField == value) return;
+            bool wasActive = activeInHierarchy;
+            activeSelfField = value;
+            bool isActive = activeInHierarchy;
+            if (!wasActive && isActive) Host.Activate(this);
+            else if (wasActive && !isActive) Host.Deactivate(this);
+        }
+
+        internal void ReplaceTransform(Transform t)
+        {
+            components[components.IndexOf(transformField)] = t;
+            transformField = t;
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            Component c = AddComponentRaw(type);
+            if (activeInHierarchy) Host.Activate(c);
+            return c;
+        }
+        internal Component AddComponentRaw(Type type)
+        {
+            if (type == typeof(Transform)) return transformField;
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type needed in req.types)
+                    if (GetComponent(needed) == null) AddComponentRaw(needed);
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c.gameObjectField = this;
+            if (c is RectTransform rt)
+            {
+                rt.CopyLocal(transformField);
+                transformField.TransferTo(rt);
+                ReplaceTransform(rt);
+                return rt;
+            }
+            components.Add(c);
+            return c;
+        }
+        internal void RemoveComponent(Component c) { components.Remove(c); }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in components) if (!c.destroyed && c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            Collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+        private static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !go.activeInHierarchy && go.InScene) return;
+            if (!includeInactive && !go.activeSelf) return;
+            foreach (Component c in go.components) if (!c.destroyed && c is T t) list.Add(t);
+            foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transformField; t != null; t = t.parent)
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null && !found.Equals(null)) return found;
+            }
+            return default(T);
+        }
+        public T[] GetComponentsInParent<T>()
+        {
+            List<T> list = new List<T>();
+            for (Transform t = transformField; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
+            return list.ToArray();
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (Component c in components.ToArray())
+            {
+                if (c is MonoBehaviour mb && Host.Call(mb, methodName, value)) received = true;
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+            foreach (Transform child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string[] parts = name.Trim('/').Split('/');
+                foreach (GameObject root in Host.Roots())
+                {
+                    if (root.name != parts[0] || !root.activeInHierarchy) continue;
+                    Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            foreach (GameObject go in Host.GameObjects()) if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in Host.GameObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (GameObject go in Host.GameObjects()) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
+            return list.ToArray();
+        }
+    }
+
+    public partial class Component : Object
+    {
+        internal GameObject gameObjectField;
+        public GameObject gameObject { get { return gameObjectField; } }
+        public Transform transform { get { return gameObjectField.transform; } }
+        public string tag { get { return gameObjectField.tag; } set { gameObjectField.tag = value; } }
+        public override string name { get { return gameObjectField != null ? gameObjectField.name : base.name; } set { if (gameObjectField != null) gameObjectField.name = value; else base.name = value; } }
+
+        public bool CompareTag(string tag) { return gameObjectField.CompareTag(tag); }
+        public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
+        public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return gameObjectField.GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectField.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return gameObjectField.GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return gameObjectField.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>() { return gameObjectField.GetComponentsInParent<T>(); }
+        public void SendMessage(string methodName) { gameObjectField.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { gameObjectField.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectField.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName, object value = null) { gameObjectField.BroadcastMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true;
+        public bool enabled
+        {
+            get { return enabledField; }
+            set
+            {
+                if (enabledField == value) return;
+                enabledField = value;
+                if (gameObjectField != null && gameObjectField.activeInHierarchy)
+                {
+                    if (value) Host.Activate(this);
+                    else Host.DisableBehaviour(this);
+                }
+            }
+        }
+        public bool isActiveAndEnabled { get { return enabledField && gameObjectField != null && gameObjectField.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, onEnabled;
+        internal readonly List<Host.Invocation> invokes = new List<Host.Invocation>();
+
+        public bool useGUILayout { get; set; }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            object result = Host.CallReturning(this, methodName, value);
+            IEnumerator routine = result as IEnumerator;
+            if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            Coroutine c = Host.StartCoroutine(this, routine);
+            if (c != null) c.methodName = methodName;
+            return c;
+        }
+        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine, null, null); }
+        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, null, routine, null); }
+        public void StopCoroutine(string methodName) { Host.StopCoroutine(this, null, null, methodName); }
+        public void StopAllCoroutines() { Host.StopAllCoroutines(this); }
+
+        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { invokes.Clear(); }
+        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
+        public bool IsInvoking() { return invokes.Count > 0; }
+        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            T o = (T)Activator.CreateInstance(typeof(T), true);
+            Host.Call(o, "Awake", null);
+            Host.Call(o, "OnEnable", null);
+            return o;
+        }
+    }
+}
