@@ -144,6 +144,8 @@ namespace UnityEngine
         private static readonly string[] deviceNames = { "Built-in Microphone" };
         private static readonly Dictionary<string, Recording> recordings = new Dictionary<string, Recording>();
 
+        internal static void ResetState() { recordings.Clear(); }
+
         public static string[] devices { get { return (string[])deviceNames.Clone(); } }
 
         private static string Resolve(string deviceName)

@@ -80,6 +80,7 @@ namespace UnityEngine
                     if (GetComponent(needed) == null) AddComponentRaw(needed);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectField = this;
+            if (c is MonoBehaviour) Cloner.FillDefaults(c);
             if (c is RectTransform rt)
             {
                 rt.CopyLocal(transformField);

@@ -73,6 +73,39 @@ namespace UnityEngine
             AppLovin.ResetState();
             GooglePlayGames.PlayGamesPlatform.ResetState();
             UnityEngine.Purchasing.UnityPurchasing.ResetState();
+            Screen.ResetState();
+            QualitySettings.ResetState();
+            RenderSettings.ResetState();
+            Microphone.ResetState();
+            Social.ResetState();
+        }
+
+        private static readonly Dictionary<FieldInfo, Func<object>> staticInitial = new Dictionary<FieldInfo, Func<object>>();
+
+        /// <summary>Resets the static fields of an assembly's scripts, as Unity's domain reload does on
+        /// entering play mode. The first call records each field's initial value; later calls put it
+        /// back (a new empty instance for collections and [Serializable] classes, the same value for
+        /// delegates, strings and value types).</summary>
+        public static void ReloadStatics(Assembly assembly)
+        {
+            foreach (Type type in assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters) continue;
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsLiteral || f.IsInitOnly) continue;
+                    if (!staticInitial.TryGetValue(f, out Func<object> initial))
+                    {
+                        object value = f.GetValue(null);
+                        Type vt = value?.GetType();
+                        if (value == null || value is Delegate || value is string || vt.IsValueType) initial = () => value;
+                        else if (vt.GetConstructor(Type.EmptyTypes) != null) initial = () => Activator.CreateInstance(vt);
+                        else initial = () => value;
+                        staticInitial[f] = initial;
+                    }
+                    f.SetValue(null, initial());
+                }
+            }
         }
 
         // ---- objects -------------------------------------------------------------------------

@@ -160,6 +160,28 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As Unity's serializer leaves a new component: serialized strings, arrays, lists and
+        /// [Serializable] class instances are never null.</summary>
+        internal static void FillDefaults(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                if (f.GetValue(target) != null) continue;
+                Type t = f.FieldType;
+                object value = null;
+                if (t == typeof(string)) value = "";
+                else if (t.IsArray && t.GetArrayRank() == 1) value = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
+                else if (IsSerializableClass(t))
+                {
+                    value = New(t);
+                    FillDefaults(value, depth + 1);
+                }
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+
         private static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
             foreach (FieldInfo f in SerializedFields(from.GetType()))
@@ -170,9 +192,7 @@ namespace UnityEngine
         {
             if (value == null)
             {
-                if (IsSerializableClass(declared) && declared.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-                    return Activator.CreateInstance(declared, true);
-                return null;
+                return IsSerializableClass(declared) ? New(declared) : null;
             }
             if (value is Object uo)
             {
@@ -198,12 +218,20 @@ namespace UnityEngine
             if (IsSerializableClass(type))
             {
                 if (map.TryGetValue(value, out object done)) return done;
-                object copy = Activator.CreateInstance(type, true);
+                object copy = New(type);
                 map[value] = copy;
                 CopyFields(value, copy, map);
                 return copy;
             }
             return null;
+        }
+
+        /// <summary>A new instance through its parameterless constructor, or with its fields at their defaults when it has none.</summary>
+        private static object New(Type t)
+        {
+            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                return Activator.CreateInstance(t, true);
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
 
         private static bool IsSerializableClass(Type t)

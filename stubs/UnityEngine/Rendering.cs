@@ -18,6 +18,8 @@ namespace UnityEngine
         public static int width { get { return widthField; } }
         public static int height { get { return heightField; } }
 
+        internal static void ResetState() { widthField = 1280; heightField = 720; }
+
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             widthField = Math.Max(1, width);
@@ -539,6 +541,8 @@ namespace UnityEngine
         private static readonly string[] levels = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
         private static int current = 2;
 
+        internal static void ResetState() { current = 2; }
+
         public static string[] names { get { return (string[])levels.Clone(); } }
         public static int GetQualityLevel() { return current; }
         public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
@@ -552,5 +556,13 @@ namespace UnityEngine
         public static Material skybox { get; set; }
         public static float flareStrength { get; set; } = 1f;
         public static float flareFadeSpeed { get; set; } = 3f;
+
+        internal static void ResetState()
+        {
+            ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+            skybox = null;
+            flareStrength = 1f;
+            flareFadeSpeed = 3f;
+        }
     }
 }

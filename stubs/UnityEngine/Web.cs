@@ -189,6 +189,8 @@ namespace UnityEngine
             set { active = value; }
         }
 
+        internal static void ResetState() { active = null; }
+
         public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
     }
 }
