@@ -16,6 +16,8 @@ namespace soltaLix.Msn {
 
 		void OnEnable () {
 			rigid = GetComponent<Rigidbody>();
+			// This OnEnable hides MsnBase's, so it registers here too (workDisabled false relies on it).
+			RegisterBase(true);
 		}
 
 		/// <summary>
