@@ -47,7 +47,7 @@ namespace soltaLix
             if (target == null) { target = new T[0]; }
             // Only null slots get a new T; existing elements keep their identity. Value-type
             // elements are never null, so they are left unchanged.
-            for (byte i = 0; i < target.Length; i++) { if (target[i] == null) { target[i] = new T(); } }
+            for (int i = 0; i < target.Length; i++) { if (target[i] == null) { target[i] = new T(); } }
         }
         public static void Set<T>(ref T[] target, int index, T obj = default, bool initialize = true) where T : new()
         {
@@ -72,7 +72,7 @@ namespace soltaLix
             // Returns -1 for null items, a null predicate or no match.
             if (items == null) { return -1; }
             if (predicate == null) { return -1; }
-            if (items.Length > 0) { for (byte i = 0; i < items.Length; i++) { if (predicate(items[i])) { return i; } } }
+            if (items.Length > 0) { for (int i = 0; i < items.Length; i++) { if (predicate(items[i])) { return i; } } }
             return -1;
         }
     }

@@ -40,14 +40,13 @@ namespace soltaLix
             defaultLocalScale = target.localScale;
         }
         /// <summary>
-        /// Applies a zero position and rotation offset, which returns those two to the captured
-        /// defaults.
+        /// Applies zero offsets, which return position, rotation and scale to the captured defaults.
         /// </summary>
         public void ResetToDefault()
         {
             LocalPositionOffset(Vector3.zero);
             LocalEulerOffset(Vector3.zero);
-            LocalScaleOffset(Vector3.one);
+            LocalScaleOffset(Vector3.zero);
         }
 
         #region "Vector3"

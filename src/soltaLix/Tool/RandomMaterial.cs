@@ -10,10 +10,10 @@ namespace soltaLix.Tool
 
 		public void Work()
 		{
-			// The materials getter returns a copy, so slot 0 changes only once the array is
+			// The materials getter returns a copy, so slot index changes only once the array is
 			// assigned back.
 			Material[] materials = GetComponent<Renderer>().materials;
-			materials[0] = array[Random.Range(0, array.Length)];
+			materials[index] = array[Random.Range(0, array.Length)];
 			GetComponent<Renderer>().materials = materials;
 		}
 	}
