@@ -1053,7 +1053,7 @@ namespace UnityEngine {
 	/// </summary>
 	[Serializable]
 	public class AnimationCurve {
-		Keyframe[] m_Keys;
+		[SerializeField] Keyframe[] m_Keys;
 
 		public AnimationCurve() { m_Keys = new Keyframe[0]; }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }

@@ -29,6 +29,8 @@ namespace soltaLix.Vehicle {
         void Awake() {
             wheelCollider = GetComponent<WheelCollider>();
             friction = GetComponent<WheelFriction>();
+            rot = transform.GetChild(0);
+            wh = rot.GetChild(0);
 
             wheelCollider.wheelDampingRate = wheelCollider.wheelDampingRate;
             // Torque scale is radius over wheel mass times 100; radius 0.5 and mass 20 give 2.5.

@@ -32,6 +32,7 @@ namespace soltaLix.Vehicle {
 
         //=================
         void TotalSlip() {
+            totalSlip = 0;
             foreach (WheelFriction wheelFriction in wheelFrictions) {
                 totalSlip += wheelFriction.slipPower;
             }
