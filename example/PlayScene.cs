@@ -52,6 +52,16 @@ namespace Example
             touch.gameObject.SetActive(true);
             Manager<MnLocalize>();
             Manager<MnLoader>();
+            // The loader's screen, the analytics it reports each loaded scene to, and the ads SDK
+            // that MnAdvert shows through (its listener object must be named MnAppLovin).
+            MnLoader.ins.refLoadingScreen = Child(MnLoader.ins.gameObject, "LoadingScreen", Vector3.zero);
+            MnLoader.ins.refLoadingScreen.SetActive(false);
+            Manager<MnAnalytics>();
+            soltaLix.Analytics.MnGoogleAnalytics analytics = Manager<soltaLix.Analytics.MnGoogleAnalytics>(false);
+            analytics.target = Child(analytics.gameObject, "GoogleAnalytics", Vector3.zero).AddComponent<GoogleAnalyticsV3>();
+            analytics.target.gameObject.SetActive(false);
+            analytics.gameObject.SetActive(true);
+            Manager<soltaLix.libAdvert.xAppLovin.MnAppLovin>();
             Manager<MnProject>();
 
             soltaLix.xProject.MnControlUI ui = Manager<soltaLix.xProject.MnControlUI>(false);

@@ -51,6 +51,8 @@ namespace soltaLix {
 		/// The async load.
 		/// </summary>
 		private AsyncOperation asyncLoad;
+		// Set from a call until its load starts, so a call during the first delay is ignored too.
+		private bool isWaiting;
 
 		private void Start () {
 			delay = defaultDelay;
@@ -74,10 +76,21 @@ namespace soltaLix {
 		//__________________________________________________________________________________
 		// 									LOAD 
 		public void LoadLevel(string value, bool show = true) {
+			if (asyncLoad != null || isWaiting) {
+				return;
+			}
+
+			Debug.Log("LoadLevel: " + value);
+			showDefault = show;
+			fakeProgress = 0;
+			UpdateProgress(0);
+
+			isWaiting = true;
+			StartCoroutine(LoadLevelAsync(-1, value));
 		}
 
 		public void LoadLevel(int value, bool show = true) {
-			if (asyncLoad != null) {
+			if (asyncLoad != null || isWaiting) {
 				return;
 			}
 
@@ -87,19 +100,19 @@ namespace soltaLix {
 			fakeProgress = 0;
 			UpdateProgress(0);
 
+			isWaiting = true;
 			StartCoroutine(LoadLevelAsync(value));
 		}
 
-		private IEnumerator LoadLevelAsync(int value) {
+		private IEnumerator LoadLevelAsync(int value, string name = null) {
 			Debug.Log("OnLevelLoadStartEarly");
 			onLevelLoadStartEarly();
 
 			SetLoadingScreen(showDefault);
 			// A realtime wait, so the delay still passes when timeScale is 0.
 			yield return new WaitForSecondsRealtime(delay);
+			isWaiting = false;
 
-			// Checked again after the delay, because a second call made during the delay passes
-			// the first check.
 			if (asyncLoad != null) {
 				Debug.Log("AnotherLoading exists!");
 				yield break;
@@ -107,12 +120,14 @@ namespace soltaLix {
 
 			Debug.Log("OnLevelLoadStart");
 			onLevelLoadStart();
-			asyncLoad = SceneManager.LoadSceneAsync(value);
+			asyncLoad = name == null ? SceneManager.LoadSceneAsync(value) : SceneManager.LoadSceneAsync(name);
 			loadedLevel = value;
 			while (!asyncLoad.isDone) {
 				yield return new WaitForEndOfFrame();
 				UpdateProgress(asyncLoad.progress);
 			}
+			// A load by name learns the build index from the scene it opened.
+			if (name != null) loadedLevel = SceneManager.GetActiveScene().buildIndex;
 			// Cleared before the finish callbacks, so a handler may start the next load.
 			asyncLoad = null;
 			LevelLoadFinish();

@@ -53,7 +53,8 @@ namespace soltaLix {
 				yield return www;
 			}
 
-			if (string.IsNullOrEmpty(www.error)) {
+			// A blocking wait that ran out leaves the download unfinished, which counts as an error.
+			if (www.isDone && string.IsNullOrEmpty(www.error)) {
 				string resData = Encoding.UTF8.GetString(www.bytes);
 				var xml = new XmlDocument();
 				xml.XmlResolver = null;

@@ -1,5 +1,5 @@
 // Stand-in for the Google Analytics V3 Unity plugin (GoogleAnalyticsV3 component): the inspector
-// settings the game fills in and LogScreen. No network: the tracker starts in Awake with the
+// settings the game fills in and LogScreen. No network: the tracker starts once, in Awake, with the
 // tracking code of this platform (the host is neither Android nor iOS, so otherTrackingCode), and
 // each screen hit is kept in loggedScreens instead of being sent.
 using System.Collections.Generic;
@@ -20,22 +20,20 @@ public class GoogleAnalyticsV3 : MonoBehaviour
     public readonly List<string> loggedScreens = new List<string>();
 
     private string trackingCode;
-    private bool warned;
+    private bool initialized;
 
     private void Awake()
     {
         InitializeTracker();
     }
 
+    /// <summary>Once only, as in the plugin: codes set after the tracker started are not read.</summary>
     private void InitializeTracker()
     {
-        if (!string.IsNullOrEmpty(trackingCode)) return;
+        if (initialized) return;
+        initialized = true;
         trackingCode = otherTrackingCode;
-        if (string.IsNullOrEmpty(trackingCode) && !warned)
-        {
-            warned = true;
-            Debug.LogWarning("GoogleAnalyticsV3: no tracking code, hits are dropped");
-        }
+        if (string.IsNullOrEmpty(trackingCode)) Debug.LogWarning("GoogleAnalyticsV3: no tracking code, hits are dropped");
     }
 
     /// <summary>Sends a screen hit; dropped when the tracker has no tracking code.</summary>

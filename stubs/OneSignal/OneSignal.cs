@@ -1,7 +1,8 @@
 // Stand-in for the OneSignal Unity SDK (2.x API): the StartInit builder chain, the ids callback and
-// the notification types. No network and no push service: EndInit records the settings, the
-// player id is derived from the app id and SystemInfo.deviceUniqueIdentifier, and pushes come only
-// from the host (OneSignalPush.PushHost).
+// the notification types. No network and no push service: EndInit records the settings and
+// registers the device, which completes at the end of the frame: the player id (derived from the
+// app id and SystemInfo.deviceUniqueIdentifier) then goes to idsAvailableDelegate, as the SDK's
+// callback does. Pushes come only from the host (OneSignalPush.PushHost).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -47,7 +48,7 @@ public static class OneSignal
         }
     }
 
-    /// <summary>Receives the ids when they are asked for with IdsAvailable.</summary>
+    /// <summary>Receives the ids once registration completes.</summary>
     public static IdsAvailableCallback idsAvailableDelegate;
 
     internal static UnityBuilder builder;
@@ -59,17 +60,6 @@ public static class OneSignal
         b.appID = appID;
         b.googleProjectNumber = googleProjectNumber;
         return b;
-    }
-
-    /// <summary>
-    /// Asks for the ids: once EndInit has run, the callback gets the player id (a UUID derived
-    /// from the app id and the device id) and a null push token (no push service here).
-    /// </summary>
-    public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate)
-    {
-        idsAvailableDelegate = inIdsAvailableDelegate;
-        if (builder == null || idsAvailableDelegate == null) return;
-        idsAvailableDelegate(playerId, null);
     }
 
     private static void Init(UnityBuilder b)
@@ -85,6 +75,12 @@ public static class OneSignal
             byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(b.appID + "/" + SystemInfo.deviceUniqueIdentifier));
             playerId = new Guid(hash).ToString();
         }
+        // Registration completes after the caller's frame: the player id and a null push token
+        // (no push service here).
+        Host.endOfFrame += () =>
+        {
+            if (builder == b && idsAvailableDelegate != null) idsAvailableDelegate(playerId, null);
+        };
     }
 
     /// <summary>Called by Host.Reset: no init, no callbacks.</summary>

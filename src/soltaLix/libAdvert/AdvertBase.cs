@@ -12,19 +12,15 @@ namespace soltaLix.libAdvert
     /// </summary>
     public class AdvertBase : MonoBehaviour
     {
-        public bool loadOnEnable = true;
-
         /// <summary>
         /// Raised with true when an advert is ready and with false when it is used or failed.
         /// </summary>
         public EventBool onLoad = new EventBool();
-        public UnityEvent onFail = new UnityEvent();
         public UnityEvent onClose = new UnityEvent();
         public UnityEvent onReward = new UnityEvent();
 
         [System.NonSerialized]
         public bool isLoaded;
-        private bool isRegistered;
 
         /// <summary>
         /// Listens while enabled, as the BaseRegister components do, and asks for an advert when
@@ -32,22 +28,14 @@ namespace soltaLix.libAdvert
         /// </summary>
         private void OnEnable()
         {
-            RegisterBase(true);
-            if (loadOnEnable && !isLoaded)
+            Register(true);
+            if (!isLoaded)
                 Load();
         }
 
         private void OnDisable()
         {
-            RegisterBase(false);
-        }
-
-        private void RegisterBase(bool value)
-        {
-            if (isRegistered == value)
-                return;
-            isRegistered = value;
-            Register(value);
+            Register(false);
         }
 
         protected virtual void Register(bool value) { }
@@ -74,7 +62,6 @@ namespace soltaLix.libAdvert
         protected void OnLoadFailBase()
         {
             SetLoadedBase(false);
-            onFail.Invoke();
         }
 
         /// <summary>
