@@ -25,6 +25,6 @@ public class UICustumizeWindow : MonoBehaviour {
 	}
 
 	public void Reset() {
-
+		target.ResetDefault();
 	}
 }

@@ -20,6 +20,17 @@ public class UIItem : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Puts back the layout the scene gave the item, as captured in Awake.
+	/// </summary>
+	public void ResetDefault() {
+		rectTransform.anchorMax = defAnc;
+		rectTransform.anchorMin = defAnc;
+		rectTransform.anchoredPosition = defPos;
+		rectTransform.localScale = Vector3.one * defSc;
+		rectTransform.localEulerAngles = Vector3.forward * defRot;
+	}
+
+	/// <summary>
 	/// Anchor min and max move together as one point, clamped to 0..1 so the item stays inside its
 	/// parent.
 	/// </summary>
