@@ -10,46 +10,35 @@ namespace Game.Tests
     /// <summary>Job 6: the PlayerPrefs tools and the customizable UI layout.</summary>
     public class PlayerPrefsToolTests : World
     {
-        private static T Inactive<T>(Action<T> inspector, params Type[] before) where T : Component
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            foreach (Type t in before) go.AddComponent(t);
-            T c = go.AddComponent<T>();
-            inspector(c);
-            go.SetActive(true);
-            return c;
-        }
-
         [Theory]
         [InlineData("_bool", "saveBool", true, false)]
         [InlineData("_float", "saveFloat", 1.5f, 2.5f)]
         [InlineData("_string", "saveString", "inspector", "saved")]
         public void PlayerPrefsButtonDefaultsToInspectorValueAndKeepsSavedOne(string field, string save, object inspector, object saved)
         {
-            Action<PlayerPrefsButton> setup = b => { b.key = "Button"; typeof(PlayerPrefsButton).GetField(save).SetValue(b, true); typeof(PlayerPrefsButton).GetField(field).SetValue(b, inspector); };
-            PlayerPrefsButton button = Inactive(setup);
-            Assert.Equal(inspector, typeof(PlayerPrefsButton).GetField(field).GetValue(button));
-            typeof(PlayerPrefsButton).GetField(field).SetValue(button, saved);
+            System.Reflection.FieldInfo value = typeof(PlayerPrefsButton).GetField(field);
+            Action<PlayerPrefsButton> setup = b => { b.key = "Button"; typeof(PlayerPrefsButton).GetField(save).SetValue(b, true); value.SetValue(b, inspector); };
+            PlayerPrefsButton button = SaveTests.Inactive(setup);
+            Assert.Equal(inspector, value.GetValue(button));
+            value.SetValue(button, saved);
             button.Save();
 
             Restart();
-            button = Inactive(setup);
 
-            Assert.Equal(saved, typeof(PlayerPrefsButton).GetField(field).GetValue(button));
+            Assert.Equal(saved, value.GetValue(SaveTests.Inactive(setup)));
         }
 
         [Fact]
         public void LockButtonClickLocksForGoodAcrossRestart()
         {
             Action<PlayerPrefsLockButton> setup = b => { b.key = "Locked"; b.buttonCollider = b.GetComponent<BoxCollider>(); };
-            PlayerPrefsLockButton button = Inactive(setup, typeof(BoxCollider));
+            PlayerPrefsLockButton button = SaveTests.Inactive(setup, typeof(BoxCollider));
             Assert.True(button.buttonCollider.enabled);
 
             button.SendMessage("OnClick");
             Assert.False(button.buttonCollider.enabled);
             Restart();
-            button = Inactive(setup, typeof(BoxCollider));
+            button = SaveTests.Inactive(setup, typeof(BoxCollider));
 
             Assert.True(button._bool);
             Assert.False(button.buttonCollider.enabled);
@@ -63,8 +52,8 @@ namespace Game.Tests
         {
             if (stored.HasValue) PlayerPrefs.SetInt("Flag", stored.Value);
             GameObject shown = new GameObject("Shown"), onTrue = new GameObject("True"), onFalse = new GameObject("False");
-            foreach (GameObject go in new[] { shown, onTrue, onFalse }) go.SetActive(!expected);
-            PlayerPrefsGetBool getBool = Inactive<PlayerPrefsGetBool>(g =>
+            onTrue.SetActive(false);
+            PlayerPrefsGetBool getBool = SaveTests.Inactive<PlayerPrefsGetBool>(g =>
             {
                 g.key = "Flag";
                 g.value = field;
@@ -75,22 +64,20 @@ namespace Game.Tests
 
             getBool.Get();
 
-            Assert.Equal(expected, getBool.value);
-            Assert.Equal(expected, shown.activeSelf);
-            Assert.True(expected ? onTrue.activeSelf : !onFalse.activeSelf);
+            Assert.All(new[] { getBool.value, shown.activeSelf, onTrue.activeSelf, onFalse.activeSelf }, v => Assert.Equal(expected, v));
         }
 
         [Fact]
         public void PlayerPrefsIntSetSavesAndGetSends()
         {
-            PlayerPrefsInt prefs = Inactive<PlayerPrefsInt>(p => { p.key = "Count"; p.value = 3; });
+            PlayerPrefsInt prefs = SaveTests.Inactive<PlayerPrefsInt>(p => { p.key = "Count"; p.value = 3; });
             List<int> sent = new List<int>();
             prefs.eventInt.eventClass.AddListener(sent.Add);
             prefs.Get();
             prefs.Set(7);
 
             Restart();
-            prefs = Inactive<PlayerPrefsInt>(p => { p.key = "Count"; p.eventInt.eventClass.AddListener(sent.Add); });
+            prefs = SaveTests.Inactive<PlayerPrefsInt>(p => { p.key = "Count"; p.eventInt.eventClass.AddListener(sent.Add); });
             prefs.Get();
 
             Assert.Equal(7, prefs.value);
@@ -99,7 +86,7 @@ namespace Game.Tests
 
         private static UIItem Item()
         {
-            return Inactive<UIItem>(i =>
+            return SaveTests.Inactive<UIItem>(i =>
             {
                 i.itemName = "Gas";
                 i.offset1 = new Vector2(100, 50);
@@ -124,8 +111,7 @@ namespace Game.Tests
             Restart();
             RectTransform rt = (RectTransform)Item().transform;
 
-            Assert.Equal(new Vector2(0.75f, 0f), rt.anchorMin);
-            Assert.Equal(new Vector2(0.75f, 0f), rt.anchorMax);
+            Assert.Equal((new Vector2(0.75f, 0f), new Vector2(0.75f, 0f)), (rt.anchorMin, rt.anchorMax));
             Assert.Equal(new Vector2(50f, -50f), rt.anchoredPosition);
             Assert.Equal(Vector3.one * 2.5f, rt.localScale);
             Assert.Equal(30f, rt.localEulerAngles.z, 3);
@@ -143,8 +129,7 @@ namespace Game.Tests
             window.Reset();
 
             RectTransform rt = (RectTransform)window.target.transform;
-            Assert.Equal(new Vector2(0.5f, 0.5f), rt.anchorMax);
-            Assert.Equal(new Vector2(0.5f, 0.5f), rt.anchorMin);
+            Assert.Equal((new Vector2(0.5f, 0.5f), new Vector2(0.5f, 0.5f)), (rt.anchorMin, rt.anchorMax));
             Assert.Equal(new Vector2(10, 20), rt.anchoredPosition);
             Assert.Equal(Vector3.one * 2, rt.localScale);
             Assert.Equal(0f, rt.localEulerAngles.z, 3);

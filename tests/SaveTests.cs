@@ -29,22 +29,26 @@ namespace Game.Tests
             Assert.Equal(1234, MnSave.ins.player.Cash);
         }
 
-        /// <summary>A restart with no PlayerPrefs.Save() before it: only what was written at once survives.</summary>
+        // A restart without PlayerPrefs.Save(): only what was saved at once survives.
         private void Crash()
         {
             Host.ReloadStatics(typeof(MnSave).Assembly);
             Host.Reset(prefsPath);
         }
 
-        private static T Inactive<T>(params Type[] before) where T : Component
+        /// <summary>A component made on an inactive object, its inspector fields set, then activated.</summary>
+        internal static T Inactive<T>(Action<T> inspector, params Type[] before) where T : Component
         {
             GameObject go = new GameObject(typeof(T).Name);
             go.SetActive(false);
             foreach (Type t in before) go.AddComponent(t);
-            return go.AddComponent<T>();
+            T c = go.AddComponent<T>();
+            inspector(c);
+            go.SetActive(true);
+            return c;
         }
 
-        // ---- 1. player ----------------------------------------------------------------------------
+        // 1. player
 
         [Fact]
         public void PlayerPropertiesSaveAtOnceAndLoadPushesPairs()
@@ -80,7 +84,7 @@ namespace Game.Tests
             Assert.False(PlayerPrefs.HasKey("SvPlayer"));
         }
 
-        // ---- 2. settings --------------------------------------------------------------------------
+        // 2. settings
 
         [Fact]
         public void SettingsThroughHelperSurviveRestartAndPushPairs()
@@ -107,13 +111,7 @@ namespace Game.Tests
             PlayScene.Build();
             System.Reflection.PropertyInfo prop = typeof(SvSettings).GetProperty(setting);
             prop.SetValue(MnSave.ins.settings, (byte)2);
-            GameObject go = new GameObject("Dropdown");
-            go.SetActive(false);
-            Dropdown dropdown = go.AddComponent<Dropdown>();
-            dropdown.AddOptions(new List<string> { "A", "B", "C", "D" });
-            go.AddComponent(type);
-
-            go.SetActive(true);
+            Dropdown dropdown = Inactive<Dropdown>(d => { d.AddOptions(new List<string> { "A", "B", "C", "D" }); d.gameObject.AddComponent(type); });
             Assert.Equal(2, dropdown.value);
 
             dropdown.value = 3;
@@ -129,15 +127,14 @@ namespace Game.Tests
             System.Reflection.PropertyInfo prop = typeof(SvSettings).GetProperty(setting);
             List<float> master = new List<float>();
             Messenger<float>.AddListener("Master" + setting, master.Add);
-            GameObject go = new GameObject("Toggle");
-            go.SetActive(false);
             GameObject checkmark = new GameObject("Checkmark");
-            Component toggle = go.AddComponent(type);
-            type.GetField("checkmark").SetValue(toggle, checkmark);
-            Button button = go.AddComponent<Button>();
-            button.onClick.AddPersistentListener(toggle, "OnClick", null);
+            Button button = Inactive<Button>(b =>
+            {
+                Component toggle = b.GetComponent(type);
+                type.GetField("checkmark").SetValue(toggle, checkmark);
+                b.onClick.AddPersistentListener(toggle, "OnClick", null);
+            }, type);
 
-            go.SetActive(true);
             Assert.False(checkmark.activeSelf);
             button.OnPointerClick(new PointerEventData(null));
             Assert.Equal(1f, prop.GetValue(MnSave.ins.settings));
@@ -155,15 +152,12 @@ namespace Game.Tests
         public void SliderAwakeLoadsItsKey(bool stored, float expected)
         {
             if (stored) PlayerPrefs.SetFloat("Volume", 0.7f);
-            SliderAwake slider = Inactive<SliderAwake>(typeof(Slider));
-            slider.key = "Volume";
-            slider.defaultValue = 0.4f;
-
-            slider.gameObject.SetActive(true);
+            SliderAwake slider = Inactive<SliderAwake>(a => { a.key = "Volume"; a.defaultValue = 0.4f; }, typeof(Slider));
 
             Assert.Equal(expected, slider.GetComponent<Slider>().value);
         }
-        // ---- 3. profile ---------------------------------------------------------------------------
+
+        // 3. profile
 
         private static Texture2D Picture()
         {
@@ -195,15 +189,11 @@ namespace Game.Tests
         {
             PlayScene.Build();
             MnSave.ins.profile.Sprite = PlayScene.Blank("First");
-            OnProfileName onName = Inactive<OnProfileName>();
-            Text text = onName.gameObject.AddComponent<Text>();
-            onName.onCondition.persistentCalls.Add(new UnityEngine.Events.PersistentCall { target = text, methodName = "set_text" });
-            OnProfileSprite onSprite = Inactive<OnProfileSprite>();
-            Image image = onSprite.gameObject.AddComponent<Image>();
-            onSprite.onCondition.persistentCalls.Add(new UnityEngine.Events.PersistentCall { target = image, methodName = "set_sprite" });
+            Text text = Make<Text>();
+            Image image = Make<Image>();
+            Inactive<OnProfileName>(o => o.onCondition.persistentCalls.Add(new UnityEngine.Events.PersistentCall { target = text, methodName = "set_text" }));
+            Inactive<OnProfileSprite>(o => o.onCondition.persistentCalls.Add(new UnityEngine.Events.PersistentCall { target = image, methodName = "set_sprite" }));
 
-            onName.gameObject.SetActive(true);
-            onSprite.gameObject.SetActive(true);
             Assert.Equal(MnSave.ins.profile.Name, text.text);
             Assert.Equal("First", image.sprite.name);
 
@@ -233,7 +223,7 @@ namespace Game.Tests
             Assert.Equal(Picture().GetPixels(), MnSave.ins.profile.Texture.GetPixels());
         }
 
-        // ---- 4. progress and bodies ---------------------------------------------------------------
+        // 4. progress and bodies
 
         [Fact]
         public void MissionMaxSavesAndRaisesOnMax()
@@ -265,6 +255,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AssetLoadsAtStartWhenMnAssetWakesAfterMnSave()
+        {
+            Make<MnSave>();
+            Assert.Null(MnSave.ins.asset.body);
+            Make<MnAsset>().database = PlayScene.Catalogues();
+            Host.Frame();
+
+            Assert.Equal(3, MnSave.ins.asset.body.Length);
+        }
+
+        [Fact]
         public void BodyCurrentFollowsLastBodyAndSettingItSaves()
         {
             PlayScene.Build();
@@ -281,7 +282,7 @@ namespace Game.Tests
             Assert.True(MnSave.ins.asset.body[2].owned);
         }
 
-        // ---- 5. cash ------------------------------------------------------------------------------
+        // 5. cash
 
         [Theory]
         [InlineData(-5000, true, 0)]
@@ -297,16 +298,17 @@ namespace Game.Tests
 
         private static MnPopup Popup()
         {
-            MnPopup popup = Inactive<MnPopup>();
-            popup.refBar = new GameObject("Bar");
-            popup.refBar.SetActive(false);
-            popup.textHeaderBar = popup.refBar.AddComponent<Text>();
-            popup.gameObject.SetActive(true);
+            MnPopup popup = Inactive<MnPopup>(p =>
+            {
+                p.refBar = new GameObject("Bar");
+                p.refBar.SetActive(false);
+                p.textHeaderBar = p.refBar.AddComponent<Text>();
+            });
             return popup;
         }
 
         [Fact]
-        public void AddCashPopupShowsAmountAndDelayWaits()
+        public void AddCashPopupShowsAmountAndDelayWaitsWithoutGoingBelowZero()
         {
             PlayScene.Build();
             MnPopup popup = Popup();
@@ -318,6 +320,7 @@ namespace Game.Tests
 
             popup.refBar.SetActive(false);
             Assert.True(MnPlayer.ins.AddCash(-50, false, 1f));
+            Assert.True(MnPlayer.ins.AddCash(-5230, false, 1f));
             Host.Run(0.9f);
             Assert.Equal(5250, MnSave.ins.player.Cash);
             Host.Run(0.2f);

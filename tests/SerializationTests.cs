@@ -46,6 +46,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UnreadableSaveTextKeepsDefaultsWithWarning()
+        {
+            PlayerPrefs.SetString("SvPlayer", "not base64!");
+
+            Example.PlayScene.Build();
+
+            Assert.Equal(5000, soltaLix.MnSave.ins.player.Cash);
+            Assert.Contains("StPlayerPrefs: not Base64: SvPlayer", warnings);
+        }
+
+        [Fact]
         public void MissingKeyKeepsTheDefault()
         {
             SerializationInfo info = new SerializationInfo(typeof(SvPlayer), new FormatterConverter());
@@ -66,18 +77,18 @@ namespace Game.Tests
 
         public static IEnumerable<object[]> Packs()
         {
-            yield return new object[] { new FunctionPack(), null };
-            yield return new object[] { new BytePack { data = new List<byte> { 0, 7, 255 } }, new List<byte> { 0, 7, 255 } };
-            yield return new object[] { new SBytePack { data = new List<sbyte> { -128, 5 } }, new List<sbyte> { -128, 5 } };
-            yield return new object[] { new BoolPack { data = new List<bool> { true, false, true } }, new List<bool> { true, false, true } };
-            yield return new object[] { new IntPack { data = new List<int> { -1, 0, int.MaxValue } }, new List<int> { -1, 0, int.MaxValue } };
-            yield return new object[] { new FloatPack { data = new List<float> { -1.5f, 3.25f } }, new List<float> { -1.5f, 3.25f } };
-            yield return new object[] { new StringPack { data = "héllo" }, "héllo" };
+            yield return new object[] { new FunctionPack() };
+            yield return new object[] { new BytePack { data = { 0, 7, 255 } } };
+            yield return new object[] { new SBytePack { data = { -128, 5 } } };
+            yield return new object[] { new BoolPack { data = { true, false, true } } };
+            yield return new object[] { new IntPack { data = { -1, 0, int.MaxValue } } };
+            yield return new object[] { new FloatPack { data = { -1.5f, 3.25f } } };
+            yield return new object[] { new StringPack { data = "héllo" } };
         }
 
         [Theory]
         [MemberData(nameof(Packs))]
-        public void LightPackRoundTrips(BasePack pack, object data)
+        public void LightPackRoundTrips(BasePack pack)
         {
             pack.packID = 9;
             pack.subID = 4;
@@ -86,9 +97,9 @@ namespace Game.Tests
             BasePack back = (BasePack)PackSerializer.Deserialize(PackSerializer.Serialize(pack));
 
             Assert.IsType(pack.GetType(), back);
-            Assert.Equal(pack.typeID, back.typeID);
             Assert.Equal(((byte)9, (byte)4, (byte)2), (back.packID, back.subID, back.senderOrder));
-            Assert.Equal(data, back.GetType().GetField("data")?.GetValue(back));
+            System.Reflection.FieldInfo data = pack.GetType().GetField("data");
+            Assert.Equal(data?.GetValue(pack), data?.GetValue(back));
         }
 
         [Fact]

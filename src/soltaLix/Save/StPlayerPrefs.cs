@@ -15,7 +15,6 @@ namespace soltaLix.Save
 		/// </summary>
 		public static void Set(string key, byte[] value)
 		{
-			if(value == null) value = new byte[0];
 			PlayerPrefs.SetString(key, Convert.ToBase64String(value));
 			PlayerPrefs.Save();
 		}
