@@ -264,7 +264,7 @@ namespace Example
         }
 
         /// <summary>The player's car prefab: the data that says what to build, and the body builder.</summary>
-        private static GameObject AvatarPrefab()
+        public static GameObject AvatarPrefab()
         {
             GameObject prefab = Host.Prefab("Avatar");
             using (Host.Building())

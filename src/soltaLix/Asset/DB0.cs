@@ -22,7 +22,7 @@ namespace soltaLix.Asset
         {
             // Mathf.Repeat wraps any index into range: with 4 assets, -1 gives 3 and 5 gives 1. It
             // also moves the cursor that GetByOrder uses.
-            indexCurrent = (int)Mathf.Repeat(value, asset.Length);
+            indexCurrent = (int)Mathf.Repeat(value, asset == null ? 0 : asset.Length);
             return asset.Get(indexCurrent);
         }
         /// <summary>

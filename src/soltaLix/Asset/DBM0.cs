@@ -19,7 +19,7 @@ namespace soltaLix.Asset
         {
             // Wraps into range: with 3 assets, -2 gives 1. It also updates the cursor that
             // GetByOrder steps from.
-            indexCurrent = (int)Mathf.Repeat(value, asset.Length);
+            indexCurrent = (int)Mathf.Repeat(value, asset == null ? 0 : asset.Length);
             return asset.Get(indexCurrent);
         }
         public AssetBaseM GetByOrder(int value)

@@ -18,7 +18,7 @@ namespace soltaLix.Asset
         {
             // Wraps any int into range: with 5 assets, -1 gives 4 and 7 gives 2. It sets the
             // cursor as a side effect.
-            indexCurrent = (int)Mathf.Repeat(value, asset.Length);
+            indexCurrent = (int)Mathf.Repeat(value, asset == null ? 0 : asset.Length);
             return asset.Get(indexCurrent);
         }
         public AssetBaseS GetByOrder(int value)

@@ -49,6 +49,7 @@ namespace soltaLix.xProject {
 		private void ShowUI() {
 			Singleton<MnGarage>.ins.refObjPrice.SetActive(isLocked);
 			Singleton<MnGarage>.ins.textPrice.text = asset.price + "$";
+			Singleton<MnGarage>.ins.powersPanel.Set(asset);
 		}
 //--------------------------------------------------------------------------------
 		private void ShowCache() {
