@@ -108,6 +108,31 @@ namespace Example
             return scene;
         }
 
+        /// <summary>The input demo on top of the scene's MnInput setup: the microphone and gyro
+        /// sources and ExampleInput with its five fill bars.</summary>
+        public static ExampleInput InputDemo()
+        {
+            Manager<MnInputMicrophone>();
+            Manager<MnInputGyro>();
+            GameObject go = new GameObject("ExampleInput");
+            go.SetActive(false);
+            ExampleInput demo = go.AddComponent<ExampleInput>();
+            demo.valueMicrophone = Bar("Microphone");
+            demo.valueGyro = Bar("Gyro");
+            demo.valueHardware = Bar("Hardware");
+            demo.valueTouch = Bar("Touch");
+            demo.valueFinal = Bar("Final");
+            go.SetActive(true);
+            return demo;
+        }
+
+        private static UnityEngine.UI.Image Bar(string name)
+        {
+            UnityEngine.UI.Image image = new GameObject(name).AddComponent<UnityEngine.UI.Image>();
+            image.type = UnityEngine.UI.Image.Type.Filled;
+            return image;
+        }
+
         /// <summary>Spawns the player's car from the saved current body, as the level start does.</summary>
         public GameObject SpawnCar()
         {

@@ -37,6 +37,18 @@ namespace Example
             Host.Run(0.5f);
             Console.WriteLine("Mission offer: " + OnStringString.GetPair("PassengerName").Get() + ", distance " + OnStringString.GetPair("PassengerDistance").Get() + ", fare " + OnStringString.GetPair("MissionCash").Get());
 
+            // The input demo: each source and the final "Jump" value as fill bars.
+            ExampleInput demo = PlayScene.InputDemo();
+            Host.Frame();
+            Input.SetAxis("Jump", 1);
+            soltaLix.xInput.MnInputTouch.Set("Jump", 0.3f);
+            Input.gyro.rotationRateUnbiased = new Vector3(0, 0.4f, 0);
+            float[] heard = new float[128];
+            heard[1] = -0.6f;
+            Microphone.Feed(heard);
+            Host.Run(0.1f);
+            Console.WriteLine("Input demo: microphone " + demo.valueMicrophone.fillAmount.ToString("F2") + ", gyro " + demo.valueGyro.fillAmount.ToString("F2") + ", hardware " + demo.valueHardware.fillAmount.ToString("F2") + ", touch " + demo.valueTouch.fillAmount.ToString("F2") + ", final " + demo.valueFinal.fillAmount.ToString("F2"));
+
             foreach (Exception e in Host.Exceptions) Console.WriteLine("Exception: " + e);
             return Host.Exceptions.Count == 0 ? 0 : 1;
         }

@@ -16,7 +16,8 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
+        /// <summary>Real time between fixed steps: fixedDeltaTime over timeScale.</summary>
+        public static float fixedUnscaledDeltaTime { get { return timeScaleField > 0f ? fixedDeltaTime / timeScaleField : fixedDeltaTime; } }
         public static float time { get; private set; }
         public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static float fixedTime { get; internal set; }

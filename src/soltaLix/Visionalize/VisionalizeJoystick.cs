@@ -32,7 +32,7 @@ namespace soltaLix.Visionalize {
             vector = Vector2.ClampMagnitude(rawVector, 1) * multiplier;
             vectorSmooth = Vector2.Lerp(vectorSmooth, vector, lerpSpeed * Time.deltaTime);
             //__________________________________ Work
-            transform.localPosition = vector;
+            transform.localPosition = vectorSmooth;
         }
     }
 }

@@ -17,6 +17,7 @@ namespace soltaLix.UI.Binding {
             // Only the front binding reacts; a covered binding keeps its pressed state unchanged.
             if (!isFront) { return; }
             
+            axisValue = Input.GetAxis(axisName);
             if (!pressed) {
                 // Down starts on any nonzero value, Greater only on positive, Smaller only on
                 // negative.

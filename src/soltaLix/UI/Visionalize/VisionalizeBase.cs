@@ -19,6 +19,7 @@ namespace soltaLix.UI.Visionalize {
 
         //=================
         protected virtual void Update() {
+            rawValue = MnInput.KeyGetValue(axisName);
             // Abs runs after the multiplier, so a negative multiplier still gives a positive
             // result when isAbs is set.
             value = rawValue * multiplier;
