@@ -96,7 +96,7 @@ namespace soltaLix.xProject
             {
                 distanceToDestination = Vector3.Distance(randomPassengerPoint.position, destinationPoint[random].transform.position);
 
-                if (distanceToDestination > 150)
+                if (distanceToDestination > 150 || i == destinationPoint.Length - 1)
                 {
                     break;
                 }
