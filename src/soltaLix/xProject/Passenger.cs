@@ -16,10 +16,8 @@ namespace soltaLix.xProject {
         /// </summary>
         public float speedStop = 1f;
 
-        [System.NonSerialized]
-        public VehicleSeatGroup seatGroup;
-        [System.NonSerialized]
-        public VehicleSeat seat;
+        private VehicleSeatGroup seatGroup;
+        private VehicleSeat seat;
         private Transform parentHome;
         private bool isDelivered;
 
