@@ -27,6 +27,8 @@ namespace Example
         public FindMission findMission;
         public Transform[] passengerPoints, destinationPoints;
         public GameObject car;
+        public UnityEngine.UI.Button offerAccept, offerDecline;
+        public HudGPS hudGps;
 
         /// <summary>Builds the scene; the player's car is spawned by <see cref="SpawnCar"/>.</summary>
         public static PlayScene Build()
@@ -96,6 +98,17 @@ namespace Example
             scene.findMission.passengerPoint = scene.passengerPoints;
             scene.findMission.destinationPoint = scene.destinationPoints;
             scene.findMission.gameObject.SetActive(true);
+            foreach (Transform t in scene.destinationPoints) Destination(t);
+
+            // The offer panel's buttons answer the offer and close the panel.
+            scene.offerAccept = OfferButton(scene, "Accept", true);
+            scene.offerDecline = OfferButton(scene, "Decline", false);
+            scene.hudGps = Manager<HudGPS>(false);
+            scene.hudGps.uiGPS = Panel("GPS");
+            scene.hudGps.textDistance = scene.hudGps.uiGPS.AddComponent<UnityEngine.UI.Text>();
+            scene.hudGps.refArrow = Child(scene.hudGps.uiGPS, "Arrow", Vector3.zero).transform;
+            scene.hudGps.refArrowBack = Child(scene.hudGps.uiGPS, "ArrowBack", Vector3.zero).transform;
+            scene.hudGps.gameObject.SetActive(true);
 
             // A new search is asked for with a FindMission broadcast.
             MsnListen listen = Manager<MsnListen>(false);
@@ -113,6 +126,9 @@ namespace Example
         {
             spawn.Call();
             car = MnAvatar.ins.refBody.gameObject;
+            // Waiting out the destination lets the passengers out of this car.
+            foreach (Transform t in destinationPoints)
+                t.GetComponentInChildren<AreaWait>(true).onFinish.AddPersistentListener((UnityEngine.Events.UnityAction)car.GetComponent<VehicleSeatGroup>().LeavePassengers);
             return car;
         }
 
@@ -135,6 +151,40 @@ namespace Example
             Transform t = new GameObject(name).transform;
             t.position = position;
             return t;
+        }
+
+        private static UnityEngine.UI.Button OfferButton(PlayScene scene, string name, bool accept)
+        {
+            UnityEngine.UI.Button button = Child(scene.missionOffer, name, Vector3.zero).AddComponent<UnityEngine.UI.Button>();
+            button.onClick.AddPersistentListener(scene.findMission, "OnButtonMissionOffer", accept);
+            button.onClick.AddPersistentListener(scene.missionOffer, "SetActive", false);
+            return button;
+        }
+
+        /// <summary>A destination: a parking area and a wait area on the point, and where the passengers walk to.</summary>
+        private static void Destination(Transform point)
+        {
+            AreaPark park = Area(point, "AreaPark").AddComponent<AreaPark>();
+            park.refIndicator = park.transform.Find("Indicator").gameObject;
+            park.spriteArea = park.GetComponent<SpriteRenderer>();
+            park.colorArea = new[] { Color.white, Color.green };
+            AreaWait wait = Area(point, "AreaWait").AddComponent<AreaWait>();
+            wait.refIndicator = wait.transform.Find("Indicator").gameObject;
+            wait.spriteArea = wait.GetComponent<SpriteRenderer>();
+            wait.colors = park.colorArea;
+            point.gameObject.AddComponent<AreaDestination>().pointDestination = Child(point.gameObject, "Sidewalk", new Vector3(5, 0, 0)).transform;
+        }
+
+        /// <summary>A trigger of 8 by 8 on the point, with its painted sprite and an indicator above.</summary>
+        private static GameObject Area(Transform point, string name)
+        {
+            GameObject area = Child(point.gameObject, name, Vector3.zero);
+            BoxCollider box = area.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(8, 3, 8);
+            area.AddComponent<SpriteRenderer>();
+            Child(area, "Indicator", new Vector3(0, 3, 0));
+            return area;
         }
 
         private static soltaLix.xDictionary.StringFloat Pairs()
@@ -223,6 +273,9 @@ namespace Example
                 refBody.sensorPark.audioSource = sensor.AddComponent<AudioSource>();
                 refBody.sensorPark.front = new[] { Child(sensor, "Front", new Vector3(0, 0, 2.3f)).transform };
                 refBody.sensorPark.back = new[] { Child(sensor, "Back", new Vector3(0, 0, -2.3f)).transform };
+                // The back sensor looks backwards; the rays see the default layers.
+                refBody.sensorPark.back[0].localEulerAngles = new Vector3(0, 180, 0);
+                refBody.sensorPark.mask = Physics.DefaultRaycastLayers;
                 sensor.SetActive(false);
 
                 VehicleSeatGroup seats = go.AddComponent<VehicleSeatGroup>();
@@ -283,6 +336,8 @@ namespace Example
             for (int n = 1; n < capacity; n++)
             {
                 GameObject group = Host.Prefab("Passengers" + n);
+                // Hidden until the offer is accepted.
+                group.SetActive(false);
                 using (Host.Building())
                 {
                     Child(group, "Indicator", new Vector3(0, 3, 0));
