@@ -54,6 +54,16 @@ namespace Example
             touch.gameObject.SetActive(true);
             Manager<MnLocalize>();
             Manager<MnLoader>();
+            // The loader's screen, the analytics it reports each loaded scene to, and the ads SDK
+            // that MnAdvert shows through (its listener object must be named MnAppLovin).
+            MnLoader.ins.refLoadingScreen = Child(MnLoader.ins.gameObject, "LoadingScreen", Vector3.zero);
+            MnLoader.ins.refLoadingScreen.SetActive(false);
+            Manager<MnAnalytics>();
+            soltaLix.Analytics.MnGoogleAnalytics analytics = Manager<soltaLix.Analytics.MnGoogleAnalytics>(false);
+            analytics.target = Child(analytics.gameObject, "GoogleAnalytics", Vector3.zero).AddComponent<GoogleAnalyticsV3>();
+            analytics.target.gameObject.SetActive(false);
+            analytics.gameObject.SetActive(true);
+            Manager<soltaLix.libAdvert.xAppLovin.MnAppLovin>();
             Manager<MnProject>();
 
             soltaLix.xProject.MnControlUI ui = Manager<soltaLix.xProject.MnControlUI>(false);
@@ -119,6 +129,31 @@ namespace Example
             scene.spawn = new GameObject("SpawnPoint").AddComponent<SpawnClientAvatar>();
             scene.spawn.prefab = scene.avatarPrefab;
             return scene;
+        }
+
+        /// <summary>The input demo on top of the scene's MnInput setup: the microphone and gyro
+        /// sources and ExampleInput with its five fill bars.</summary>
+        public static ExampleInput InputDemo()
+        {
+            Manager<MnInputMicrophone>();
+            Manager<MnInputGyro>();
+            GameObject go = new GameObject("ExampleInput");
+            go.SetActive(false);
+            ExampleInput demo = go.AddComponent<ExampleInput>();
+            demo.valueMicrophone = Bar("Microphone");
+            demo.valueGyro = Bar("Gyro");
+            demo.valueHardware = Bar("Hardware");
+            demo.valueTouch = Bar("Touch");
+            demo.valueFinal = Bar("Final");
+            go.SetActive(true);
+            return demo;
+        }
+
+        private static UnityEngine.UI.Image Bar(string name)
+        {
+            UnityEngine.UI.Image image = new GameObject(name).AddComponent<UnityEngine.UI.Image>();
+            image.type = UnityEngine.UI.Image.Type.Filled;
+            return image;
         }
 
         /// <summary>Spawns the player's car from the saved current body, as the level start does.</summary>
@@ -317,7 +352,7 @@ namespace Example
         }
 
         /// <summary>The player's car prefab: the data that says what to build, and the body builder.</summary>
-        private static GameObject AvatarPrefab()
+        public static GameObject AvatarPrefab()
         {
             GameObject prefab = Host.Prefab("Avatar");
             using (Host.Building())
