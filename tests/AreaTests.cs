@@ -18,27 +18,26 @@ namespace Game.Tests
             point.gameObject.SetActive(true);
             AreaPark park = point.GetComponentInChildren<AreaPark>();
             AreaWait wait = point.GetComponentInChildren<AreaWait>();
+            GameObject sensor = MnAvatar.ins.refBody.sensorPark.gameObject;
             int finished = 0;
             wait.onFinish.AddListener(() => finished++);
             Put(point.position - new Vector3(0, 0, 4.4f));
-            Assert.Equal(2, park.countTrigger);
-            Assert.True(scene.sensorPanel.activeSelf && MnAvatar.ins.refBody.sensorPark.gameObject.activeSelf && !park.refIndicator.activeSelf);
-            Assert.Equal(Color.white, park.spriteArea.color);
+            Assert.True(park.countTrigger == 2 && park.spriteArea.color == Color.white);
+            Assert.True(scene.sensorPanel.activeSelf && sensor.activeSelf && !park.refIndicator.activeSelf);
             Assert.Equal("Wait here\n5", Text("InfoText"));
             Assert.True(wait.spriteArea.color == Color.green && !wait.refIndicator.activeSelf);
 
             Put(point.position, 1);
-            Assert.True(park.spriteArea.color == Color.green && park.enabled && scene.sensorPanel.activeSelf);
+            Assert.True(park.spriteArea.color == Color.green && park.enabled && sensor.activeSelf);
             Put(point.position);
-            Assert.False(park.enabled || scene.sensorPanel.activeSelf || MnAvatar.ins.refBody.sensorPark.gameObject.activeSelf);
+            Assert.False(park.enabled || scene.sensorPanel.activeSelf || sensor.activeSelf);
             Host.Run(2);
 
             Put(point.position + new Vector3(0, 0, 20));
             Assert.True(park.countTrigger == 0 && park.refIndicator.activeSelf && park.spriteArea.color == Color.white);
             float left = wait.waitTime;
             Host.Run(3);
-            Assert.Equal(left, wait.waitTime);
-            Assert.True(wait.spriteArea.color == Color.white && wait.refIndicator.activeSelf);
+            Assert.True(wait.waitTime == left && wait.spriteArea.color == Color.white && wait.refIndicator.activeSelf);
 
             Put(point.position);
             Host.Run(3.2f);
@@ -62,9 +61,8 @@ namespace Game.Tests
             ui.image = new[] { Make<Image>(), Make<Image>() };
             Make<BoxCollider>().transform.position = new Vector3(0, 0, side * (2.8f + distance));
             Host.Run(0.04f);
-
-            SensorPark sensor = MnAvatar.ins.refBody.sensorPark;
-            Assert.Equal(new Vector3(front, back, pitch), new Vector3(sensor.ratioFront, sensor.ratioBack, sensor.GetComponent<AudioSource>().pitch));
+            SensorPark s = MnAvatar.ins.refBody.sensorPark;
+            Assert.Equal(new Vector3(front, back, pitch), new Vector3(s.ratioFront, s.ratioBack, s.audioSource.pitch));
             Assert.Equal(Color.Lerp(Color.red, Color.green, front), ui.image[0].color);
             Assert.Equal(Color.Lerp(Color.red, Color.green, back), ui.image[1].color);
         }
@@ -91,31 +89,31 @@ namespace Game.Tests
             TrafficLightGroup group = Make<TrafficLightGroup>();
             group.refs = new[] { new GameObject(), new GameObject(), new GameObject() };
             string lit = "";
-            for (int i = 0; i < 3; i++, lit += string.Concat(group.refs.Select(r => r.activeSelf ? "1" : "0")) + " ") group.AllowNext();
+            for (int i = 0; i < 3; i++, lit += string.Concat(group.refs.Select(r => r.activeSelf ? 1 : 0)) + " ") group.AllowNext();
             Assert.Equal("010 001 100 ", lit);
         }
 
         /// <summary>With no names or tags anything goes through; otherwise a listed name or tag.</summary>
         [Theory]
         [InlineData("", "", "Untagged", true)]
-        [InlineData("Body", "", "Untagged", true)]
         [InlineData("Wheel", "Player", "Untagged", false)]
+        [InlineData("Body", "Player", "Untagged", true)]
         [InlineData("Wheel", "Player", "Player", true)]
         public void TeleporterMovesTheParentOfAMatchingCollider(string name, string tag, string partTag, bool moves)
         {
-            Teleporter teleporter = Make<BoxCollider>().gameObject.AddComponent<Teleporter>();
-            teleporter.GetComponent<BoxCollider>().isTrigger = true;
-            teleporter.otherNames = name.Split(',', System.StringSplitOptions.RemoveEmptyEntries);
-            teleporter.otherTags = tag.Split(',', System.StringSplitOptions.RemoveEmptyEntries);
-            (teleporter.pointTeleport = new GameObject().transform).position = new Vector3(100, 0, 0);
-            teleporter.pointTeleport.eulerAngles = new Vector3(0, 90, 0);
+            Teleporter t = Make<BoxCollider>().gameObject.AddComponent<Teleporter>();
+            t.GetComponent<BoxCollider>().isTrigger = true;
+            t.otherNames = name == "" ? new string[0] : new[] { name };
+            t.otherTags = tag == "" ? new string[0] : new[] { tag };
+            (t.pointTeleport = new GameObject().transform).position = new Vector3(100, 0, 0);
+            t.pointTeleport.eulerAngles = new Vector3(0, 90, 0);
             Rigidbody car = Make<Rigidbody>();
             BoxCollider part = Make<BoxCollider>("Body");
             part.tag = partTag;
-            part.transform.SetParent(car.transform, false);
+            part.transform.SetParent(car.transform);
             Host.Frame();
-            Assert.Equal(moves ? teleporter.pointTeleport.position : Vector3.zero, car.transform.position);
-            Assert.Equal(moves ? teleporter.pointTeleport.rotation : Quaternion.identity, car.transform.rotation);
+            Assert.Equal(moves ? t.pointTeleport.position : Vector3.zero, car.position);
+            Assert.Equal(moves ? t.pointTeleport.rotation : Quaternion.identity, car.rotation);
         }
 
         [Fact]
@@ -131,7 +129,6 @@ namespace Game.Tests
             Host.Run(0.5f);
             Assert.Equal(2.5f, ai.transform.position.z - z, 2);
             Assert.NotEqual(Quaternion.identity, ai.ax[0].localRotation);
-
             z = ai.transform.position.z;
             ai.Collided();
             Assert.Contains(ai.transform.position.z - z, new[] { 2f, 3f });
@@ -153,8 +150,7 @@ namespace Game.Tests
             Assert.False(hud.uiGPS.activeSelf);
             (MnGPS.ins.transformTarget = new GameObject().transform).position = new Vector3(5 + x, 2, 5 + z);
             Host.Frame();
-            Assert.True(hud.uiGPS.activeSelf);
-            Assert.Equal(arrow, MnGPS.ins.eulerGps90.z);
+            Assert.True(hud.uiGPS.activeSelf && MnGPS.ins.eulerGps90.z == arrow);
             Assert.Equal(arrow, hud.refArrow.localEulerAngles.z, 3);
             Assert.Equal(arrow == 180, hud.refArrowBack.gameObject.activeSelf && !hud.refArrow.gameObject.activeSelf);
             Assert.Equal(text, hud.textDistance.text);
@@ -168,8 +164,7 @@ namespace Game.Tests
             GameObject other = Object.Instantiate(scene.database.db[0].asset[0].gameObject);
             Host.Frame();
             Assert.False(other.GetComponentInChildren<ArrowGps>().enabled);
-            Assert.Same(mine.transform, MnGPS.ins.transformCurrent);
-            Assert.True(MnGPS.ins.enabled && mine.enabled);
+            Assert.True(MnGPS.ins.transformCurrent == mine.transform && MnGPS.ins.enabled && mine.enabled);
         }
     }
 }

@@ -13,8 +13,9 @@ namespace Game.Tests
     public abstract class PlaySceneWorld : World
     {
         protected PlayScene scene;
-        protected static FindMission Mission { get { return FindMission.ins; } }
+        protected static FindMission M { get { return FindMission.ins; } }
         protected static bool Waiting { get { return OnStringBool.GetPair("PassengerWaiting").Get(); } }
+        protected static string Text(string key) { return OnStringString.GetPair(key).Get(); }
 
         protected void Scene(Vector3 car)
         {
@@ -43,8 +44,6 @@ namespace Game.Tests
         {
             (accept ? scene.offerAccept : scene.offerDecline).OnPointerClick(new PointerEventData(null));
         }
-
-        protected static string Text(string key) { return OnStringString.GetPair(key).Get(); }
     }
 
     public class MissionTests : PlaySceneWorld
@@ -56,27 +55,24 @@ namespace Game.Tests
             MnAvatar.ins.assetBody.tier = 2;
             Messenger.Broadcast("FindMission");
             Host.Run(0.1f);
-            Transform group = Mission.passengerWaiting;
+            Transform group = M.passengerWaiting;
             Assert.False(scene.missionOffer.activeSelf || group.gameObject.activeSelf);
             Assert.Same(scene.passengerPoints[0], group.parent);
-            Assert.Same(scene.destinationPoints[0], Mission.randomDestinationPoint);
+            Assert.Same(scene.destinationPoints[0], M.randomDestinationPoint);
 
             Host.Run(0.15f);
-            Assert.True(scene.missionOffer.activeSelf);
-            Assert.Equal("40", Text("PassengerDistance"));
             int fare = MnProject.ins.missionCash;
+            Assert.True(scene.missionOffer.activeSelf && fare % 3 == 0);
             Assert.InRange(fare, (38 + 0) * 3, (38 + 19) * 3);
-            Assert.Equal("$" + fare, Text("MissionCash"));
-            Assert.Equal(0, fare % 3);
-            InfoPassenger info = group.GetComponentInChildren<InfoPassenger>(true);
+            Assert.Equal("40 $" + fare, Text("PassengerDistance") + " " + Text("MissionCash"));
+            var info = group.GetComponentInChildren<InfoPassenger>(true);
             Assert.Contains(Text("PassengerName"), new[] { "Anna", "John", "Maria", "Peter" });
             Assert.Equal(info.CurrentName, Text("PassengerName"));
             Assert.Same(info.CurrentSprite, OnStringSprite.GetPair("PassengerSprite").Get());
 
             Click(true);
-            Assert.True(group.gameObject.activeSelf && Waiting);
-            Assert.Same(group, MnGPS.ins.transformTarget);
-            Assert.False(scene.missionOffer.activeSelf || Mission.passengerCam.gameObject.activeSelf);
+            Assert.True(group.gameObject.activeSelf && Waiting && MnGPS.ins.transformTarget == group);
+            Assert.False(scene.missionOffer.activeSelf || M.passengerCam.gameObject.activeSelf);
         }
 
         [Fact]
@@ -84,11 +80,11 @@ namespace Game.Tests
         {
             Scene(Vector3.zero);
             Offer();
-            Transform first = Mission.passengerWaiting;
+            Transform first = M.passengerWaiting;
             Click(false);
             Assert.False(Waiting || scene.missionOffer.activeSelf);
             Host.Run(0.3f);
-            Assert.True(first == null && Mission.passengerWaiting != null && scene.missionOffer.activeSelf);
+            Assert.True(first == null && M.passengerWaiting != null && scene.missionOffer.activeSelf);
         }
 
         /// <summary>From a random start, 40 points at most, each 10 to 50 away (ends excluded); none found asks for a new search.</summary>
@@ -106,11 +102,11 @@ namespace Game.Tests
             Random.InitState(5);
             int start = Random.Range(0, 41);
             Random.InitState(5);
-            Mission.passengerPoint = Enumerable.Range(0, 41).Select(i => new GameObject().transform).ToArray();
-            for (int i = 0; i < 41; i++) Mission.passengerPoint[i].position = new Vector3(0, 0, i == (start + steps) % 41 ? distance : 300);
+            M.passengerPoint = Enumerable.Range(0, 41).Select(i => new GameObject().transform).ToArray();
+            for (int i = 0; i < 41; i++) M.passengerPoint[i].position = new Vector3(0, 0, i == (start + steps) % 41 ? distance : 300);
 
-            Mission.Call();
-            Assert.Equal(found, Mission.randomPassengerPoint != null);
+            M.Call();
+            Assert.Equal(found, M.randomPassengerPoint != null);
             Assert.Equal(found ? 0 : 1, searches);
         }
 
@@ -118,41 +114,39 @@ namespace Game.Tests
         public void DestinationIsTheLastTriedWhenNoneIsFarther()
         {
             Scene(Vector3.zero);
-            Mission.destinationPoint = Enumerable.Range(0, 3).Select(i => new GameObject().transform).ToArray();
-            for (int i = 0; i < 3; i++) Mission.destinationPoint[i].position = new Vector3(0, 0, 50 + 20 * i);
+            M.destinationPoint = Enumerable.Range(0, 3).Select(i => new GameObject().transform).ToArray();
+            for (int i = 0; i < 3; i++) M.destinationPoint[i].position = new Vector3(0, 0, 50 + 20 * i);
             Random.InitState(3);
             Random.Range(0, 2);
             int start = Random.Range(0, 3);
             Random.InitState(3);
-
-            Mission.Call();
-            Assert.Same(Mission.destinationPoint[(start + 2) % 3], Mission.randomDestinationPoint);
-            Assert.Equal(Mission.randomDestinationPoint.position.z - 30, Mission.distanceToDestination, 3);
+            M.Call();
+            Assert.Same(M.destinationPoint[(start + 2) % 3], M.randomDestinationPoint);
+            Assert.Equal(M.randomDestinationPoint.position.z - 30, M.distanceToDestination, 3);
         }
 
-        /// <summary>A passenger boards only an accepted mission's car that stands still beside it.</summary>
+        /// <summary>A passenger boards only an accepted mission's car that stands still beside it, at the nearest seat.</summary>
         [Theory]
         [InlineData(true, 0f, true)]
         [InlineData(false, 0f, false)]
         [InlineData(true, 2f, false)]
-        public void PassengerTakesTheNearestSeatOfTheStoppedCar(bool accept, float speed, bool boards)
+        public void PassengerBoardsTheStoppedCar(bool accept, float speed, bool boards)
         {
             Scene(Vector3.zero);
             MnAvatar.ins.refBody.passengerCapacity = 2;
             Offer(accept ? true : null);
-            Mission.passengerWaiting.gameObject.SetActive(true);
-            Passenger passenger = Mission.passengerWaiting.GetComponentInChildren<Passenger>();
+            M.passengerWaiting.gameObject.SetActive(true);
+            Passenger passenger = M.passengerWaiting.GetComponentInChildren<Passenger>();
             Put(passenger.transform.position + new Vector3(2, 0, 0), speed);
             VehicleSeat nearest = scene.car.GetComponent<VehicleSeatGroup>().array[1];
             Assert.Equal(boards, nearest.passenger == passenger);
             Assert.Equal(!boards, MnAvatar.ins.controller.canControl);
-            Assert.Equal(!boards, Mission.passengerWaiting.Find("Indicator").gameObject.activeSelf);
+            Assert.Equal(!boards, M.passengerWaiting.Find("Indicator").gameObject.activeSelf);
             if (!boards) return;
 
             Assert.True(Host.RunUntil(() => !nearest.isEmpty, 5));
-            Assert.Same(nearest.targetSeat, passenger.transform.parent);
-            Assert.True(MnAvatar.ins.controller.canControl);
-            Assert.Same(Mission.randomDestinationPoint, MnGPS.ins.transformTarget);
+            Assert.True(passenger.transform.parent == nearest.targetSeat && MnAvatar.ins.controller.canControl);
+            Assert.Same(M.randomDestinationPoint, MnGPS.ins.transformTarget);
         }
 
         /// <summary>At the destination the passengers get out; the mission ends when the last one has arrived.</summary>
@@ -162,14 +156,14 @@ namespace Game.Tests
             AppLovin.SetSdkKey("key");
             AppLovin.InitializeSdk();
             Scene(Vector3.zero);
-            for (int i = 1; i < 3; i++) Mission.passengerGroup[i] = Mission.passengerGroup[3];
+            M.passengerGroup[1] = M.passengerGroup[2] = M.passengerGroup[3];
             Offer(true);
-            Transform group = Mission.passengerWaiting;
+            Transform group = M.passengerWaiting;
             Passenger[] passengers = group.GetComponentsInChildren<Passenger>();
             Put(group.position + new Vector3(2, 0, 0));
-            Assert.True(Host.RunUntil(() => scene.car.GetComponent<VehicleSeatGroup>().array.All(s => !s.isEmpty), 10));
-            Transform sidewalk = Mission.randomDestinationPoint.Find("Sidewalk");
-            Put(Mission.randomDestinationPoint.position);
+            Assert.True(Host.RunUntil(() => passengers.All(p => p.transform.parent.name.StartsWith("Seat")), 10));
+            Transform sidewalk = M.randomDestinationPoint.Find("Sidewalk");
+            Put(M.randomDestinationPoint.position);
 
             Assert.True(Host.RunUntil(() => passengers.Any(p => p.transform.position == sidewalk.position), 10));
             Assert.False(scene.missionSuccess.activeSelf || MnAvatar.ins.controller.canControl);
@@ -188,9 +182,9 @@ namespace Game.Tests
             Scene(Vector3.zero);
             Offer();
             Assert.True(Program.RunMission(scene));
-            MnProject project = MnProject.ins;
-            Assert.Equal(5000 + project.missionCash, MnSave.ins.player.Cash);
-            Assert.Equal(Mathf.Clamp(4 + project.distance * .01f + project.speedMax * .01f, 0, 5), project.passengerStar, 4);
+            MnProject p = MnProject.ins;
+            Assert.Equal(5000 + p.missionCash, MnSave.ins.player.Cash);
+            Assert.Equal(Mathf.Clamp(4 + p.distance * .01f + p.speedMax * .01f, 0, 5), p.passengerStar, 4);
         }
     }
 
@@ -208,7 +202,6 @@ namespace Game.Tests
             MnProject p = MnProject.ins;
             p.crash = crash; p.redLight = red; p.distance = distance; p.speedMax = speed; p.missionCash = fare;
             p.MissionOnFinish();
-
             Assert.Equal(stars, p.passengerStar, 4);
             Assert.Equal(Mathf.Lerp(3, stars, .1f), PlayerPrefs.GetFloat("PlayerStar"), 4);
             Assert.Equal((long)stars, ((UnityEngine.SocialPlatforms.Local)Social.Active).reportedScores.Single().Value);
@@ -226,10 +219,8 @@ namespace Game.Tests
             p.NewMission();
             Assert.Equal(new[] { 2, 3, 23, 0 }, new[] { p.crashDay, p.redLightDay, p.cashPenaltyDay, p.crash + p.redLight + p.cashPenalty + p.missionCash });
             Assert.Equal(new[] { 7, 80, 1, 0, 0, 4f }, new[] { p.distanceDay, p.speedMaxDay, p.missionCountDay, p.distance, p.speedMax, p.passengerStar });
-
             p.NewDay();
-            Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { p.crashDay, p.redLightDay, p.cashPenaltyDay, p.totalIncome, p.totalIncomeNet });
-            Assert.Equal(new[] { 0, 0, 0f }, new[] { p.distanceDay, p.speedMaxDay, p.missionCountDay });
+            Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0, 0f }, new[] { p.crashDay, p.redLightDay, p.cashPenaltyDay, p.totalIncome, p.totalIncomeNet, p.distanceDay, p.speedMaxDay, p.missionCountDay });
         }
     }
 }
