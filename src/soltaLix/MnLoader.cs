@@ -76,20 +76,10 @@ namespace soltaLix {
 		//__________________________________________________________________________________
 		// 									LOAD 
 		public void LoadLevel(string value, bool show = true) {
-			if (asyncLoad != null || isWaiting) {
-				return;
-			}
-
-			Debug.Log("LoadLevel: " + value);
-			showDefault = show;
-			fakeProgress = 0;
-			UpdateProgress(0);
-
-			isWaiting = true;
-			StartCoroutine(LoadLevelAsync(-1, value));
+			LoadLevel(-1, show, value);
 		}
 
-		public void LoadLevel(int value, bool show = true) {
+		public void LoadLevel(int value, bool show = true, string name = null) {
 			if (asyncLoad != null || isWaiting) {
 				return;
 			}
@@ -101,10 +91,10 @@ namespace soltaLix {
 			UpdateProgress(0);
 
 			isWaiting = true;
-			StartCoroutine(LoadLevelAsync(value));
+			StartCoroutine(LoadLevelAsync(value, name));
 		}
 
-		private IEnumerator LoadLevelAsync(int value, string name = null) {
+		private IEnumerator LoadLevelAsync(int value, string name) {
 			Debug.Log("OnLevelLoadStartEarly");
 			onLevelLoadStartEarly();
 
