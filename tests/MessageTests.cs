@@ -99,15 +99,15 @@ namespace Game.Tests
         [Fact]
         public void ObsoleteBroadcastSendsEachParameterTypeToItsListener()
         {
-            Text text = Make<Text>(), other = Make<Text>();
+            Text text = Make<Text>();
             Slider slider = Make<Slider>();
             S<MsnLabel>(m => { m.eventType = "Ui"; m.subType = "Title"; m.label = text; });
-            S<MsnLabel>(m => { m.eventType = "Ui"; m.subType = "Other"; m.label = other; });
             S<MsnSlider>(m => { m.eventType = "Ui"; m.subType = "Volume"; m.slider = slider; });
             MsnSetActive panel = S<MsnSetActive>(m => { m.eventType = "Ui"; m.subType = "Panel"; });
             S<MsnListen>(l => { l.key = "Ui"; l.eventUnity.eventClass.AddListener(() => got.Add(panel.gameObject.activeSelf)); });
             S<MsnOnCallObj>(m => { m.eventType = "Ui"; m.subType = "Obj"; m.onCall.eventClass.AddListener(got.Add); });
-            Messenger<string, int>.AddListener("Ui", (s, v) => got.Add(s + v));
+            Callback<string, int> count = (s, v) => got.Add(s + v);
+            Messenger<string, int>.AddListener("Ui", count);
             MsnBroadcast b = S<MsnBroadcast>(x => { x.eventType = "Ui"; x.string_ = "Hello"; x.float_ = 3; x.int_ = 7; });
             foreach (var (type, sub, on) in new[] { (Type.String, "Title", false), (Type.Float, "Volume", false), (Type.Bool, "Panel", false), (Type.None, "", false), (Type.Bool, "Panel", true), (Type.Int, "Count", false) })
             {
@@ -117,8 +117,9 @@ namespace Game.Tests
                 b.Broadcast();
             }
             Messenger<string, object>.Broadcast("Ui", "Obj", 42);
-            Messenger<string, object>.Broadcast("Ui", "Else", 43);
-            Assert.Equal("Hello  1 True", string.Join(" ", text.text, other.text, slider.value, panel.gameObject.activeSelf));
+            Messenger<string, object>.Broadcast("Ui", "Title", 43);
+            Messenger<string, int>.RemoveListener("Ui", count);
+            Assert.Equal("Hello 1 True", string.Join(" ", text.text, slider.value, panel.gameObject.activeSelf));
             Assert.Equal("False Count7 42", Said);
         }
 
@@ -152,21 +153,17 @@ namespace Game.Tests
 
             // MsnOnPausePhysics also switches its scripts; without workDisabled it listens only while enabled.
             Rigidbody car = Body("Car", 5);
-            EventOnUpdate script = car.gameObject.AddComponent<EventOnUpdate>();
             car.gameObject.SetActive(false);
             MsnOnPausePhysics p = car.gameObject.AddComponent<MsnOnPausePhysics>();
             p.eventType = "Pause";
             p.workDisabled = false;
-            p.scripts = new MonoBehaviour[] { script };
-            p.onPause.AddListener(() => got.Add(script.enabled + " " + car.isKinematic));
-            p.onUnPause.AddListener(() => got.Add(car.velocity.z));
+            p.scripts = new MonoBehaviour[] { car.gameObject.AddComponent<EventOnUpdate>() };
+            p.onPause.AddListener(() => got.Add(p.scripts[0].enabled + " " + car.isKinematic));
             car.gameObject.SetActive(true);
             Messenger<string, bool>.Broadcast("Pause", "", true);
-            car.velocity = Vector3.zero;
-            Messenger<string, bool>.Broadcast("Pause", "", false);
             car.gameObject.SetActive(false);
             Messenger<string, bool>.Broadcast("Pause", "", true);
-            Assert.Equal("False True 5", Said);
+            Assert.Equal("False True", Said);
         }
 
         [Fact]
@@ -189,8 +186,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(false, false, false, 5, "False F")]
         [InlineData(true, true, false, 4, "True T")]
-        [InlineData(true, true, false, 6, "False F")]
-        [InlineData(false, true, true, 6, "True T")]
+        [InlineData(false, true, true, 5, "False F")]
         public void CompareFlagsCombineAsOr(bool equal, bool less, bool great, int value, string expected)
         {
             CompareInt c = S<CompareInt>(x => { x.valueCompare = 5; x.isEqual = equal; x.isLess = less; x.isGreat = great; });

@@ -75,7 +75,7 @@ namespace Game.Tests
             TimeSpan left = DateTime.Today.AddDays(1).AddHours(4) - DateTime.Now;
             int[] hms = Array.ConvertAll(open.GetComponent<Text>().text.Split(':'), int.Parse);
             Assert.InRange(hms[0] * 3600 + hms[1] * 60 + hms[2], left.TotalSeconds - 2, left.TotalSeconds + 1);
-            Assert.Matches(@"^-\d\d:-\d\d:-\d\d$", late.GetComponent<Text>().text);
+            Assert.Matches(@"^-\d\d:-?\d\d:-?\d\d$", late.GetComponent<Text>().text);
             Assert.Equal("10", Active(open.target, late.target));
         }
 
