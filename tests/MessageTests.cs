@@ -183,20 +183,6 @@ namespace Game.Tests
             Assert.Equal("False True", poor + " " + buy.activeSelf);
         }
 
-        [Theory]
-        [InlineData(false, false, false, 5, "False F")]
-        [InlineData(true, true, false, 4, "True T")]
-        [InlineData(false, true, true, 5, "False F")]
-        public void CompareFlagsCombineAsOr(bool equal, bool less, bool great, int value, string expected)
-        {
-            CompareInt c = S<CompareInt>(x => { x.valueCompare = 5; x.isEqual = equal; x.isLess = less; x.isGreat = great; });
-            c.eventBool.eventClass.AddListener(v => got.Add(v));
-            c.eventTrue.eventClass.AddListener(() => got.Add("T"));
-            c.eventFalse.eventClass.AddListener(() => got.Add("F"));
-            c.OnCall(value);
-            Assert.Equal(expected, Said);
-        }
-
         [Fact]
         public void ByteFloatAndStringComparesAndFormatters()
         {

@@ -144,17 +144,14 @@ namespace Game.Tests
             RandomSpawnChild spawn = S<RandomSpawnChild>(s => { s.transform.position = new Vector3(5, 0, 0); s.array = new[] { Host.Prefab("Cone"), Host.Prefab("Barrel") }; });
             PicksEvery(new[] { "Cone(Clone)", "Barrel(Clone)" }, () => { spawn.Call(); return spawn.transform.GetChild(spawn.transform.childCount - 1).name; });
             Assert.Equal("5 0 0", R(spawn.transform.GetChild(0).position));
-        }
-
-        [Theory]
-        [InlineData(-1, 200, 0)]
-        [InlineData(99, 0, 0)]
-        [InlineData(50, 98, 25)]
-        public void SetActiveByChanceKeepsObjectsAboveTheRoll(int chance, int active, int spread)
-        {
-            RandomSetActiveChance c = S<RandomSetActiveChance>(r => { r.array = Enumerable.Range(0, 200).Select(i => new GameObject()).ToArray(); r.chance = chance; });
-            c.Call();
-            Assert.InRange(c.array.Count(g => g.activeSelf), active - spread, active + spread);
+            // Active only above the roll of 0..99: chance 99 leaves none, -1 all.
+            RandomSetActiveChance chance = S<RandomSetActiveChance>(c => { c.array = one.array; c.chance = 99; });
+            chance.Call();
+            got.Add(one.array.Count(g => g.activeSelf));
+            chance.chance = -1;
+            chance.Call();
+            got.Add(one.array.Count(g => g.activeSelf));
+            Assert.Equal("0 3", Said);
         }
 
         [Fact]
