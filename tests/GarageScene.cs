@@ -5,8 +5,9 @@ using soltaLix;
 using soltaLix.Builder;
 using soltaLix.Save;
 using soltaLix.xProject;
+using Example;
 
-namespace Example
+namespace Game.Tests
 {
     /// <summary>
     /// What the garage scene holds, made in code with the fields set as the inspector would: the
