@@ -10,31 +10,16 @@ public static class Messenger {
 	private static Dictionary<string, Delegate> eventTable = new Dictionary<string, Delegate>();
 
 	public static void AddListener(string eventType, Callback handler) {
-		Delegate current;
-		eventTable.TryGetValue(eventType, out current);
-		eventTable[eventType] = Delegate.Combine(current, handler);
+		MessengerTable.Add(eventTable, eventType, handler);
 	}
 
 	public static void RemoveListener(string eventType, Callback handler) {
-		Delegate current;
-		if (!eventTable.TryGetValue(eventType, out current)) {
-			return;
-		}
-		current = Delegate.Remove(current, handler);
-		if (current == null) {
-			eventTable.Remove(eventType);
-		} else {
-			eventTable[eventType] = current;
-		}
+		MessengerTable.Remove(eventTable, eventType, handler);
 	}
 
 	public static void Broadcast(string eventType) {
-		Delegate current;
-		if (!eventTable.TryGetValue(eventType, out current)) {
-			return;
-		}
 		// The invocation list is immutable, so listeners may add or remove during the call.
-		Callback callback = current as Callback;
+		Callback callback = MessengerTable.Get(eventTable, eventType) as Callback;
 		if (callback != null) {
 			callback();
 		}
@@ -45,30 +30,15 @@ public static class Messenger<T> {
 	private static Dictionary<string, Delegate> eventTable = new Dictionary<string, Delegate>();
 
 	public static void AddListener(string eventType, Callback<T> handler) {
-		Delegate current;
-		eventTable.TryGetValue(eventType, out current);
-		eventTable[eventType] = Delegate.Combine(current, handler);
+		MessengerTable.Add(eventTable, eventType, handler);
 	}
 
 	public static void RemoveListener(string eventType, Callback<T> handler) {
-		Delegate current;
-		if (!eventTable.TryGetValue(eventType, out current)) {
-			return;
-		}
-		current = Delegate.Remove(current, handler);
-		if (current == null) {
-			eventTable.Remove(eventType);
-		} else {
-			eventTable[eventType] = current;
-		}
+		MessengerTable.Remove(eventTable, eventType, handler);
 	}
 
 	public static void Broadcast(string eventType, T arg1) {
-		Delegate current;
-		if (!eventTable.TryGetValue(eventType, out current)) {
-			return;
-		}
-		Callback<T> callback = current as Callback<T>;
+		Callback<T> callback = MessengerTable.Get(eventTable, eventType) as Callback<T>;
 		if (callback != null) {
 			callback(arg1);
 		}
@@ -79,32 +49,47 @@ public static class Messenger<T, U> {
 	private static Dictionary<string, Delegate> eventTable = new Dictionary<string, Delegate>();
 
 	public static void AddListener(string eventType, Callback<T, U> handler) {
-		Delegate current;
-		eventTable.TryGetValue(eventType, out current);
-		eventTable[eventType] = Delegate.Combine(current, handler);
+		MessengerTable.Add(eventTable, eventType, handler);
 	}
 
 	public static void RemoveListener(string eventType, Callback<T, U> handler) {
+		MessengerTable.Remove(eventTable, eventType, handler);
+	}
+
+	public static void Broadcast(string eventType, T arg1, U arg2) {
+		Callback<T, U> callback = MessengerTable.Get(eventTable, eventType) as Callback<T, U>;
+		if (callback != null) {
+			callback(arg1, arg2);
+		}
+	}
+}
+
+/// <summary>
+/// The table work the three Messenger classes share.
+/// </summary>
+internal static class MessengerTable {
+	public static void Add(Dictionary<string, Delegate> table, string eventType, Delegate handler) {
 		Delegate current;
-		if (!eventTable.TryGetValue(eventType, out current)) {
+		table.TryGetValue(eventType, out current);
+		table[eventType] = Delegate.Combine(current, handler);
+	}
+
+	public static void Remove(Dictionary<string, Delegate> table, string eventType, Delegate handler) {
+		Delegate current;
+		if (!table.TryGetValue(eventType, out current)) {
 			return;
 		}
 		current = Delegate.Remove(current, handler);
 		if (current == null) {
-			eventTable.Remove(eventType);
+			table.Remove(eventType);
 		} else {
-			eventTable[eventType] = current;
+			table[eventType] = current;
 		}
 	}
 
-	public static void Broadcast(string eventType, T arg1, U arg2) {
+	public static Delegate Get(Dictionary<string, Delegate> table, string eventType) {
 		Delegate current;
-		if (!eventTable.TryGetValue(eventType, out current)) {
-			return;
-		}
-		Callback<T, U> callback = current as Callback<T, U>;
-		if (callback != null) {
-			callback(arg1, arg2);
-		}
+		table.TryGetValue(eventType, out current);
+		return current;
 	}
 }
