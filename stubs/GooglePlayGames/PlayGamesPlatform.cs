@@ -61,36 +61,17 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
     public class Invitation
     {
-        public enum InvType { RealTime, TurnBased, Unknown }
+        public enum InvType { TurnBased }
 
-        private readonly InvType invitationType;
-        private readonly string invitationId;
-        private readonly int variant;
-
-        public Invitation(InvType invType, string invId, int variant)
-        {
-            invitationType = invType;
-            invitationId = invId;
-            this.variant = variant;
-        }
-
-        public InvType InvitationType { get { return invitationType; } }
-        public string InvitationId { get { return invitationId; } }
-        public int Variant { get { return variant; } }
-
-        public override string ToString()
-        {
-            return "[Invitation: InvitationType=" + invitationType + ", InvitationId=" + invitationId + ", Variant=" + variant + "]";
-        }
+        public Invitation(InvType invType, string invId, int variant) { }
     }
 
     public class TurnBasedMatch
     {
-        public enum MatchStatus { Active, AutoMatching, Cancelled, Complete, Expired, Unknown, Deleted }
-        public enum MatchTurnStatus { Complete, Invited, MyTurn, TheirTurn, Unknown }
+        public enum MatchStatus { Active, Cancelled, Complete, Expired, Deleted }
+        public enum MatchTurnStatus { Complete, MyTurn, TheirTurn }
 
         private readonly string matchId;
-        private readonly byte[] data;
         private readonly MatchTurnStatus turnStatus;
         private readonly MatchStatus matchStatus;
         private readonly uint variant;
@@ -98,22 +79,15 @@ namespace GooglePlayGames.BasicApi.Multiplayer
         public TurnBasedMatch(string matchId, byte[] data, MatchTurnStatus turnStatus, MatchStatus matchStatus, uint variant)
         {
             this.matchId = matchId;
-            this.data = data;
             this.turnStatus = turnStatus;
             this.matchStatus = matchStatus;
             this.variant = variant;
         }
 
         public string MatchId { get { return matchId; } }
-        public byte[] Data { get { return data; } }
         public MatchTurnStatus TurnStatus { get { return turnStatus; } }
         public MatchStatus Status { get { return matchStatus; } }
         public uint Variant { get { return variant; } }
-
-        public override string ToString()
-        {
-            return "[TurnBasedMatch: MatchId=" + matchId + ", Status=" + matchStatus + ", TurnStatus=" + turnStatus + ", Variant=" + variant + "]";
-        }
     }
 }
 

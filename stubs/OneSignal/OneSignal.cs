@@ -10,7 +10,7 @@ using UnityEngine;
 
 public static class OneSignal
 {
-    public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+    public enum OSInFocusDisplayOption { InAppAlert, Notification }
 
     public delegate void NotificationReceived(OSNotification notification);
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
@@ -19,9 +19,7 @@ public static class OneSignal
     public class UnityBuilder
     {
         public string appID;
-        public string googleProjectNumber;
         public NotificationReceived notificationReceivedDelegate;
-        public NotificationOpened notificationOpenedDelegate;
         public OSInFocusDisplayOption displayOption = OSInFocusDisplayOption.InAppAlert;
 
         public UnityBuilder HandleNotificationReceived(NotificationReceived inNotificationReceivedDelegate)
@@ -32,7 +30,6 @@ public static class OneSignal
 
         public UnityBuilder HandleNotificationOpened(NotificationOpened inNotificationOpenedDelegate)
         {
-            notificationOpenedDelegate = inNotificationOpenedDelegate;
             return this;
         }
 
@@ -58,7 +55,6 @@ public static class OneSignal
     {
         UnityBuilder b = new UnityBuilder();
         b.appID = appID;
-        b.googleProjectNumber = googleProjectNumber;
         return b;
     }
 
@@ -94,22 +90,10 @@ public static class OneSignal
 
 public class OSNotification
 {
-    public bool isAppInFocus;
     public bool shown;
-    public OSNotificationPayload payload = new OSNotificationPayload();
 }
 
-public class OSNotificationPayload
-{
-    public string notificationID;
-    public string title;
-    public string body;
-}
-
-public class OSNotificationOpenedResult
-{
-    public OSNotification notification;
-}
+public class OSNotificationOpenedResult { }
 
 namespace OneSignalPush
 {
@@ -124,20 +108,8 @@ namespace OneSignalPush
         {
             OneSignal.UnityBuilder b = OneSignal.builder;
             if (b == null) return false;
-            notification.isAppInFocus = true;
             notification.shown = b.displayOption == OneSignal.OSInFocusDisplayOption.Notification;
             if (b.notificationReceivedDelegate != null) b.notificationReceivedDelegate(notification);
-            return true;
-        }
-
-        /// <summary>The user taps a notification. Returns false when OneSignal is not initialised.</summary>
-        public static bool Open(OSNotification notification)
-        {
-            OneSignal.UnityBuilder b = OneSignal.builder;
-            if (b == null) return false;
-            OSNotificationOpenedResult result = new OSNotificationOpenedResult();
-            result.notification = notification;
-            if (b.notificationOpenedDelegate != null) b.notificationOpenedDelegate(result);
             return true;
         }
     }

@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.AI (engine): NavMeshAgent and NavMeshObstacle. There is no NavMesh here:
 // the whole world is walkable and the path to the destination is the straight line. Each frame after
-// Update an enabled agent moves toward its destination at `speed` until within `stoppingDistance`,
-// turning toward its motion at `angularSpeed` when updateRotation is on. With updatePosition off it
-// moves only its simulated position (nextPosition) and leaves the transform alone.
+// Update an enabled agent moves toward its destination at its speed until within its stopping
+// distance, turning toward its motion at its angular speed when updateRotation is on. With
+// updatePosition off it moves only its simulated position (nextPosition) and leaves the transform
+// alone.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour, IFrameUpdate
@@ -15,15 +16,10 @@ namespace UnityEngine.AI
         private bool placed;
         private Vector3 simulated;
         private Vector3 target;
-        private Vector3 velocityField;
         private bool updatePositionField = true;
 
-        public float speed { get { return m_Speed; } set { m_Speed = value; } }
-        public float angularSpeed { get { return m_AngularSpeed; } set { m_AngularSpeed = value; } }
-        public float stoppingDistance { get { return m_StoppingDistance; } set { m_StoppingDistance = value; } }
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }
-        public bool hasPath { get { return pathSet; } }
 
         /// <summary>Turning it back on moves the transform to the simulated position, as Unity does.</summary>
         public bool updatePosition
@@ -42,10 +38,6 @@ namespace UnityEngine.AI
             get { Place(); return simulated; }
             set { Place(); simulated = value; if (updatePositionField) transform.position = value; }
         }
-
-        public Vector3 velocity { get { return velocityField; } }
-
-        public float remainingDistance { get { Place(); return pathSet ? Vector3.Distance(simulated, target) : 0f; } }
 
         /// <summary>The last destination set, or the agent's own position before any.</summary>
         public Vector3 destination
@@ -67,15 +59,6 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public void Warp(Vector3 newPosition)
-        {
-            placed = true;
-            simulated = newPosition;
-            transform.position = newPosition;
-            pathSet = false;
-            velocityField = Vector3.zero;
-        }
-
         private void Place()
         {
             if (placed) return;
@@ -90,7 +73,6 @@ namespace UnityEngine.AI
             // The agent stays with its transform while it drives it (something else may move it too).
             if (updatePositionField) simulated = transform.position;
             float dt = Time.deltaTime;
-            velocityField = Vector3.zero;
             if (!pathSet || isStopped || dt <= 0f) return;
             Vector3 to = target - simulated;
             float distance = to.magnitude;
@@ -98,7 +80,6 @@ namespace UnityEngine.AI
             if (step <= 0f) return;
             Vector3 direction = to / distance;
             simulated += direction * step;
-            velocityField = direction * (step / dt);
             if (updatePositionField) transform.position = simulated;
             Vector3 flat = new Vector3(direction.x, 0f, direction.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f)
@@ -106,10 +87,5 @@ namespace UnityEngine.AI
         }
     }
 
-    public class NavMeshObstacle : Behaviour
-    {
-        [SerializeField] private bool m_Carve;
-
-        public bool carving { get { return m_Carve; } set { m_Carve = value; } }
-    }
+    public class NavMeshObstacle : Behaviour { }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
             this.name = name;
             m_IKPassLayers = ikPassLayers ?? new int[0];
         }
-        private RuntimeAnimatorController() { }
 
         /// <summary>Host setting (not Unity API): indices of the layers with IK Pass enabled.</summary>
         public int[] ikPassLayers { get { return (int[])m_IKPassLayers.Clone(); } }
@@ -29,18 +28,14 @@ namespace UnityEngine
         private struct Goal
         {
             public Vector3 position;
-            public Quaternion rotation;
-            public float positionWeight;
             public float rotationWeight;
         }
-
-        private static Goal NewGoal() { return new Goal { rotation = Quaternion.identity }; }
 
         [SerializeField] private RuntimeAnimatorController m_Controller;
 
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly Goal[] goals = { NewGoal(), NewGoal(), NewGoal(), NewGoal() };
+        private readonly Goal[] goals = new Goal[4];
         private bool inIKPass;
 
         public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
@@ -59,15 +54,13 @@ namespace UnityEngine
         }
 
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { if (CheckIK()) goals[(int)goal].position = goalPosition; }
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { if (CheckIK()) goals[(int)goal].rotation = goalRotation; }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { CheckIK(); }
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { CheckIK(); }
         /// <summary>Weights are clamped to 0..1.</summary>
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { if (CheckIK()) goals[(int)goal].positionWeight = Mathf.Clamp01(value); }
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { if (CheckIK()) goals[(int)goal].rotationWeight = Mathf.Clamp01(value); }
 
         // Readers: the last values set in the IK pass (readable by the host at any time).
         public Vector3 GetIKPosition(AvatarIKGoal goal) { return goals[(int)goal].position; }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { return goals[(int)goal].rotation; }
-        public float GetIKPositionWeight(AvatarIKGoal goal) { return goals[(int)goal].positionWeight; }
         public float GetIKRotationWeight(AvatarIKGoal goal) { return goals[(int)goal].rotationWeight; }
 
         void IFrameUpdate.FrameUpdate()

@@ -27,8 +27,6 @@ namespace UnityEngine
 
         /// <summary>Sample frames (per channel).</summary>
         public int samples { get { return m_Samples; } }
-        public int channels { get { return m_Channels; } }
-        public int frequency { get { return m_Frequency; } }
         /// <summary>Seconds.</summary>
         public float length { get { return (float)m_Samples / m_Frequency; } }
 
@@ -52,8 +50,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Play starts the clip from its beginning; a non-looping clip stops by itself once its length
-    /// (over pitch) has passed on the frame clock. A source that is disabled or on an inactive object
+    /// Play starts the clip from its beginning; the clip stops by itself once its length (over
+    /// pitch) has passed on the frame clock. A source that is disabled or on an inactive object
     /// does not play.
     /// </summary>
     public class AudioSource : Behaviour
@@ -61,7 +59,6 @@ namespace UnityEngine
         [SerializeField] private AudioClip m_audioClip;
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
-        [SerializeField] private bool m_Loop;
 
         private bool playing;
         private float position;   // seconds into the clip at anchor
@@ -72,9 +69,8 @@ namespace UnityEngine
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         /// <summary>-3..3, clamped.</summary>
         public float pitch { get { return m_Pitch; } set { Advance(); m_Pitch = Mathf.Clamp(value, -3f, 3f); } }
-        public bool loop { get { return m_Loop; } set { Advance(); m_Loop = value; } }
 
-        // Brings position up to now and ends a finished non-looping clip.
+        // Brings position up to now and ends a finished clip.
         private void Advance()
         {
             float now = Time.realtimeSinceStartup;
@@ -85,12 +81,7 @@ namespace UnityEngine
                 {
                     float length = m_audioClip.length;
                     position += Mathf.Max(0f, now - anchor) * m_Pitch;
-                    if (m_Loop)
-                    {
-                        position %= length;
-                        if (position < 0f) position += length;
-                    }
-                    else if (position >= length || position < 0f)
+                    if (position >= length || position < 0f)
                     {
                         playing = false;
                         position = 0f;
@@ -102,13 +93,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { Advance(); return playing; } }
 
-        /// <summary>Seconds into the clip.</summary>
-        public float time
-        {
-            get { Advance(); return position; }
-            set { Advance(); position = m_audioClip != null ? Mathf.Clamp(value, 0f, m_audioClip.length) : 0f; }
-        }
-
         public void Play()
         {
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
@@ -117,17 +101,10 @@ namespace UnityEngine
             playing = true;
             position = m_Pitch < 0f ? m_audioClip.length : 0f;
         }
-
-        public void Stop()
-        {
-            Advance();
-            playing = false;
-            position = 0f;
-        }
     }
 
     /// <summary>
-    /// Devices are named by Microphone.devices; null or "" means the first. Start makes a one-channel
+    /// The one device is "Built-in Microphone"; null or "" names it. Start makes a one-channel
     /// clip of lengthSec seconds; the host appends recorded samples with Feed, which writes at the
     /// recording position and wraps (loop) or ends the recording (no loop) at the clip's end.
     /// </summary>
@@ -145,8 +122,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, Recording> recordings = new Dictionary<string, Recording>();
 
         internal static void ResetState() { recordings.Clear(); }
-
-        public static string[] devices { get { return (string[])deviceNames.Clone(); } }
 
         private static string Resolve(string deviceName)
         {
@@ -171,12 +146,6 @@ namespace UnityEngine
             if (device != null && recordings.TryGetValue(device, out Recording r)) r.active = false;
         }
 
-        public static bool IsRecording(string deviceName)
-        {
-            string device = Resolve(deviceName);
-            return device != null && recordings.TryGetValue(device, out Recording r) && r.active;
-        }
-
         /// <summary>The sample frame the next recorded sample is written to (0 when not recording).</summary>
         public static int GetPosition(string deviceName)
         {
@@ -185,13 +154,10 @@ namespace UnityEngine
             return r.position;
         }
 
-        /// <summary>Host: samples the default device heard since the last call.</summary>
-        public static void Feed(float[] samples) { Feed(null, samples); }
-
-        /// <summary>Host: samples the named device heard since the last call.</summary>
-        public static void Feed(string deviceName, float[] samples)
+        /// <summary>Host: samples the device heard since the last call.</summary>
+        public static void Feed(float[] samples)
         {
-            string device = Resolve(deviceName);
+            string device = Resolve(null);
             if (samples == null || device == null || !recordings.TryGetValue(device, out Recording r) || !r.active) return;
             int length = r.clip.samples;
             float[] one = new float[1];
@@ -224,7 +190,6 @@ namespace UnityEngine.Audio
         {
             foreach (string p in exposedParameters) exposed[p] = 0f;
         }
-        private AudioMixer() { }
 
         public bool SetFloat(string name, float value)
         {

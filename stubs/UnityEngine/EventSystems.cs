@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.EventSystems (engine, uGUI event system): the handler interfaces the
 // scripts implement, the event data the EventSystem hands them, and EventSystem.current. There is no
 // raycasting or input module: the host calls the handlers directly with a PointerEventData, as the
-// EventSystem would, and sets on it what the raycast would have found (the cameras).
+// EventSystem would, and sets on it what the raycast would have found (the press camera).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -24,38 +24,20 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private readonly EventSystem m_EventSystem;
         /// <summary>Accepts null, as the scripts may build one before any EventSystem exists.</summary>
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        internal EventSystem eventSystem { get { return m_EventSystem; } }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-            pointerId = -1;
-            button = InputButton.Left;
-        }
-
-        public int pointerId { get; set; }
         /// <summary>Screen position of the pointer, in pixels.</summary>
         public Vector2 position { get; set; }
-        /// <summary>Movement since the last event, in pixels.</summary>
-        public Vector2 delta { get; set; }
-        /// <summary>Screen position where the press began.</summary>
-        public Vector2 pressPosition { get; set; }
-        public InputButton button { get; set; }
-        public int clickCount { get; set; }
 
         /// <summary>The camera of the canvas that took the press (in Unity, the press raycast's
         /// camera): null for a Screen Space Overlay canvas. Set by the host.</summary>
         public Camera pressEventCamera { get; set; }
-        /// <summary>The camera of the canvas the pointer is over; null for Screen Space Overlay. Set
-        /// by the host.</summary>
-        public Camera enterEventCamera { get; set; }
     }
 
     /// <summary>The scene's event system. current is the first enabled one, as in Unity.</summary>

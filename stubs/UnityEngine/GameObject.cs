@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
     public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -18,8 +16,7 @@ namespace UnityEngine
         private Transform transformField;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, new Type[0]) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             isTemplate = Host.IsBuilding;
@@ -27,7 +24,6 @@ namespace UnityEngine
             transformField.gameObjectField = this;
             this.components.Add(transformField);
             Host.Register(this);
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return transformField; } }
@@ -45,7 +41,6 @@ namespace UnityEngine
             }
         }
         internal bool InScene { get { return !transformField.root.gameObject.isTemplate; } }
-        public UnityEngine.SceneManagement.Scene scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene(); } }
 
         public bool CompareTag(string tag) { return tagField == tag; }
 
@@ -99,12 +94,6 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in components) if (!c.destroyed && c is T t) list.Add(t);
-            return list.ToArray();
-        }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -134,30 +123,17 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> list = new List<T>();
-            for (Transform t = transformField; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour mb && Host.Call(mb, methodName, value)) received = true;
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -176,18 +152,6 @@ namespace UnityEngine
             foreach (GameObject go in Host.GameObjects()) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Host.GameObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Host.GameObjects()) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
     }
 
     public partial class Component : Object
@@ -201,17 +165,13 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return gameObjectField.CompareTag(tag); }
         public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObjectField.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectField.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectField.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectField.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return gameObjectField.GetComponentsInParent<T>(); }
         public void SendMessage(string methodName) { gameObjectField.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObjectField.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectField.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null) { gameObjectField.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -239,32 +199,11 @@ namespace UnityEngine
         internal bool awoken, started, onEnabled;
         internal readonly List<Host.Invocation> invokes = new List<Host.Invocation>();
 
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object result = Host.CallReturning(this, methodName, value);
-            IEnumerator routine = result as IEnumerator;
-            if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            Coroutine c = Host.StartCoroutine(this, routine);
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine, null, null); }
-        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, null, routine, null); }
-        public void StopCoroutine(string methodName) { Host.StopCoroutine(this, null, null, methodName); }
-        public void StopAllCoroutines() { Host.StopAllCoroutines(this); }
 
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
     }
 
     public class ScriptableObject : Object

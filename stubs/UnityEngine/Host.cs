@@ -18,12 +18,6 @@ namespace UnityEngine
             public float repeat;
         }
 
-        private class Pending
-        {
-            public Object target;
-            public float due;
-        }
-
         /// <summary>Real seconds of one frame (unscaled).</summary>
         public static float frameTime = 0.02f;
         /// <summary>Exceptions thrown by message methods, coroutines and invokes (Unity logs them and goes on).</summary>
@@ -37,7 +31,7 @@ namespace UnityEngine
         private static List<GameObject> objects = new List<GameObject>();
         private static List<Coroutine> coroutines = new List<Coroutine>();
         private static List<Invocation> invocations = new List<Invocation>();
-        private static List<Pending> pendingDestroy = new List<Pending>();
+        private static List<Object> pendingDestroy = new List<Object>();
         private static int building;
         private static float fixedAccumulator;
         private static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
@@ -54,7 +48,7 @@ namespace UnityEngine
             objects = new List<GameObject>();
             coroutines = new List<Coroutine>();
             invocations = new List<Invocation>();
-            pendingDestroy = new List<Pending>();
+            pendingDestroy = new List<Object>();
             building = 0;
             fixedAccumulator = 0f;
             resources.Clear();
@@ -73,7 +67,6 @@ namespace UnityEngine
             AppLovin.ResetState();
             GooglePlayGames.PlayGamesPlatform.ResetState();
             UnityEngine.Purchasing.UnityPurchasing.ResetState();
-            Screen.ResetState();
             QualitySettings.ResetState();
             RenderSettings.ResetState();
             Microphone.ResetState();
@@ -211,9 +204,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroy.Add(new Pending { target = obj, due = Time.time + t });
+            pendingDestroy.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -281,12 +274,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static object CallReturning(object target, string name, object arg)
-        {
-            MethodInfo m = FindMethod(target.GetType(), name);
-            return m == null ? null : Invoke(target, m, arg);
-        }
-
         private static object Invoke(object target, MethodInfo m, object arg)
         {
             ParameterInfo[] ps = m.GetParameters();
@@ -321,16 +308,6 @@ namespace UnityEngine
             coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine, string methodName)
-        {
-            foreach (Coroutine c in coroutines)
-            {
-                if (c.owner != owner) continue;
-                if ((co != null && c == co) || (routine != null && c.root == routine) || (methodName != null && c.methodName == methodName))
-                    c.done = true;
-            }
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
@@ -465,11 +442,10 @@ namespace UnityEngine
             RunInvokes();
             Broadcast("LateUpdate");
             ResumeCoroutines(true, false);
-            foreach (Pending p in pendingDestroy.ToArray())
+            foreach (Object o in pendingDestroy.ToArray())
             {
-                if (Time.time + 1e-6f < p.due) continue;
-                pendingDestroy.Remove(p);
-                if (p.target) DestroyNow(p.target);
+                pendingDestroy.Remove(o);
+                if (o) DestroyNow(o);
             }
             Action end = endOfFrame;
             endOfFrame = null;
@@ -513,18 +489,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int yieldFrame;
         internal float resumeAt;
         internal bool done;
-        internal string methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
             stack.Push(routine);
         }
     }
@@ -558,25 +531,9 @@ namespace UnityEngine
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
-    public class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }

@@ -19,28 +19,7 @@ namespace UnityEngine {
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 down { get { return new Vector2(0f, -1f); } }
-		public static Vector2 left { get { return new Vector2(-1f, 0f); } }
 		public static Vector2 right { get { return new Vector2(1f, 0f); } }
-
-		public float this[int index] {
-			get {
-				switch (index) {
-					case 0: return x;
-					case 1: return y;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-			set {
-				switch (index) {
-					case 0: x = value; break;
-					case 1: y = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-		}
-
-		public void Set(float newX, float newY) { x = newX; y = newY; }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
@@ -61,23 +40,10 @@ namespace UnityEngine {
 
 		public static float SqrMagnitude(Vector2 a) { return a.x * a.x + a.y * a.y; }
 		public static float Dot(Vector2 lhs, Vector2 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y; }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) {
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) {
-			Vector2 delta = target - current;
-			float sqrDist = delta.sqrMagnitude;
-			if (sqrDist == 0f || (maxDistanceDelta >= 0f && sqrDist <= maxDistanceDelta * maxDistanceDelta)) return target;
-			float dist = (float)Math.Sqrt(sqrDist);
-			return current + delta / dist * maxDistanceDelta;
 		}
 
 		public static Vector2 ClampMagnitude(Vector2 vector, float maxLength) {
@@ -97,15 +63,9 @@ namespace UnityEngine {
 			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
 		}
 
-		public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-		public static Vector2 operator /(Vector2 a, Vector2 b) { return new Vector2(a.x / b.x, a.y / b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public static bool operator ==(Vector2 lhs, Vector2 rhs) {
@@ -122,16 +82,14 @@ namespace UnityEngine {
 		public bool Equals(Vector2 other) { return x == other.x && y == other.y; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
 
-		public override string ToString() { return ToString("F1"); }
-		public string ToString(string format) {
-			return "(" + MathFormat.Number(x, format) + ", " + MathFormat.Number(y, format) + ")";
+		public override string ToString() {
+			return "(" + MathFormat.Number(x, "F1") + ", " + MathFormat.Number(y, "F1") + ")";
 		}
 	}
 
 	[Serializable]
 	public struct Vector3 : IEquatable<Vector3> {
 		public const float kEpsilon = 1E-05f;
-		public const float kEpsilonNormalSqrt = 1E-15f;
 
 		public float x;
 		public float y;
@@ -143,10 +101,8 @@ namespace UnityEngine {
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
 		public float this[int index] {
@@ -168,13 +124,9 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
-
-		public void Normalize() { this = Normalize(this); }
 
 		public static Vector3 Normalize(Vector3 value) {
 			float mag = Magnitude(value);
@@ -183,7 +135,6 @@ namespace UnityEngine {
 		}
 
 		public static float Magnitude(Vector3 v) { return (float)Math.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z); }
-		public static float SqrMagnitude(Vector3 v) { return v.x * v.x + v.y * v.y + v.z * v.z; }
 		public static float Dot(Vector3 lhs, Vector3 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z; }
 
 		public static Vector3 Cross(Vector3 lhs, Vector3 rhs) {
@@ -243,35 +194,6 @@ namespace UnityEngine {
 			return current + delta / dist * maxDistanceDelta;
 		}
 
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength) {
-			float sqrMag = vector.sqrMagnitude;
-			if (sqrMag > maxLength * maxLength) {
-				float mag = (float)Math.Sqrt(sqrMag);
-				return vector / mag * maxLength;
-			}
-			return vector;
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal) {
-			float sqrMag = Dot(onNormal, onNormal);
-			if (sqrMag < Mathf.Epsilon) return zero;
-			return onNormal * (Dot(vector, onNormal) / sqrMag);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) {
-			float sqrMag = Dot(planeNormal, planeNormal);
-			if (sqrMag < Mathf.Epsilon) return vector;
-			return vector - planeNormal * (Dot(vector, planeNormal) / sqrMag);
-		}
-
-		/// <summary>Unsigned angle in degrees, 0..180.</summary>
-		public static float Angle(Vector3 from, Vector3 to) {
-			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (denominator < kEpsilonNormalSqrt) return 0f;
-			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
-			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-		}
-
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
 
@@ -294,10 +216,9 @@ namespace UnityEngine {
 		public bool Equals(Vector3 other) { return x == other.x && y == other.y && z == other.z; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 
-		public override string ToString() { return ToString("F1"); }
-		public string ToString(string format) {
-			return "(" + MathFormat.Number(x, format) + ", " + MathFormat.Number(y, format)
-				+ ", " + MathFormat.Number(z, format) + ")";
+		public override string ToString() {
+			return "(" + MathFormat.Number(x, "F1") + ", " + MathFormat.Number(y, "F1")
+				+ ", " + MathFormat.Number(z, "F1") + ")";
 		}
 	}
 
@@ -311,9 +232,6 @@ namespace UnityEngine {
 		public float w;
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public Vector4(float x, float y, float z) { this.x = x; this.y = y; this.z = z; this.w = 0f; }
-
-		public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
 
 		public static bool operator ==(Vector4 lhs, Vector4 rhs) {
 			float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y, dz = lhs.z - rhs.z, dw = lhs.w - rhs.w;
@@ -347,8 +265,6 @@ namespace UnityEngine {
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs) {
 			return new Quaternion(
@@ -392,9 +308,6 @@ namespace UnityEngine {
 			if (mag < Mathf.Epsilon) return identity;
 			return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
 		}
-
-		public void Normalize() { this = Normalize(this); }
-		public Quaternion normalized { get { return Normalize(this); } }
 
 		public static Quaternion Euler(float x, float y, float z) {
 			double hx = x * Mathf.Deg2Rad * 0.5, hy = y * Mathf.Deg2Rad * 0.5, hz = z * Mathf.Deg2Rad * 0.5;
@@ -460,15 +373,6 @@ namespace UnityEngine {
 			double half = angle * Mathf.Deg2Rad * 0.5;
 			float s = (float)Math.Sin(half);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-		}
-
-		public void ToAngleAxis(out float angle, out Vector3 axis) {
-			Quaternion q = Normalize(this);
-			double w = Math.Max(-1.0, Math.Min(1.0, (double)q.w));
-			angle = (float)(2.0 * Math.Acos(w) * Mathf.Rad2Deg);
-			double s = Math.Sqrt(1.0 - w * w);
-			if (s < 1e-6) axis = Vector3.right;
-			else axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
 		}
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection) {
@@ -541,9 +445,6 @@ namespace UnityEngine {
 			return Normalize(r);
 		}
 
-		/// <summary>Spherical blend along the shorter way, t clamped to 0..1.</summary>
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
 		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
 			double dot = Dot(a, b);
 			if (dot < 0) {
@@ -579,7 +480,6 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 		public const float Rad2Deg = (float)(180.0 / Math.PI);
 		public static readonly float Epsilon = float.Epsilon;
@@ -587,9 +487,6 @@ namespace UnityEngine {
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Asin(float f) { return (float)Math.Asin(f); }
-		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
@@ -598,34 +495,9 @@ namespace UnityEngine {
 		public static int Abs(int value) { return Math.Abs(value); }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Min(params float[] values) {
-			if (values.Length == 0) return 0f;
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-			return m;
-		}
-		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static int Min(params int[] values) {
-			if (values.Length == 0) return 0;
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-			return m;
-		}
 
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static float Max(params float[] values) {
-			if (values.Length == 0) return 0f;
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-			return m;
-		}
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static int Max(params int[] values) {
-			if (values.Length == 0) return 0;
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-			return m;
-		}
 
 		/// <summary>1 for zero and positive values, -1 for negative ones.</summary>
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -633,7 +505,6 @@ namespace UnityEngine {
 		// Rounding to a whole number goes to the even neighbour at .5, as System.Math.Round does.
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
@@ -676,11 +547,6 @@ namespace UnityEngine {
 			return Clamp(t - Floor(t / length) * length, 0f, length);
 		}
 
-		public static float PingPong(float t, float length) {
-			t = Repeat(t, length * 2f);
-			return length - Abs(t - length);
-		}
-
 		/// <summary>Shortest difference from current to target in degrees, -180..180.</summary>
 		public static float DeltaAngle(float current, float target) {
 			float delta = Repeat(target - current, 360f);
@@ -693,23 +559,8 @@ namespace UnityEngine {
 			return current + Sign(target - current) * maxDelta;
 		}
 
-		public static float MoveTowardsAngle(float current, float target, float maxDelta) {
-			float deltaAngle = DeltaAngle(current, target);
-			if (-maxDelta < deltaAngle && deltaAngle < maxDelta) return target;
-			target = current + deltaAngle;
-			return MoveTowards(current, target, maxDelta);
-		}
-
 		public static bool Approximately(float a, float b) {
 			return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) {
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) {
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 		}
 
 		/// <summary>
@@ -737,16 +588,8 @@ namespace UnityEngine {
 		}
 
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) {
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) {
 			target = current + DeltaAngle(current, target);
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
 		}
 	}
 
@@ -758,7 +601,6 @@ namespace UnityEngine {
 		public float a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; this.a = 1f; }
 
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
@@ -767,16 +609,8 @@ namespace UnityEngine {
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
-		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
 		public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-		public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
 		public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
 
 		public static bool operator ==(Color lhs, Color rhs) {
@@ -788,10 +622,6 @@ namespace UnityEngine {
 		/// <summary>Channel-wise blend, t clamped to 0..1.</summary>
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color LerpUnclamped(Color a, Color b, float t) {
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 
@@ -822,8 +652,6 @@ namespace UnityEngine {
 				H = 0f;
 			}
 		}
-
-		public static Color HSVToRGB(float H, float S, float V) { return HSVToRGB(H, S, V, true); }
 
 		/// <summary>Opaque color from hue, saturation and value in 0..1; without hdr the channels are clamped to 0..1.</summary>
 		public static Color HSVToRGB(float H, float S, float V, bool hdr) {
@@ -880,26 +708,14 @@ namespace UnityEngine {
 		float m_Height;
 
 		public Rect(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
-		public Rect(Vector2 position, Vector2 size) { m_XMin = position.x; m_YMin = position.y; m_Width = size.x; m_Height = size.y; }
 
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-		public Vector2 position { get { return new Vector2(m_XMin, m_YMin); } set { m_XMin = value.x; m_YMin = value.y; } }
-		public Vector2 size { get { return new Vector2(m_Width, m_Height); } set { m_Width = value.x; m_Height = value.y; } }
-		public Vector2 center { get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); } }
-		public float xMin { get { return m_XMin; } }
-		public float yMin { get { return m_YMin; } }
 		public float xMax { get { return m_XMin + m_Width; } }
 		public float yMax { get { return m_YMin + m_Height; } }
 
-		public bool Contains(Vector2 point) {
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public static bool operator ==(Rect lhs, Rect rhs) { return lhs.Equals(rhs); }
-		public static bool operator !=(Rect lhs, Rect rhs) { return !lhs.Equals(rhs); }
 		public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }
 		public bool Equals(Rect other) { return m_XMin == other.m_XMin && m_YMin == other.m_YMin && m_Width == other.m_Width && m_Height == other.m_Height; }
 		public override int GetHashCode() { return m_XMin.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_YMin.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1); }
@@ -919,8 +735,6 @@ namespace UnityEngine {
 
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 
 		public override string ToString() { return "Origin: " + m_Origin.ToString() + ", Dir: " + m_Direction.ToString(); }
 	}
@@ -957,81 +771,17 @@ namespace UnityEngine {
 				}
 			}
 		}
-
-		public static Vector3 onUnitSphere {
-			get {
-				while (true) {
-					Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					float sqr = p.sqrMagnitude;
-					if (sqr <= 1f && sqr > 1e-6f) return p / (float)Math.Sqrt(sqr);
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle {
-			get {
-				while (true) {
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f) return p;
-				}
-			}
-		}
 	}
 
 	/// <summary>
-	/// A bit mask of layers (bit n for layer n). Layer names come from a table that starts with
-	/// Unity's built-in layers; the host adds its own with SetLayerName.
+	/// A bit mask of layers (bit n for layer n).
 	/// </summary>
 	[Serializable]
 	public struct LayerMask {
 		int m_Mask;
 
-		static readonly string[] layerNames = CreateLayerNames();
-
-		static string[] CreateLayerNames() {
-			string[] names = new string[32];
-			names[0] = "Default";
-			names[1] = "TransparentFX";
-			names[2] = "Ignore Raycast";
-			names[4] = "Water";
-			names[5] = "UI";
-			return names;
-		}
-
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask mask; mask.m_Mask = intVal; return mask; }
-
-		/// <summary>Host hook (Unity sets these in the Tags and Layers settings): names a user layer.</summary>
-		public static void SetLayerName(int layer, string layerName) {
-			if (layer < 0 || layer > 31) throw new ArgumentOutOfRangeException("layer");
-			layerNames[layer] = string.IsNullOrEmpty(layerName) ? null : layerName;
-		}
-
-		/// <summary>Index of the named layer, or -1.</summary>
-		public static int NameToLayer(string layerName) {
-			if (string.IsNullOrEmpty(layerName)) return -1;
-			for (int i = 0; i < layerNames.Length; i++) if (layerNames[i] == layerName) return i;
-			return -1;
-		}
-
-		/// <summary>Name of the layer, or an empty string.</summary>
-		public static string LayerToName(int layer) {
-			if (layer < 0 || layer > 31) return string.Empty;
-			return layerNames[layer] ?? string.Empty;
-		}
-
-		/// <summary>Mask of the named layers; unknown names are skipped.</summary>
-		public static int GetMask(params string[] layerNames) {
-			if (layerNames == null) throw new ArgumentNullException("layerNames");
-			int mask = 0;
-			foreach (string name in layerNames) {
-				int layer = NameToLayer(name);
-				if (layer != -1) mask |= 1 << layer;
-			}
-			return mask;
-		}
 	}
 
 	[Serializable]
@@ -1056,24 +806,15 @@ namespace UnityEngine {
 		[SerializeField] Keyframe[] m_Keys;
 
 		public AnimationCurve() { m_Keys = new Keyframe[0]; }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		public Keyframe[] keys {
-			get { return (Keyframe[])m_Keys.Clone(); }
-			set {
-				// Stable sort by time.
-				Keyframe[] sorted = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-				int[] order = new int[sorted.Length];
-				for (int i = 0; i < order.Length; i++) order[i] = i;
-				Array.Sort(order, (p, q) => sorted[p].time != sorted[q].time ? sorted[p].time.CompareTo(sorted[q].time) : p.CompareTo(q));
-				m_Keys = new Keyframe[sorted.Length];
-				for (int i = 0; i < order.Length; i++) m_Keys[i] = sorted[order[i]];
-			}
+		public AnimationCurve(params Keyframe[] keys) {
+			// Stable sort by time.
+			Keyframe[] sorted = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
+			int[] order = new int[sorted.Length];
+			for (int i = 0; i < order.Length; i++) order[i] = i;
+			Array.Sort(order, (p, q) => sorted[p].time != sorted[q].time ? sorted[p].time.CompareTo(sorted[q].time) : p.CompareTo(q));
+			m_Keys = new Keyframe[sorted.Length];
+			for (int i = 0; i < order.Length; i++) m_Keys[i] = sorted[order[i]];
 		}
-
-		public int length { get { return m_Keys.Length; } }
-
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
 		/// <summary>A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).</summary>
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {

@@ -15,9 +15,6 @@ namespace UnityEngine
         private string objectName = "";
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -32,46 +29,29 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (!obj) return;
-            Host.ScheduleDestroy(obj, t);
+            Host.ScheduleDestroy(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (obj) Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object o in Host.SceneObjects(type, false)) return o;
+            foreach (Object o in Host.SceneObjects(typeof(T), false)) return (T)o;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Host.SceneObjects(typeof(T), false)) list.Add((T)o);
-            return list.ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        { return (T)Cloner.Clone(original, parent, null, null, worldPositionStays); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        { return (T)Cloner.Clone(original, parent, null, null, false); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         { return (T)Cloner.Clone(original, null, position, rotation, false); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        { return (T)Cloner.Clone(original, parent, position, rotation, false); }
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null, false); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        { return Cloner.Clone(original, null, position, rotation, false); }
     }
-
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 
     /// <summary>Copies a hierarchy as Unity's serializer does (public and [SerializeField] fields).</summary>
     internal static class Cloner

@@ -4,13 +4,10 @@
 // OnTriggerEnter/Stay/Exit or OnCollisionEnter/Stay/Exit; Physics.Raycast hits them, honouring layer
 // masks. A WheelCollider keeps its inputs, finds ground with a downward ray, reports rpm from the
 // body's speed along the wheel, and pushes (motor torque) or slows (brake torque) its body.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     // ---- rigidbody ---------------------------------------------------------------------------
     public class Rigidbody : Component
     {
@@ -27,22 +24,15 @@ namespace UnityEngine
 
         private Vector3 velocityField;
         private Vector3 angularVelocityField;
-        // What this step's AddForce/AddTorque calls gave, applied by the next physics step.
+        // What this step's AddForce calls gave, applied by the next physics step.
         private Vector3 forceSum;          // N (time-scaled)
-        private Vector3 impulseSum;        // N·s
         private Vector3 torqueSum;         // N·m (time-scaled, through the inertia)
-        private Vector3 torqueImpulseSum;  // N·m·s (through the inertia)
-        private Vector3 angularAccelSum;   // rad/s² (time-scaled)
-        private Vector3 angularChangeSum;  // rad/s
 
         public float mass { get { return m_Mass; } set { m_Mass = Mathf.Max(value, 1e-7f); } }
-        public float drag { get { return m_Drag; } set { m_Drag = Mathf.Max(value, 0f); } }
-        public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = Mathf.Max(value, 0f); } }
         /// <summary>Kept as a setting: this stand-in applies no gravity.</summary>
         public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
         /// <summary>A kinematic body is frozen: forces are ignored and its velocity is not integrated.</summary>
         public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
-        public float maxAngularVelocity { get { return m_MaxAngularVelocity; } set { m_MaxAngularVelocity = value; } }
 
         public Vector3 velocity { get { return velocityField; } set { velocityField = value; } }
         /// <summary>World space, radians per second.</summary>
@@ -64,51 +54,18 @@ namespace UnityEngine
             get { if (m_InertiaTensorSet) return m_InertiaTensor; Vector3 c, i; AutoMassProperties(out c, out i); return i; }
             set { m_InertiaTensor = value; m_InertiaTensorSet = true; }
         }
-        public void ResetCenterOfMass() { m_CenterOfMassSet = false; }
-        public void ResetInertiaTensor() { m_InertiaTensorSet = false; }
-
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
+        public void AddForce(Vector3 force)
         {
             if (m_IsKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: forceSum += force; break;
-                case ForceMode.Acceleration: forceSum += force * m_Mass; break;
-                case ForceMode.Impulse: impulseSum += force; break;
-                case ForceMode.VelocityChange: impulseSum += force * m_Mass; break;
-            }
+            forceSum += force;
         }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-        public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
-        public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force, ForceMode.Force); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
-
-        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-        public void AddTorque(Vector3 torque, ForceMode mode)
-        {
-            if (m_IsKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: torqueSum += torque; break;
-                case ForceMode.Acceleration: angularAccelSum += torque; break;
-                case ForceMode.Impulse: torqueImpulseSum += torque; break;
-                case ForceMode.VelocityChange: angularChangeSum += torque; break;
-            }
-        }
-        public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
-        public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque, ForceMode.Force); }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.rotation * torque, mode); }
 
         /// <summary>The force, plus the torque it makes about the center of mass.</summary>
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
+        public void AddForceAtPosition(Vector3 force, Vector3 position)
         {
             if (m_IsKinematic) return;
-            AddForce(force, mode);
-            Vector3 torque = Vector3.Cross(position - worldCenterOfMass, force);
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) AddTorque(mode == ForceMode.Acceleration ? torque * m_Mass : torque, ForceMode.Force);
-            else AddTorque(mode == ForceMode.VelocityChange ? torque * m_Mass : torque, ForceMode.Impulse);
+            forceSum += force;
+            torqueSum += Vector3.Cross(position - worldCenterOfMass, force);
         }
 
         /// <summary>Velocity of a world point moving with the body.</summary>
@@ -176,17 +133,16 @@ namespace UnityEngine
 
         private void ClearForces()
         {
-            forceSum = impulseSum = torqueSum = torqueImpulseSum = angularAccelSum = angularChangeSum = Vector3.zero;
+            forceSum = torqueSum = Vector3.zero;
         }
 
         // First half of a step: this step's forces change the velocities (a = F / m).
         internal void IntegrateVelocity(float dt)
         {
             if (m_IsKinematic) { ClearForces(); return; }
-            velocityField += (forceSum * dt + impulseSum) / m_Mass;
-            Vector3 angular = torqueSum * dt + torqueImpulseSum;
+            velocityField += forceSum * dt / m_Mass;
+            Vector3 angular = torqueSum * dt;
             if (angular != Vector3.zero) angularVelocityField += ApplyInverseInertia(angular);
-            angularVelocityField += angularAccelSum * dt + angularChangeSum;
             ClearForces();
         }
 
@@ -307,7 +263,6 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Center = Vector3.zero;
         [SerializeField] private float m_Radius = 0.5f;
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
 
         internal override bool GetShape(out PhysicsShape shape) { shape = PhysicsShape.Sphere(transform, m_Center, m_Radius); return true; }
@@ -327,13 +282,12 @@ namespace UnityEngine
 
     public struct WheelFrictionCurve
     {
-        private float m_ExtremumSlip, m_ExtremumValue, m_AsymptoteSlip, m_AsymptoteValue, m_Stiffness;
+        private float m_ExtremumSlip, m_ExtremumValue, m_AsymptoteSlip, m_AsymptoteValue;
 
         public float extremumSlip { get { return m_ExtremumSlip; } set { m_ExtremumSlip = value; } }
         public float extremumValue { get { return m_ExtremumValue; } set { m_ExtremumValue = value; } }
         public float asymptoteSlip { get { return m_AsymptoteSlip; } set { m_AsymptoteSlip = value; } }
         public float asymptoteValue { get { return m_AsymptoteValue; } set { m_AsymptoteValue = value; } }
-        public float stiffness { get { return m_Stiffness; } set { m_Stiffness = value; } }
 
         internal static WheelFrictionCurve Make(float extremumSlip, float extremumValue, float asymptoteSlip, float asymptoteValue)
         {
@@ -342,28 +296,20 @@ namespace UnityEngine
             c.m_ExtremumValue = extremumValue;
             c.m_AsymptoteSlip = asymptoteSlip;
             c.m_AsymptoteValue = asymptoteValue;
-            c.m_Stiffness = 1f;
             return c;
         }
     }
 
     public struct WheelHit
     {
-        private Vector3 m_Point, m_Normal, m_ForwardDir, m_SidewaysDir;
-        private float m_Force, m_ForwardSlip, m_SidewaysSlip;
-        private Collider m_Collider;
+        private Vector3 m_Point;
+        private float m_ForwardSlip, m_SidewaysSlip;
 
         public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-        public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-        public Vector3 forwardDir { get { return m_ForwardDir; } set { m_ForwardDir = value; } }
-        public Vector3 sidewaysDir { get { return m_SidewaysDir; } set { m_SidewaysDir = value; } }
-        /// <summary>No suspension is simulated: always 0.</summary>
-        public float force { get { return m_Force; } set { m_Force = value; } }
         /// <summary>The wheel rolls at the ground's speed (rpm comes from the body's speed): always 0.</summary>
         public float forwardSlip { get { return m_ForwardSlip; } set { m_ForwardSlip = value; } }
         /// <summary>Slip angle in radians: atan of the sideways over the forward speed at the wheel.</summary>
         public float sidewaysSlip { get { return m_SidewaysSlip; } set { m_SidewaysSlip = value; } }
-        public Collider collider { get { return m_Collider; } set { m_Collider = value; } }
     }
 
     /// <summary>
@@ -420,10 +366,6 @@ namespace UnityEngine
             Vector3 forward = WheelForward;
             Vector3 sideways = transform.rotation * Quaternion.Euler(0f, steerAngleField, 0f) * Vector3.right;
             hit.point = ground.point;
-            hit.normal = ground.normal;
-            hit.forwardDir = forward;
-            hit.sidewaysDir = sideways;
-            hit.collider = ground.collider;
             Rigidbody body = attachedRigidbody;
             if (body != null)
             {
@@ -484,47 +426,19 @@ namespace UnityEngine
     // ---- queries and messages ----------------------------------------------------------------
     public struct RaycastHit
     {
-        private Vector3 m_Point, m_Normal;
+        private Vector3 m_Point;
         private float m_Distance;
         private Collider m_Collider;
 
         public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-        public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
         public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
 
-        internal RaycastHit(Vector3 point, Vector3 normal, float distance, Collider collider)
+        internal RaycastHit(Vector3 point, float distance, Collider collider)
         {
             m_Point = point;
-            m_Normal = normal;
             m_Distance = distance;
             m_Collider = collider;
-        }
-    }
-
-    public struct ContactPoint
-    {
-        private Vector3 m_Point, m_Normal;
-        private Collider m_This, m_Other;
-        private float m_Separation;
-
-        public Vector3 point { get { return m_Point; } }
-        /// <summary>Points from the other collider toward this one.</summary>
-        public Vector3 normal { get { return m_Normal; } }
-        public Collider thisCollider { get { return m_This; } }
-        public Collider otherCollider { get { return m_Other; } }
-        /// <summary>Negative: how deep the shapes overlap.</summary>
-        public float separation { get { return m_Separation; } }
-
-        internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider, float separation)
-        {
-            m_Point = point;
-            m_Normal = normal;
-            m_This = thisCollider;
-            m_Other = otherCollider;
-            m_Separation = separation;
         }
     }
 
@@ -533,26 +447,17 @@ namespace UnityEngine
     {
         private readonly Collider otherCollider;
         private readonly Rigidbody otherBody;
-        private readonly Vector3 relative;
-        private readonly ContactPoint[] contactPoints;
 
-        internal Collision(Collider other, Rigidbody otherBody, Vector3 relativeVelocity, ContactPoint[] contacts)
+        internal Collision(Collider other, Rigidbody otherBody)
         {
             otherCollider = other;
             this.otherBody = otherBody;
-            relative = relativeVelocity;
-            contactPoints = contacts;
         }
 
         public Collider collider { get { return otherCollider; } }
         public Rigidbody rigidbody { get { return otherBody; } }
         public GameObject gameObject { get { return otherBody != null ? otherBody.gameObject : otherCollider.gameObject; } }
         public Transform transform { get { return otherBody != null ? otherBody.transform : otherCollider.transform; } }
-        /// <summary>The other body's velocity minus the receiver's.</summary>
-        public Vector3 relativeVelocity { get { return relative; } }
-        public ContactPoint[] contacts { get { return (ContactPoint[])contactPoints.Clone(); } }
-        public int contactCount { get { return contactPoints.Length; } }
-        public ContactPoint GetContact(int index) { return contactPoints[index]; }
     }
 
     public static partial class Physics
@@ -561,30 +466,18 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = ~0;
 
-        private static readonly Vector3 defaultGravity = new Vector3(0f, -9.81f, 0f);
-        /// <summary>Kept as a setting: this stand-in applies no gravity.</summary>
-        public static Vector3 gravity { get; set; } = defaultGravity;
         /// <summary>Unity's default: queries hit triggers too.</summary>
         public static bool queriesHitTriggers = true;
 
         // ---- raycasts ------------------------------------------------------------------------
-        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default(RaycastHit);
             if (direction.sqrMagnitude == 0f) return false;
             return Cast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queriesHitTriggers, null);
         }
-        public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, maxDistance, layerMask); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
 
         // Nearest hit along the ray among enabled colliders on active objects (wheel colliders
         // excluded) whose layer is in the mask. A ray starting inside a shape does not hit it.
@@ -601,19 +494,17 @@ namespace UnityEngine
                 PhysicsShape s;
                 if (!c.GetShape(out s)) continue;
                 float t;
-                Vector3 normal;
-                if (!RayShape(ray.origin, ray.direction, s, out t, out normal) || t > best) continue;
+                if (!RayShape(ray.origin, ray.direction, s, out t) || t > best) continue;
                 best = t;
-                hitInfo = new RaycastHit(ray.origin + ray.direction * t, normal, t, c);
+                hitInfo = new RaycastHit(ray.origin + ray.direction * t, t, c);
                 found = true;
             }
             return found;
         }
 
-        private static bool RayShape(Vector3 origin, Vector3 dir, PhysicsShape s, out float t, out Vector3 normal)
+        private static bool RayShape(Vector3 origin, Vector3 dir, PhysicsShape s, out float t)
         {
             t = 0f;
-            normal = Vector3.zero;
             if (s.isSphere)
             {
                 Vector3 m = origin - s.center;
@@ -624,12 +515,10 @@ namespace UnityEngine
                 float disc = b * b - c;
                 if (disc < 0f) return false;
                 t = -b - Mathf.Sqrt(disc);
-                normal = (origin + dir * t - s.center).normalized;
                 return true;
             }
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             int entryAxis = -1;
-            float entrySign = 0f;
             Vector3 rel = origin - s.center;
             for (int i = 0; i < 3; i++)
             {
@@ -643,76 +532,29 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (-h - o) / d, t2 = (h - o) / d;
-                float sign = -1f;
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; sign = 1f; }
-                if (t1 > tMin) { tMin = t1; entryAxis = i; entrySign = sign; }
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+                if (t1 > tMin) { tMin = t1; entryAxis = i; }
                 if (t2 < tMax) tMax = t2;
                 if (tMin > tMax) return false;
             }
             if (entryAxis < 0 || tMin < 0f || tMax < 0f) return false;
             t = tMin;
-            normal = s.Axis(entryAxis) * entrySign;
             return true;
         }
 
         // ---- overlap tests -------------------------------------------------------------------
-        // Whether a and b overlap (touching counts); the normal points from b toward a, depth is
-        // how far they overlap along it, point is where they meet.
-        private static bool Overlap(PhysicsShape a, PhysicsShape b, out Vector3 point, out Vector3 normal, out float depth)
+        // Whether a and b overlap (touching counts).
+        private static bool Overlap(PhysicsShape a, PhysicsShape b)
         {
-            point = normal = Vector3.zero;
-            depth = 0f;
-            if (a.isSphere && b.isSphere)
-            {
-                Vector3 d = a.center - b.center;
-                float dist = d.magnitude;
-                if (dist > a.radius + b.radius) return false;
-                normal = dist > 1e-6f ? d / dist : Vector3.up;
-                depth = a.radius + b.radius - dist;
-                point = b.center + normal * (b.radius - depth * 0.5f);
-                return true;
-            }
-            if (!a.isSphere && b.isSphere)
-            {
-                if (!Overlap(b, a, out point, out normal, out depth)) return false;
-                normal = -normal;
-                return true;
-            }
-            if (a.isSphere)
-            {
-                Vector3 q = b.ClosestPoint(a.center);
-                Vector3 d = a.center - q;
-                float dist = d.magnitude;
-                if (dist > a.radius) return false;
-                if (dist > 1e-6f)
-                {
-                    normal = d / dist;
-                    depth = a.radius - dist;
-                }
-                else
-                {
-                    // The sphere's center is inside the box: out through the nearest face.
-                    Vector3 rel = a.center - b.center;
-                    float least = float.PositiveInfinity;
-                    for (int i = 0; i < 3; i++)
-                    {
-                        float o = Vector3.Dot(rel, b.Axis(i));
-                        float gap = b.Half(i) - Mathf.Abs(o);
-                        if (gap < least) { least = gap; normal = b.Axis(i) * (o < 0f ? -1f : 1f); }
-                    }
-                    depth = least + a.radius;
-                }
-                point = q;
-                return true;
-            }
-            return BoxBox(a, b, out point, out normal, out depth);
+            if (a.isSphere && b.isSphere) return (a.center - b.center).magnitude <= a.radius + b.radius;
+            if (!a.isSphere && b.isSphere) return Overlap(b, a);
+            if (a.isSphere) return (a.center - b.ClosestPoint(a.center)).magnitude <= a.radius;
+            return BoxBox(a, b);
         }
 
         // Separating axis test of two oriented boxes: the 3 + 3 face axes and the 9 edge crosses.
-        private static bool BoxBox(PhysicsShape a, PhysicsShape b, out Vector3 point, out Vector3 normal, out float depth)
+        private static bool BoxBox(PhysicsShape a, PhysicsShape b)
         {
-            point = normal = Vector3.zero;
-            depth = float.PositiveInfinity;
             Vector3 between = a.center - b.center;
             for (int k = 0; k < 15; k++)
             {
@@ -730,16 +572,8 @@ namespace UnityEngine
                     rb += b.Half(i) * Mathf.Abs(Vector3.Dot(b.Axis(i), axis));
                 }
                 float dist = Vector3.Dot(between, axis);
-                float overlap = ra + rb - Mathf.Abs(dist);
-                if (overlap < 0f) return false;
-                if (overlap < depth - 1e-6f)
-                {
-                    depth = overlap;
-                    normal = dist < 0f ? -axis : axis;
-                }
+                if (ra + rb - Mathf.Abs(dist) < 0f) return false;
             }
-            if (normal == Vector3.zero) normal = Vector3.up;
-            point = (b.ClosestPoint(a.center) + a.ClosestPoint(b.center)) * 0.5f;
             return true;
         }
 
@@ -750,8 +584,6 @@ namespace UnityEngine
             public bool trigger;
             public Collider a, b;
             public Rigidbody bodyA, bodyB;
-            public Vector3 point, normal;   // normal from b toward a
-            public float depth;
         }
 
         private static List<Pair> pairs = new List<Pair>();
@@ -759,7 +591,6 @@ namespace UnityEngine
         internal static void ResetWorld()
         {
             pairs = new List<Pair>();
-            gravity = defaultGravity;
             queriesHitTriggers = true;
         }
 
@@ -824,9 +655,7 @@ namespace UnityEngine
                     if (ri != null && ri == rj) continue;
                     int x = i, y = j;
                     if (colliders[x].id > colliders[y].id) { x = j; y = i; }
-                    Vector3 point, normal;
-                    float depth;
-                    if (!Overlap(shapes[x], shapes[y], out point, out normal, out depth)) continue;
+                    if (!Overlap(shapes[x], shapes[y])) continue;
                     Pair p = new Pair();
                     p.a = colliders[x];
                     p.b = colliders[y];
@@ -834,9 +663,6 @@ namespace UnityEngine
                     p.bodyB = owners[y];
                     p.key = ((long)p.a.id << 32) | (uint)p.b.id;
                     p.trigger = p.a.isTrigger || p.b.isTrigger;
-                    p.point = point;
-                    p.normal = normal;
-                    p.depth = depth;
                     current.Add(p);
                 }
             }
@@ -852,17 +678,17 @@ namespace UnityEngine
             foreach (Pair p in previous)
             {
                 Pair q;
-                if (!now.TryGetValue(p.key, out q) || q.trigger != p.trigger) Send(p, "Exit", false);
+                if (!now.TryGetValue(p.key, out q) || q.trigger != p.trigger) Send(p, "Exit");
             }
             foreach (Pair p in current)
             {
                 Pair q;
                 bool stays = before.TryGetValue(p.key, out q) && q.trigger == p.trigger;
-                Send(p, stays ? "Stay" : "Enter", true);
+                Send(p, stays ? "Stay" : "Enter");
             }
         }
 
-        private static void Send(Pair p, string phase, bool withContact)
+        private static void Send(Pair p, string phase)
         {
             if (p.trigger)
             {
@@ -872,12 +698,8 @@ namespace UnityEngine
                 return;
             }
             string message = "OnCollision" + phase;
-            Vector3 va = p.bodyA != null ? p.bodyA.velocity : Vector3.zero;
-            Vector3 vb = p.bodyB != null ? p.bodyB.velocity : Vector3.zero;
-            ContactPoint[] forA = withContact ? new[] { new ContactPoint(p.point, p.normal, p.a, p.b, -p.depth) } : new ContactPoint[0];
-            ContactPoint[] forB = withContact ? new[] { new ContactPoint(p.point, -p.normal, p.b, p.a, -p.depth) } : new ContactPoint[0];
-            Deliver(p.a, p.bodyA, message, new Collision(p.b, p.bodyB, vb - va, forA));
-            Deliver(p.b, p.bodyB, message, new Collision(p.a, p.bodyA, va - vb, forB));
+            Deliver(p.a, p.bodyA, message, new Collision(p.b, p.bodyB));
+            Deliver(p.b, p.bodyB, message, new Collision(p.a, p.bodyA));
         }
 
         // To every MonoBehaviour (enabled or not, as Unity does) on the collider's object and, when

@@ -7,17 +7,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable, NonConsumable }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum PurchaseFailureReason
-    {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
-    }
+    public enum PurchaseFailureReason { }
 
     public interface IPurchasingModule { }
 
@@ -65,9 +61,7 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductDefinition definition { get; private set; }
-        public bool availableToPurchase { get { return true; } }
         public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
         public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
     }
 
@@ -76,8 +70,6 @@ namespace UnityEngine.Purchasing
         private readonly List<Product> list = new List<Product>();
 
         internal void Add(Product product) { list.Add(product); }
-
-        public Product[] all { get { return list.ToArray(); } }
 
         /// <summary>The product with this store-independent id, or null.</summary>
         public Product WithID(string id)
@@ -92,12 +84,7 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
-
-        public Product purchasedProduct { get; private set; }
+        internal PurchaseEventArgs() { }
     }
 
     public class ConfigurationBuilder
@@ -172,10 +159,9 @@ namespace UnityEngine.Purchasing
             Product p = controller.products.WithID(productId);
             if (p == null) return false;
             transactions++;
-            p.transactionID = "T" + transactions;
-            p.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + p.transactionID + "\",\"Payload\":\"\"}";
+            p.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"T" + transactions + "\",\"Payload\":\"\"}";
             if (p.definition.type != ProductType.Consumable) owned[productId] = p.receipt;
-            listener.ProcessPurchase(new PurchaseEventArgs(p));
+            listener.ProcessPurchase(new PurchaseEventArgs());
             return true;
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine (engine): rendering state. Camera with a real perspective (and
 // orthographic) projection in Unity's conventions, Screen, Renderer/MeshRenderer/SpriteRenderer with
 // Unity's material-instance rule, Material, Shader, Texture/Texture2D with real PNG encode/decode
-// (BigGustave), Sprite, Mesh/MeshFilter, Light, LensFlare, ParticleSystem, QualitySettings and
+// (BigGustave), Sprite, Mesh/MeshFilter, LensFlare, ParticleSystem, QualitySettings and
 // RenderSettings. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -9,22 +9,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-    /// <summary>The screen in pixels. The host sets the size with SetResolution (default 1280x720).</summary>
+    /// <summary>The screen in pixels: 1280x720.</summary>
     public sealed class Screen
     {
-        private static int widthField = 1280;
-        private static int heightField = 720;
-
-        public static int width { get { return widthField; } }
-        public static int height { get { return heightField; } }
-
-        internal static void ResetState() { widthField = 1280; heightField = 720; }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            widthField = Math.Max(1, width);
-            heightField = Math.Max(1, height);
-        }
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
     }
 
     /// <summary>
@@ -36,7 +25,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private float m_NearClipPlane = 0.3f;
-        [SerializeField] private float m_FarClipPlane = 1000f;
         [SerializeField] private bool m_Orthographic;
         [SerializeField] private float m_OrthographicSize = 5f;
         private float aspectField = -1f;
@@ -57,13 +45,10 @@ namespace UnityEngine
 
         /// <summary>Vertical field of view in degrees.</summary>
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = Mathf.Clamp(value, 1e-5f, 179f); } }
-        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        /// <summary>Width over height: the screen's unless set; ResetAspect returns to the screen's.</summary>
+        /// <summary>Width over height: the screen's unless set.</summary>
         public float aspect { get { return aspectField > 0f ? aspectField : (float)pixelWidth / pixelHeight; } set { aspectField = value; } }
-        public void ResetAspect() { aspectField = -1f; }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 
@@ -116,9 +101,6 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z); }
-
         /// <summary>A ray from the near plane through the point (z ignored), as Unity's.</summary>
         public Ray ViewportPointToRay(Vector3 position)
         {
@@ -133,23 +115,9 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-        private static readonly Dictionary<string, Shader> known = new Dictionary<string, Shader>();
+    public class Shader : Object { }
 
-        /// <summary>There is no shader list here: every name finds one shader object of that name.</summary>
-        public static Shader Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            lock (known)
-            {
-                if (!known.TryGetValue(name, out Shader s)) known[name] = s = new Shader { name = name };
-                return s;
-            }
-        }
-    }
-
-    /// <summary>Named properties (colors, textures, floats) as the shader would hold them. Unset ones read as default.</summary>
+    /// <summary>Named properties (colors, textures) as the shader would hold them. Unset ones read as default.</summary>
     public class Material : Object
     {
         [Serializable]
@@ -158,24 +126,18 @@ namespace UnityEngine
             public string name;
             public Color color;
             public Texture texture;
-            public float value;
         }
 
-        [SerializeField] private Shader m_Shader;
         [SerializeField] private List<Property> m_Properties = new List<Property>();
 
-        public Material(Shader shader) { m_Shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Shader shader) { name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {
-            m_Shader = source.m_Shader;
             name = source.name;
             foreach (Property p in source.m_Properties)
-                m_Properties.Add(new Property { name = p.name, color = p.color, texture = p.texture, value = p.value });
+                m_Properties.Add(new Property { name = p.name, color = p.color, texture = p.texture });
         }
-        private Material() { }
 
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         private Property Find(string propertyName, bool create)
@@ -187,41 +149,25 @@ namespace UnityEngine
             return added;
         }
 
-        public bool HasProperty(string propertyName) { return Find(propertyName, false) != null; }
         public void SetColor(string propertyName, Color value) { Find(propertyName, true).color = value; }
         public Color GetColor(string propertyName) { Property p = Find(propertyName, false); return p != null ? p.color : default(Color); }
         public void SetTexture(string propertyName, Texture value) { Find(propertyName, true).texture = value; }
         public Texture GetTexture(string propertyName) { Property p = Find(propertyName, false); return p != null ? p.texture : null; }
-        public void SetFloat(string propertyName, float value) { Find(propertyName, true).value = value; }
-        public float GetFloat(string propertyName) { Property p = Find(propertyName, false); return p != null ? p.value : 0f; }
     }
 
     /// <summary>
-    /// sharedMaterials are the assigned assets. Reading material(s) gives this renderer its own
+    /// sharedMaterials are the assigned assets. Reading materials gives this renderer its own
     /// copies ("Name (Instance)"), made once per slot as Unity does; the getter returns a new array.
     /// </summary>
     public class Renderer : Component
     {
         [SerializeField] private Material[] m_Materials = new Material[0];
-        [SerializeField] private bool m_Enabled = true;
         private HashSet<Material> instances = new HashSet<Material>();
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
         public Material[] sharedMaterials
         {
             get { return (Material[])m_Materials.Clone(); }
             set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
-        }
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set
-            {
-                if (m_Materials.Length == 0) m_Materials = new Material[1];
-                m_Materials[0] = value;
-            }
         }
 
         private Material Instance(int slot)
@@ -244,42 +190,29 @@ namespace UnityEngine
             }
             set { sharedMaterials = value; }
         }
-        public Material material
-        {
-            get { return m_Materials.Length > 0 ? Instance(0) : null; }
-            set { sharedMaterial = value; }
-        }
     }
 
     public class MeshRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer
     {
-        [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Color m_Color = Color.white;
 
-        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGBA32 = 4 }
 
-    public class Texture : Object
-    {
-        public virtual int width { get { return 0; } }
-        public virtual int height { get { return 0; } }
-    }
+    public class Texture : Object { }
 
     /// <summary>
-    /// Pixels are kept as bytes in the texture's format (so colors quantize to 1/255 as in Unity),
-    /// row 0 at the bottom. GetPixel wraps outside coordinates (wrap mode Repeat); SetPixel ignores them.
+    /// Pixels are kept as RGBA bytes (so colors quantize to 1/255 as in Unity),
+    /// row 0 at the bottom. SetPixel ignores outside coordinates.
     /// </summary>
     public class Texture2D : Texture
     {
         [SerializeField] private int m_Width;
         [SerializeField] private int m_Height;
-        [SerializeField] private TextureFormat m_Format;
-        [SerializeField] private bool m_MipChain;
         [SerializeField] private byte[] m_Data;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -288,28 +221,18 @@ namespace UnityEngine
             if (width <= 0 || height <= 0) throw new ArgumentException("Texture dimensions must be positive: " + width + "x" + height);
             m_Width = width;
             m_Height = height;
-            m_Format = format;
-            m_MipChain = mipChain;
             m_Data = new byte[width * height * 4];
         }
-        private Texture2D() { }
 
-        public override int width { get { return m_Width; } }
-        public override int height { get { return m_Height; } }
-        public TextureFormat format { get { return m_Format; } }
-        public int mipmapCount { get { return m_MipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(m_Width, m_Height), 2)) : 1; } }
+        public int width { get { return m_Width; } }
+        public int height { get { return m_Height; } }
 
         private static byte ToByte(float v) { return (byte)Math.Round(Mathf.Clamp01(v) * 255f); }
 
         private Color Read(int index)
         {
             int i = index * 4;
-            switch (m_Format)
-            {
-                case TextureFormat.Alpha8: return new Color(1f, 1f, 1f, m_Data[i + 3] / 255f);
-                case TextureFormat.RGB24: return new Color(m_Data[i] / 255f, m_Data[i + 1] / 255f, m_Data[i + 2] / 255f, 1f);
-                default: return new Color(m_Data[i] / 255f, m_Data[i + 1] / 255f, m_Data[i + 2] / 255f, m_Data[i + 3] / 255f);
-            }
+            return new Color(m_Data[i] / 255f, m_Data[i + 1] / 255f, m_Data[i + 2] / 255f, m_Data[i + 3] / 255f);
         }
 
         private void Write(int index, Color c)
@@ -321,9 +244,6 @@ namespace UnityEngine
             m_Data[i + 3] = ToByte(c.a);
         }
 
-        private static int Wrap(int v, int size) { int m = v % size; return m < 0 ? m + size : m; }
-
-        public Color GetPixel(int x, int y) { return Read(Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)); }
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
@@ -335,23 +255,13 @@ namespace UnityEngine
             for (int i = 0; i < result.Length; i++) result[i] = Read(i);
             return result;
         }
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != m_Width * m_Height)
-                throw new ArgumentException("Array size must be at least width*height");
-            for (int i = 0; i < colors.Length; i++) Write(i, colors[i]);
-        }
         /// <summary>Uploads to the GPU in Unity; here the CPU copy is the texture, so nothing more to do.</summary>
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        private bool HasAlpha { get { return m_Format != TextureFormat.RGB24; } }
 
         /// <summary>A real PNG of the pixels (top row first in the file, as PNG stores it).</summary>
         public byte[] EncodeToPNG()
         {
-            BigGustave.PngBuilder builder = BigGustave.PngBuilder.Create(m_Width, m_Height, HasAlpha);
+            BigGustave.PngBuilder builder = BigGustave.PngBuilder.Create(m_Width, m_Height, true);
             for (int y = 0; y < m_Height; y++)
             {
                 for (int x = 0; x < m_Width; x++)
@@ -368,11 +278,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Replaces size and pixels with a decoded PNG (format becomes ARGB32, as Unity loads PNGs).
+        /// Replaces size and pixels with a decoded PNG.
         /// Returns false and leaves the texture as it was when the data is not a PNG.
         /// </summary>
-        public bool LoadImage(byte[] data) { return LoadImage(data, false); }
-        public bool LoadImage(byte[] data, bool markNonReadable)
+        public bool LoadImage(byte[] data)
         {
             if (data == null || data.Length == 0) return false;
             BigGustave.Png png;
@@ -394,7 +303,6 @@ namespace UnityEngine
             }
             m_Width = w;
             m_Height = h;
-            m_Format = TextureFormat.ARGB32;
             m_Data = pixels;
             return true;
         }
@@ -404,20 +312,14 @@ namespace UnityEngine
     {
         [SerializeField] private Texture2D textureField;
         [SerializeField] private Rect rectField;
-        [SerializeField] private Vector2 pivotField;
-        [SerializeField] private float pixelsPerUnitField;
 
         private Sprite() { }
 
         public Texture2D texture { get { return textureField; } }
         public Rect rect { get { return rectField; } }
-        /// <summary>In pixels from the rect's bottom-left corner, as Unity's Sprite.pivot.</summary>
-        public Vector2 pivot { get { return pivotField; } }
-        public float pixelsPerUnit { get { return pixelsPerUnitField; } }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-        /// <summary>pivot is normalized (0..1) over the rect; the rect must lie inside the texture.</summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        /// <summary>The rect must lie inside the texture.</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             if (texture == null) throw new ArgumentNullException("texture");
             if (rect.x < 0 || rect.y < 0 || rect.xMax > texture.width || rect.yMax > texture.height)
@@ -429,8 +331,6 @@ namespace UnityEngine
             {
                 textureField = texture,
                 rectField = rect,
-                pivotField = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-                pixelsPerUnitField = pixelsPerUnit,
             };
         }
     }
@@ -438,7 +338,6 @@ namespace UnityEngine
     public sealed class Mesh : Object
     {
         [SerializeField] private Vector3[] m_Vertices = new Vector3[0];
-        [SerializeField] private int[] m_Triangles = new int[0];
         internal Vector3 boundsMin, boundsMax;
 
         public Mesh() { }
@@ -449,19 +348,6 @@ namespace UnityEngine
             get { return (Vector3[])m_Vertices.Clone(); }
             set { m_Vertices = value != null ? (Vector3[])value.Clone() : new Vector3[0]; }
         }
-        public int[] triangles
-        {
-            get { return (int[])m_Triangles.Clone(); }
-            set
-            {
-                if (value != null)
-                    foreach (int i in value)
-                        if (i < 0 || i >= m_Vertices.Length)
-                            throw new ArgumentException("Mesh.triangles: some indices are referencing out of bounds vertices.");
-                m_Triangles = value != null ? (int[])value.Clone() : new int[0];
-            }
-        }
-        public int vertexCount { get { return m_Vertices.Length; } }
 
         /// <summary>Recomputes the local bounding box from the vertices (kept for the host and physics).</summary>
         public void RecalculateBounds()
@@ -477,7 +363,7 @@ namespace UnityEngine
 
         internal Mesh Copy()
         {
-            Mesh m = new Mesh { m_Vertices = (Vector3[])m_Vertices.Clone(), m_Triangles = (int[])m_Triangles.Clone() };
+            Mesh m = new Mesh { m_Vertices = (Vector3[])m_Vertices.Clone() };
             m.boundsMin = boundsMin;
             m.boundsMax = boundsMax;
             m.name = name + " Instance";
@@ -505,26 +391,13 @@ namespace UnityEngine
         }
     }
 
-    public class Light : Behaviour
-    {
-        [SerializeField] private float m_Intensity = 1f;
-        [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private float m_Range = 10f;
-
-        public float intensity { get { return m_Intensity; } set { m_Intensity = Mathf.Max(0f, value); } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
-        public float range { get { return m_Range; } set { m_Range = value; } }
-    }
-
     public class LensFlare : Behaviour
     {
         [SerializeField] private float m_Brightness = 1f;
         [SerializeField] private float m_FadeSpeed = 3f;
-        [SerializeField] private Color m_Color = Color.white;
 
         public float brightness { get { return m_Brightness; } set { m_Brightness = value; } }
         public float fadeSpeed { get { return m_FadeSpeed; } set { m_FadeSpeed = value; } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     /// <summary>Emission settings as state; no particles are simulated.</summary>
@@ -545,7 +418,6 @@ namespace UnityEngine
 
         public static string[] names { get { return (string[])levels.Clone(); } }
         public static int GetQualityLevel() { return current; }
-        public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
         /// <summary>Out-of-range indices are clamped to the existing levels.</summary>
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { current = Mathf.Clamp(index, 0, levels.Length - 1); }
     }

@@ -19,13 +19,10 @@ namespace UnityEngine
         /// <summary>Real time between fixed steps: fixedDeltaTime over timeScale.</summary>
         public static float fixedUnscaledDeltaTime { get { return timeScaleField > 0f ? fixedDeltaTime / timeScaleField : fixedDeltaTime; } }
         public static float time { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
         public static bool inFixedTimeStep { get; internal set; }
-        internal static float levelLoadTime;
         public static float timeScale
         {
             get { return timeScaleField; }
@@ -35,14 +32,13 @@ namespace UnityEngine
                 timeScaleField = value;
             }
         }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         internal static void ResetClock()
         {
             timeScaleField = 1f;
             deltaTimeFrame = unscaledDeltaTime = smoothDeltaTime = 0f;
             fixedDeltaTime = 0.02f;
-            time = fixedTime = realtimeSinceStartup = levelLoadTime = 0f;
+            time = fixedTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             inFixedTimeStep = false;
         }
@@ -62,24 +58,11 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, null); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, null); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
         private static void Write(LogType type, object message, string stack)
         {
@@ -91,8 +74,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+        Android = 11
     }
 
     public enum SystemLanguage
@@ -113,15 +95,7 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0";
         public static string productName { get; set; } = "Taxi";
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static string persistentDataPath { get { return Path.GetTempPath(); } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
-        public static void Quit() { }
 
         internal static void RaiseLog(string condition, string stack, LogType type)
         {
@@ -134,8 +108,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return Host.deviceUniqueIdentifier; } }
-        public static string deviceModel { get { return "Host"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 
     public static class PlayerPrefs
@@ -158,7 +130,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
 
         public static void SetInt(string key, int value) { values[key] = new[] { "i", value.ToString(System.Globalization.CultureInfo.InvariantCulture) }; }
         public static void SetFloat(string key, float value) { values[key] = new[] { "f", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture) }; }
@@ -174,7 +145,6 @@ namespace UnityEngine
         {
             return values.TryGetValue(key, out string[] v) && v[0] == "f" ? float.Parse(v[1], System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
         }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
             return values.TryGetValue(key, out string[] v) && v[0] == "s" ? v[1] : defaultValue;
@@ -184,10 +154,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         private readonly string content;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { content = text; }
         public string text { get { return content; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
     }
 
     public static class Resources
@@ -196,7 +164,7 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path, Type type)
+        private static Object Load(string path, Type type)
         {
             if (Host.resources.TryGetValue(path, out Object asset))
                 return type.IsInstanceOfType(asset) ? asset : null;
@@ -208,24 +176,20 @@ namespace UnityEngine
             return text;
         }
 
-        public static Object[] LoadAll(string path) { return LoadAll<Object>(path); }
-        public static T[] LoadAll<T>(string path) where T : Object
+        public static Object[] LoadAll(string path)
         {
-            List<T> list = new List<T>();
+            List<Object> list = new List<Object>();
             string prefix = path.Length == 0 ? "" : path.TrimEnd('/') + "/";
             foreach (KeyValuePair<string, Object> pair in Host.resources)
-                if ((prefix.Length == 0 || pair.Key.StartsWith(prefix) || pair.Key == path) && pair.Value is T t) list.Add(t);
-            if (typeof(T).IsAssignableFrom(typeof(TextAsset)))
+                if (prefix.Length == 0 || pair.Key.StartsWith(prefix) || pair.Key == path) list.Add(pair.Value);
+            string dir = Path.Combine(Folder, path);
+            if (Directory.Exists(dir))
             {
-                string dir = Path.Combine(Folder, path);
-                if (Directory.Exists(dir))
+                foreach (string file in Directory.GetFiles(dir))
                 {
-                    foreach (string file in Directory.GetFiles(dir))
-                    {
-                        TextAsset text = new TextAsset(File.ReadAllText(file));
-                        text.name = Path.GetFileNameWithoutExtension(file);
-                        list.Add((T)(Object)text);
-                    }
+                    TextAsset text = new TextAsset(File.ReadAllText(file));
+                    text.name = Path.GetFileNameWithoutExtension(file);
+                    list.Add(text);
                 }
             }
             return list.ToArray();
@@ -248,29 +212,15 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class, AllowMultiple = true)]
-    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
         public readonly Type[] types;
         public RequireComponent(Type type) { types = new[] { type }; }
-        public RequireComponent(Type a, Type b) { types = new[] { a, b }; }
     }
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI (engine, uGUI): Graphic, Image, Text, Selectable, Button, Slider and
 // Dropdown as state holders with Unity's rules where the scripts depend on them (Image.fillAmount
 // clamps to 0..1; Slider.value clamps to min..max; Slider and Dropdown raise onValueChanged only on a
-// change; Button.onClick fires on a left click when the button is active and interactable). No drawing,
+// change; Button.onClick fires on a click when the button is active and interactable). No drawing,
 // no layout, no raycasting.
 using System;
 using System.Collections.Generic;
@@ -10,8 +10,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    /// <summary>UI components sit on a RectTransform (Unity requires one): on Awake, or when the
-    /// rectTransform is first asked for, a plain Transform is replaced by a RectTransform.</summary>
+    /// <summary>UI components sit on a RectTransform (Unity requires one): on Awake a plain
+    /// Transform is replaced by a RectTransform.</summary>
     internal static class UIRect
     {
         internal static RectTransform Ensure(Component c)
@@ -28,7 +28,6 @@ namespace UnityEngine.UI
         [SerializeField] private Color m_Color = Color.white;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public RectTransform rectTransform { get { return UIRect.Ensure(this); } }
 
         protected override void Awake()
         {
@@ -39,7 +38,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
+        public enum Type { Simple = 0, Filled = 3 }
 
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Type m_Type = Type.Simple;
@@ -86,10 +85,9 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 
-        /// <summary>A left click invokes onClick when the button is active, enabled and interactable.</summary>
+        /// <summary>A click invokes onClick when the button is active, enabled and interactable.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
             Press();
         }
 
@@ -110,10 +108,6 @@ namespace UnityEngine.UI
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        /// <summary>Changing a bound clamps the value again (raising onValueChanged if it moves).</summary>
-        public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value, true); } }
 
         /// <summary>Clamped to minValue..maxValue; onValueChanged is raised only when it changes.</summary>
         public virtual float value { get { return m_Value; } set { Set(value, true); } }
@@ -139,15 +133,10 @@ namespace UnityEngine.UI
         public class OptionData
         {
             [SerializeField] private string m_Text;
-            [SerializeField] private Sprite m_Image;
 
-            public OptionData() { }
             public OptionData(string text) { m_Text = text; }
-            public OptionData(Sprite image) { m_Image = image; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 
             public string text { get { return m_Text; } set { m_Text = value; } }
-            public Sprite image { get { return m_Image; } set { m_Image = value; } }
         }
 
         [Serializable] public class DropdownEvent : UnityEvent<int> { }

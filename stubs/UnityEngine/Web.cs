@@ -22,20 +22,16 @@ namespace UnityEngine
     {
         private static readonly HttpClient client = new HttpClient();
 
-        private readonly string urlField;
         private readonly CancellationTokenSource cancel = new CancellationTokenSource();
         private readonly Task task;
         private readonly bool isFile;
         private volatile bool done;
         private byte[] data = new byte[0];
         private string errorField;
-        private long received;
-        private long expected = -1;
         private bool disposed;
 
         public WWW(string url)
         {
-            urlField = url;
             string path = null;
             if (string.IsNullOrEmpty(url))
             {
@@ -77,7 +73,6 @@ namespace UnityEngine
             try
             {
                 byte[] bytes = File.ReadAllBytes(path);
-                received = expected = bytes.Length;
                 Finish(bytes, null);
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
@@ -92,7 +87,6 @@ namespace UnityEngine
             {
                 using (HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false))
                 {
-                    if (response.Content.Headers.ContentLength.HasValue) expected = response.Content.Headers.ContentLength.Value;
                     MemoryStream buffer = new MemoryStream();
                     using (Stream stream = await response.Content.ReadAsStreamAsync(token).ConfigureAwait(false))
                     {
@@ -101,7 +95,6 @@ namespace UnityEngine
                         while ((n = await stream.ReadAsync(chunk, 0, chunk.Length, token).ConfigureAwait(false)) > 0)
                         {
                             buffer.Write(chunk, 0, n);
-                            Interlocked.Add(ref received, n);
                         }
                     }
                     int code = (int)response.StatusCode;
@@ -114,20 +107,8 @@ namespace UnityEngine
             catch (Exception e) { Finish(null, e.Message); }
         }
 
-        public string url { get { return urlField; } }
         public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }
-
-        /// <summary>0 to 1 while downloading (0 when the size is not known), 1 when done.</summary>
-        public float progress
-        {
-            get
-            {
-                if (done) return 1f;
-                long total = expected;
-                return total > 0 ? Mathf.Clamp01((float)Interlocked.Read(ref received) / total) : 0f;
-            }
-        }
 
         public string error { get { return done ? errorField : null; } }
 
