@@ -153,6 +153,26 @@ namespace Game.Tests
             Assert.Equal(1, saved());
         }
 
+        /// <summary>A locked wheel, colour or body that is only previewed never reaches the save.</summary>
+        [Fact]
+        public void LockedPreviewNeverReachesTheSave()
+        {
+            Transform wheels = garage.wheels.transform;
+            MnSave.ins.player.Cash = 100;
+            Click(wheels.GetChild(1));
+            Click(garage.colors.transform.GetChild(1));
+            Click(garage.buy);
+            Assert.Equal(new[] { 0, 0, 1 }, new int[] { MnSave.ins.player.Cash, Current.curWheel, Current.curColor });
+
+            MnSave.ins.player.Cash = 300;
+            Click(garage.next);
+            Click(wheels.GetChild(0));
+            Click(wheels.GetChild(1));
+            Click(garage.buy);
+            Assert.Equal("1/1/3", Preview);
+            Assert.Equal(new[] { 300, 0, 0, 1 }, new int[] { MnSave.ins.player.Cash, MnSave.ins.player.LastBody, Current.curWheel, Current.curColor });
+        }
+
         [Fact]
         public void CacheIsCopyUntilSavedAndResetsToCurrentBody()
         {

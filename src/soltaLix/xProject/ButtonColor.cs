@@ -92,17 +92,26 @@ namespace soltaLix.xProject
 
         void ShowCache()
         {
+            byte committed = Singleton<MnGarage>.ins.bodyTemp.curColor;
+
             Singleton<MnGarage>.ins.bodyTemp.curColor = asset.id;
 
             Singleton<MnGarage>.ins.ShowCache();
+
+            // A locked colour is only shown: the cache keeps the committed choice.
+            if (isLocked)
+            {
+                Singleton<MnGarage>.ins.bodyTemp.curColor = committed;
+            }
         }
 
         /// <summary>
-        /// Locked colours are only previewed, never written to the cache.
+        /// Locked colours are only previewed, never written to the cache; nor is a locked body
+        /// (the garage's unlock mark is off while one is previewed).
         /// </summary>
         void SaveCache()
         {
-            if (isLocked)
+            if (isLocked || !Singleton<MnGarage>.ins.refUnlockBody.activeSelf)
             {
                 return;
             }
@@ -125,7 +134,7 @@ namespace soltaLix.xProject
 
         void OnButtonBuy()
         {
-            if (isLocked == false)
+            if (isLocked == false || !Singleton<MnGarage>.ins.refUnlockBody.activeSelf)
             {
                 return;
             }

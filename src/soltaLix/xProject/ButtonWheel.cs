@@ -64,13 +64,17 @@ namespace soltaLix.xProject {
 		}
 //--------------------------------------------------------------------------------
 		private void ShowCache() {
+			byte committed = Singleton<MnGarage>.ins.bodyTemp.curWheel;
 			Singleton<MnGarage>.ins.bodyTemp.curWheel = asset.id;
 			Singleton<MnGarage>.ins.ShowCache();
+			// A locked wheel is only shown: the cache keeps the committed choice.
+			if (isLocked) Singleton<MnGarage>.ins.bodyTemp.curWheel = committed;
 		}
 //--------------------------------------------------------------------------------
 		private void SaveCache() {
-			// A locked wheel can be previewed but is never written to the save.
-			if (isLocked) return;
+			// A locked wheel can be previewed but is never written to the save, nor is a locked
+			// body (the garage's unlock mark is off while one is previewed).
+			if (isLocked || !Singleton<MnGarage>.ins.refUnlockBody.activeSelf) return;
 			Singleton<MnGarage>.ins.SaveCache();
 		}
 //--------------------------------------------------------------------------------
@@ -84,7 +88,7 @@ namespace soltaLix.xProject {
 		}
 //--------------------------------------------------------------------------------
 		private void OnButtonBuy() {
-			if (!isLocked) return;
+			if (!isLocked || !Singleton<MnGarage>.ins.refUnlockBody.activeSelf) return;
 			// A negative amount deducts the price; if AddCash reports failure, nothing is changed.
 			if (!Singleton<MnPlayer>.ins.AddCash(-asset.price)) return;
 			Singleton<MnGarage>.ins.bodyTemp.curWheel = asset.id;
