@@ -33,8 +33,8 @@ public class ColorHSVA {
         }
 
         // Each 60-degree sector picks a channel order, and f is the position within it. h 90, s 1,
-        // v 1 gives i 1, f 0.5, q 0.5, p 0, so (0.5, 1, 0).
-        float hDivided = h / 60;
+        // v 1 gives i 1, f 0.5, q 0.5, p 0, so (0.5, 1, 0). Hue 360 is hue 0, red.
+        float hDivided = h % 360 / 60;
         int i = Mathf.FloorToInt(hDivided);
 
         float f = hDivided - i;

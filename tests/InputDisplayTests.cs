@@ -73,13 +73,15 @@ namespace Game.Tests
             Component fill = Display(family + "Fill", 1, "nameAxis"), height = Display(family + "Height", 200, "nameAxis");
             Component rotate = Display(family + "Rotate", 90, "nameAxis"), slider = Display(family + "Slider", 1, "nameAxis");
             Component translate = Display(family + "Translate", 10, "nameAxis"), joystick = Display(family + "Joystick", 10, "nameAxis");
-            Component scale = Display(family + "Scale", 1, "nameAxis");
+            Component scale = Display(family + "Scale", 1, "nameAxis"), unsmoothed = Display(family + "Joystick", 10, "nameAxis");
             Set(scale, "vectorMax", new Vector3(2, 4, 1));
+            Set(unsmoothed, "lerpSpeed", 0f);
 
             Host.Frame();
             Host.Frame();   // the axes reach MnInput in the second physics step; 4 * 0.02 of the way
             Assert.Equal(0.04f, fill.GetComponent<Image>().fillAmount, 5);
             AssertNear(new Vector2(-1, 0.5f).normalized * 0.8f, joystick.transform.localPosition);
+            AssertNear(new Vector2(-1, 0.5f).normalized * 10, unsmoothed.transform.localPosition);
 
             Host.Run(5);
             Assert.Equal(0.5f, fill.GetComponent<Image>().fillAmount, 4);

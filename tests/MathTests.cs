@@ -33,6 +33,7 @@ namespace Game.Tests
         [Fact]
         public void ColourRandomsBytesAndHdr()
         {
+            Assert.Equal("1 0 0 1", C(new ColorHSVA(360, 1, 1, 1).ToColor()));
             ColorHSVA hsva = new ColorHSVA(new Vector4(0, 0, 0, 0.3f));
             hsva.Randomize();
             Assert.True(hsva.h == Mathf.Round(hsva.h) && hsva.h < 360 && hsva.a == 0.3f && ColorHue.Random().a == 1);

@@ -127,6 +127,8 @@ namespace Game.Tests
             System.Reflection.PropertyInfo prop = typeof(SvSettings).GetProperty(setting);
             List<float> master = new List<float>();
             Messenger<float>.AddListener("Master" + setting, master.Add);
+            UnityEngine.Audio.AudioMixer mixer = new UnityEngine.Audio.AudioMixer("Master" + setting);
+            Make<MnMixer>().audioMixer = mixer;
             GameObject checkmark = new GameObject("Checkmark");
             Button button = Inactive<Button>(b =>
             {
@@ -144,6 +146,7 @@ namespace Game.Tests
             Assert.Equal(0f, prop.GetValue(MnSave.ins.settings));
             Assert.False(checkmark.activeSelf);
             Assert.Equal(new[] { -80f, 0f, -80f }, master);
+            Assert.True(mixer.GetFloat("Master" + setting, out float level) && level == -80f);
         }
 
         [Theory]

@@ -1,7 +1,8 @@
 // Stand-in for the AppLovin Unity plugin (legacy static API): SDK key, init, the listener object,
 // interstitials and rewarded interstitials. No network: after InitializeSdk with a non-empty key a
-// load succeeds at once; before that it fails. Results go back as the real plugin sends them, an
-// event string to the listener GameObject: GameObject.Find(listener).SendMessage(
+// load succeeds at once; without a key it fails. A load asked for before InitializeSdk is kept and
+// answered once the SDK has started and its listener is named. Results go back as the real plugin
+// sends them, an event string to the listener GameObject: GameObject.Find(listener).SendMessage(
 // "onAppLovinEventReceived", event).
 using UnityEngine;
 
@@ -11,6 +12,8 @@ public static class AppLovin
 
     private static string sdkKey;
     private static bool initialized;
+    private static bool started;
+    private static bool interstitialAsked, rewardedAsked;
     private static string listenerName;
     private static bool interstitialReady;
     private static bool rewardedReady;
@@ -24,19 +27,32 @@ public static class AppLovin
     public static void InitializeSdk()
     {
         initialized = !string.IsNullOrEmpty(sdkKey);
+        started = true;
         if (!initialized) Debug.LogWarning("AppLovin: InitializeSdk without an SDK key");
+        AnswerAsked();
     }
 
     /// <summary>Names the GameObject that receives the event strings.</summary>
     public static void SetUnityAdListener(string gameObjectToNotify)
     {
         listenerName = gameObjectToNotify;
+        AnswerAsked();
+    }
+
+    // The loads kept from before InitializeSdk, answered once there is someone to tell.
+    private static void AnswerAsked()
+    {
+        if (!started || string.IsNullOrEmpty(listenerName)) return;
+        if (interstitialAsked) PreloadInterstitial();
+        if (rewardedAsked) LoadRewardedInterstitial();
+        interstitialAsked = rewardedAsked = false;
     }
 
     // Interstitials ------------------------------------------------------------------------
 
     public static void PreloadInterstitial()
     {
+        if (!started) { interstitialAsked = true; return; }
         if (!initialized)
         {
             Send("LOADINTERFAILED");
@@ -64,6 +80,7 @@ public static class AppLovin
 
     public static void LoadRewardedInterstitial()
     {
+        if (!started) { rewardedAsked = true; return; }
         if (!initialized)
         {
             Send("LOADREWARDEDFAILED");
@@ -107,7 +124,7 @@ public static class AppLovin
     internal static void ResetState()
     {
         sdkKey = null;
-        initialized = false;
+        initialized = started = interstitialAsked = rewardedAsked = false;
         listenerName = null;
         interstitialReady = false;
         rewardedReady = false;

@@ -421,6 +421,8 @@ namespace UnityEngine
         /// <summary>Runs one frame of the player loop.</summary>
         public static void Frame()
         {
+            // Destroys asked for between frames take effect before this frame's Start.
+            DestroyPending();
             Time.BeginFrame(frameTime);
             RunStarts();
             fixedAccumulator += Time.deltaTime;
@@ -442,14 +444,19 @@ namespace UnityEngine
             RunInvokes();
             Broadcast("LateUpdate");
             ResumeCoroutines(true, false);
+            DestroyPending();
+            Action end = endOfFrame;
+            endOfFrame = null;
+            end?.Invoke();
+        }
+
+        private static void DestroyPending()
+        {
             foreach (Object o in pendingDestroy.ToArray())
             {
                 pendingDestroy.Remove(o);
                 if (o) DestroyNow(o);
             }
-            Action end = endOfFrame;
-            endOfFrame = null;
-            end?.Invoke();
         }
 
         /// <summary>Runs frames until the given real seconds have passed.</summary>

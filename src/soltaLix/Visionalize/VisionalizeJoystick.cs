@@ -30,7 +30,8 @@ namespace soltaLix.Visionalize {
             rawVector.y = valueRaw;
             //__________________________________ Normalize
             vector = Vector2.ClampMagnitude(rawVector, 1) * multiplier;
-            vectorSmooth = Vector2.Lerp(vectorSmooth, vector, lerpSpeed * Time.deltaTime);
+            // As in Visionalize.GetAxis, zero or negative lerpSpeed shows the vector unsmoothed.
+            vectorSmooth = lerpSpeed > 0 ? Vector2.Lerp(vectorSmooth, vector, lerpSpeed * Time.deltaTime) : vector;
             //__________________________________ Work
             transform.localPosition = vectorSmooth;
         }
