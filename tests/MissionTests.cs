@@ -177,14 +177,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ExampleRunsAMissionFromOfferToPay()
+        public void ExampleRunsMissionsFromOfferToPay()
         {
             Scene(Vector3.zero);
+            M.destinationPoint = new[] { scene.destinationPoints[0] };
             Offer();
             Assert.True(Program.RunMission(scene));
             MnProject p = MnProject.ins;
             Assert.Equal(5000 + p.missionCash, MnSave.ins.player.Cash);
             Assert.Equal(Mathf.Clamp(4 + p.distance * .01f + p.speedMax * .01f, 0, 5), p.passengerStar, 4);
+
+            // The next mission to the same destination: its wait area counts down again.
+            long cash = MnSave.ins.player.Cash;
+            scene.missionSuccess.SetActive(false);
+            Put(Vector3.zero);
+            Offer();
+            Assert.True(Program.RunMission(scene));
+            Assert.Equal(cash + p.missionCash, MnSave.ins.player.Cash);
         }
     }
 

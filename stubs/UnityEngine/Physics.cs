@@ -154,6 +154,8 @@ namespace UnityEngine
             angularVelocityField *= Mathf.Clamp01(1f - m_AngularDrag * dt);
             if (angularVelocityField.magnitude > m_MaxAngularVelocity)
                 angularVelocityField = angularVelocityField.normalized * m_MaxAngularVelocity;
+            // A body at rest stays exactly where it is.
+            if (velocityField.Equals(Vector3.zero) && angularVelocityField.Equals(Vector3.zero)) return;
 
             Transform t = transform;
             Vector3 com = centerOfMass;

@@ -14,6 +14,19 @@ namespace soltaLix.xProject {
         public SpriteRenderer spriteArea;
         public Color[] colors;
 
+        private float waitTimeStart;
+
+        private void Awake() {
+            waitTimeStart = waitTime;
+        }
+
+        /// <summary>
+        /// Each time the area is turned on for a mission, the countdown starts again.
+        /// </summary>
+        private void OnEnable() {
+            waitTime = waitTimeStart;
+        }
+
         private void OnTriggerEnter(Collider other) {
             if (other.name == "triggerBody") {
                 refIndicator.SetActive(false);
@@ -25,7 +38,7 @@ namespace soltaLix.xProject {
 
         /// <summary>
         /// The countdown runs only while triggerBody stays. Leaving pauses it without resetting it.
-        /// onFinish fires once because waitTime stays at or below 0.
+        /// onFinish fires once each time the area is enabled.
         /// </summary>
         private void OnTriggerStay(Collider other) {
             StringString stringString = OnStringString.GetPair("InfoText");

@@ -115,11 +115,16 @@ namespace soltaLix.xProject {
             group.TryFinishMission();
         }
 
+        /// <summary>
+        /// Ends close enough to the target, then stands on it: a stand point on a car at rest
+        /// may still move by float rounding each frame.
+        /// </summary>
         private IEnumerator WalkTo(Transform target) {
-            while (transform.position != target.position) {
+            while (Vector3.Distance(transform.position, target.position) > 0.01f) {
                 transform.position = Vector3.MoveTowards(transform.position, target.position, speedWalk * Time.deltaTime);
                 yield return null;
             }
+            transform.position = target.position;
         }
 
         /// <summary>
