@@ -221,6 +221,10 @@ namespace Game.Tests
             Host.Run(0.04f);
             Assert.Equal(-23.2f, wheels[0].wheelCollider.steerAngle, 3);
             Assert.Equal(-16.8f, wheels[1].wheelCollider.steerAngle, 3);
+            body.velocity = Vector3.forward * 10;   // rolling: the tyres grip, so the path turns with the heading
+            Host.Run(1);
+            float yaw = Mathf.DeltaAngle(0, body.rotation.eulerAngles.y), path = Mathf.Atan2(body.velocity.x, body.velocity.z) * Mathf.Rad2Deg;
+            Assert.True(yaw < -30 && Mathf.Abs(path - yaw) < 7);
         }
 
         [Fact]
@@ -250,10 +254,10 @@ namespace Game.Tests
         public void SlidingWheelsSlipSmokeMarkAndSqueal()
         {
             Car();
-            body.velocity = new Vector3(Mathf.Sin(1.1f), 0, Mathf.Cos(1.1f)) * 6;   // a slip angle of 1.1 rad
+            Vector3 push = new Vector3(Mathf.Sin(1.1f), 0, Mathf.Cos(1.1f)) * 6;   // held at a slip angle of 1.1 rad
             WheelFriction friction = wheels[0].GetComponent<WheelFriction>();
             WheelsEffectsParent parent = GameObject.Find("Wheels").GetComponent<WheelsEffectsParent>();
-            Host.Run(3);
+            Host.RunUntil(() => { body.velocity = push; return false; }, 3);
 
             Assert.Equal(1.1f, friction.slipValue.x, 2);
             Assert.Equal(1.21f * 0.5f, friction.slipPower, 3);
@@ -268,6 +272,8 @@ namespace Game.Tests
             Skidmarks.MarkSection last = marks.marks[marks.markIndex - 1];
             Assert.Equal(0.355f, last.intensity, 2);
             Assert.Equal(marks.markIndex - 5, last.lastIndex);   // the wheel's own last section
+            Host.Run(1);   // let go: the sideways slide stops
+            Assert.True(Mathf.Abs(body.velocity.x) < 0.01f);
 
             body.position += Vector3.up * 5;   // airborne: no ground, no slip
             Host.Run(2);

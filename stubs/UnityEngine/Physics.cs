@@ -3,7 +3,8 @@
 // collider counts as a unit box) overlap-test each fixed step as oriented boxes and spheres and send
 // OnTriggerEnter/Stay/Exit or OnCollisionEnter/Stay/Exit; Physics.Raycast hits them, honouring layer
 // masks. A WheelCollider keeps its inputs, finds ground with a downward ray, reports rpm from the
-// body's speed along the wheel, and pushes (motor torque) or slows (brake torque) its body.
+// body's speed along the wheel plus its wheelspin, and pushes (motor torque), slows (brake torque)
+// and holds sideways its body, each up to its friction curve's peak times its share of the weight.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -308,7 +309,7 @@ namespace UnityEngine
         private float m_ForwardSlip, m_SidewaysSlip;
 
         public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-        /// <summary>The wheel rolls at the ground's speed (rpm comes from the body's speed): always 0.</summary>
+        /// <summary>The wheel's surface speed less the ground's, over the ground's (at least 1 m/s): 0 rolling, above 0 spinning, -1 locked (moving forward).</summary>
         public float forwardSlip { get { return m_ForwardSlip; } set { m_ForwardSlip = value; } }
         /// <summary>Slip angle in radians: atan of the sideways over the forward speed at the wheel.</summary>
         public float sidewaysSlip { get { return m_SidewaysSlip; } set { m_SidewaysSlip = value; } }
@@ -319,7 +320,11 @@ namespace UnityEngine
     /// center down its transform's -up, radius + suspensionDistance long, that ignores triggers and
     /// the colliders of its own body. Grounded, motor torque pushes the body along the wheel
     /// (force = motorTorque / radius at the wheel), brake torque slows the body's speed along the
-    /// wheel down to zero, never reversing it.
+    /// wheel down to zero, never reversing it, and the ground takes out the sideways speed at the
+    /// wheel, turning the body with it. Each force is capped by the grip: its friction curve's
+    /// extremumValue times the wheel's share of the body's weight (mass × 9.81 over its grounded
+    /// wheels). Motor torque beyond the forward grip spins the wheel up, brake torque beyond it
+    /// locks the wheel; the ground brings the spin back at that grip.
     /// </summary>
     public class WheelCollider : Collider
     {
@@ -333,6 +338,7 @@ namespace UnityEngine
 
         private float motorTorqueField, brakeTorqueField, steerAngleField;
         private float spinAngle;
+        private float slipSpeed;   // m/s the wheel's surface runs ahead of the ground
 
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
@@ -346,14 +352,14 @@ namespace UnityEngine
         /// <summary>Degrees about the wheel's up axis.</summary>
         public float steerAngle { get { return steerAngleField; } set { steerAngleField = value; } }
 
-        /// <summary>From the body's speed along the wheel: v / (2πr) × 60.</summary>
+        /// <summary>From the body's speed along the wheel plus the wheelspin: v / (2πr) × 60.</summary>
         public float rpm
         {
             get
             {
                 Rigidbody body = attachedRigidbody;
                 if (body == null || m_Radius <= 0f) return 0f;
-                float along = Vector3.Dot(body.GetPointVelocity(WorldCenter), WheelForward);
+                float along = Vector3.Dot(body.GetPointVelocity(WorldCenter), WheelForward) + slipSpeed;
                 return along / (2f * Mathf.PI * m_Radius) * 60f;
             }
         }
@@ -366,7 +372,7 @@ namespace UnityEngine
             RaycastHit ground;
             if (!FindGround(out ground)) return false;
             Vector3 forward = WheelForward;
-            Vector3 sideways = transform.rotation * Quaternion.Euler(0f, steerAngleField, 0f) * Vector3.right;
+            Vector3 sideways = WheelSideways;
             hit.point = ground.point;
             Rigidbody body = attachedRigidbody;
             if (body != null)
@@ -375,6 +381,7 @@ namespace UnityEngine
                 float along = Vector3.Dot(v, forward);
                 float side = Vector3.Dot(v, sideways);
                 if (Mathf.Abs(along) + Mathf.Abs(side) > 0.01f) hit.sidewaysSlip = Mathf.Atan2(side, Mathf.Abs(along));
+                hit.forwardSlip = slipSpeed / Mathf.Max(Mathf.Abs(along), 1f);
             }
             return true;
         }
@@ -391,6 +398,16 @@ namespace UnityEngine
 
         private Vector3 WorldCenter { get { return transform.TransformPoint(m_Center); } }
         private Vector3 WheelForward { get { return transform.rotation * Quaternion.Euler(0f, steerAngleField, 0f) * Vector3.forward; } }
+        private Vector3 WheelSideways { get { return transform.rotation * Quaternion.Euler(0f, steerAngleField, 0f) * Vector3.right; } }
+
+        // The most force the ground gives this wheel along a curve: 0 off the ground.
+        private float Grip(WheelFrictionCurve curve, Rigidbody body)
+        {
+            int grounded = 0;
+            foreach (WheelCollider w in body.GetComponentsInChildren<WheelCollider>())
+                if (w.enabled && w.attachedRigidbody == body && w.isGrounded) grounded++;
+            return isGrounded ? curve.extremumValue * body.mass * 9.81f / grounded : 0f;
+        }
 
         private bool FindGround(out RaycastHit hit)
         {
@@ -398,24 +415,37 @@ namespace UnityEngine
             return Physics.Cast(new Ray(WorldCenter, -transform.up), out hit, m_Radius + m_SuspensionDistance, Physics.AllLayers, false, own);
         }
 
-        // Before the bodies integrate: the motor pushes the body.
+        // Before the bodies integrate: the motor pushes the body, up to the forward grip.
         internal void ApplyMotor()
         {
             Rigidbody body = attachedRigidbody;
             if (body == null || body.isKinematic || motorTorqueField == 0f || m_Radius <= 0f || !isGrounded) return;
-            body.AddWheelForce(WheelForward * (motorTorqueField / m_Radius), WorldCenter);
+            float grip = Grip(m_ForwardFriction, body);
+            body.AddWheelForce(WheelForward * Mathf.Clamp(motorTorqueField / m_Radius, -grip, grip), WorldCenter);
         }
 
-        // After the velocities integrate: the brake takes speed along the wheel, down to zero.
-        internal void ApplyBrake(float dt)
+        // After the velocities integrate: the brake takes speed along the wheel, down to zero; the
+        // wheel spins up by the motor torque the ground does not take (inertia m r² / 2) and the
+        // ground pulls it back, or the brake locks it; the ground takes out the sideways speed at
+        // the wheel, its push turning the body about its up axis. Off the ground the grip is 0.
+        internal void ApplyGrip(float dt)
         {
             Rigidbody body = attachedRigidbody;
-            if (body == null || body.isKinematic || brakeTorqueField <= 0f || m_Radius <= 0f || !isGrounded) return;
-            Vector3 forward = WheelForward;
+            if (body == null || body.isKinematic || m_Radius <= 0f) return;
+            Vector3 forward = WheelForward, side = WheelSideways, point = WorldCenter, up = body.transform.up;
+            float grip = Grip(m_ForwardFriction, body), k = 2f / Mathf.Max(m_Mass, 0.01f) * dt;
             float along = Vector3.Dot(body.velocity, forward);
-            float change = Mathf.Min(Mathf.Abs(along), brakeTorqueField / m_Radius / body.mass * dt);
-            if (along < 0f) change = -change;
-            body.velocity -= forward * change;
+            float change = Mathf.Min(Mathf.Abs(along), Mathf.Min(Mathf.Max(brakeTorqueField, 0f) / m_Radius, grip) / body.mass * dt);
+            body.velocity -= forward * (along < 0f ? -change : change);
+            slipSpeed = Mathf.MoveTowards(slipSpeed + motorTorqueField / m_Radius * k, 0f, grip * k);
+            if (brakeTorqueField / m_Radius > grip) slipSpeed = -Vector3.Dot(body.GetPointVelocity(point), forward);
+
+            float lever = Vector3.Dot(Vector3.Cross(point - body.worldCenterOfMass, side), up);
+            float inertia = Mathf.Max(body.inertiaTensor.y, 1e-4f), most = Grip(m_SidewaysFriction, body) * dt;
+            float push = -Vector3.Dot(body.GetPointVelocity(point), side) / (1f / body.mass + lever * lever / inertia);
+            push = Mathf.Clamp(push, -most, most);
+            body.velocity += side * (push / body.mass);
+            body.angularVelocity += up * (lever * push / inertia);
         }
 
         // After the bodies move: the wheel turns with the speed it reports.
@@ -623,7 +653,7 @@ namespace UnityEngine
             {
                 foreach (WheelCollider w in wheels) w.ApplyMotor();
                 foreach (Rigidbody r in bodies) r.IntegrateVelocity(dt);
-                foreach (WheelCollider w in wheels) w.ApplyBrake(dt);
+                foreach (WheelCollider w in wheels) w.ApplyGrip(dt);
                 foreach (Rigidbody r in bodies) r.IntegratePosition(dt);
                 foreach (WheelCollider w in wheels) w.Spin(dt);
             }
