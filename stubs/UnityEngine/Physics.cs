@@ -400,13 +400,14 @@ namespace UnityEngine
         private Vector3 WheelForward { get { return transform.rotation * Quaternion.Euler(0f, steerAngleField, 0f) * Vector3.forward; } }
         private Vector3 WheelSideways { get { return transform.rotation * Quaternion.Euler(0f, steerAngleField, 0f) * Vector3.right; } }
 
-        // The most force the ground gives this wheel along a curve: 0 off the ground.
-        private float Grip(WheelFrictionCurve curve, Rigidbody body)
+        // This wheel's share of the body's weight, which a friction curve's extremumValue turns
+        // into the most force the ground gives it: 0 off the ground.
+        private float Load(Rigidbody body)
         {
             int grounded = 0;
             foreach (WheelCollider w in body.GetComponentsInChildren<WheelCollider>())
                 if (w.enabled && w.attachedRigidbody == body && w.isGrounded) grounded++;
-            return isGrounded ? curve.extremumValue * body.mass * 9.81f / grounded : 0f;
+            return isGrounded ? body.mass * 9.81f / grounded : 0f;
         }
 
         private bool FindGround(out RaycastHit hit)
@@ -420,7 +421,7 @@ namespace UnityEngine
         {
             Rigidbody body = attachedRigidbody;
             if (body == null || body.isKinematic || motorTorqueField == 0f || m_Radius <= 0f || !isGrounded) return;
-            float grip = Grip(m_ForwardFriction, body);
+            float grip = m_ForwardFriction.extremumValue * Load(body);
             body.AddWheelForce(WheelForward * Mathf.Clamp(motorTorqueField / m_Radius, -grip, grip), WorldCenter);
         }
 
@@ -433,7 +434,7 @@ namespace UnityEngine
             Rigidbody body = attachedRigidbody;
             if (body == null || body.isKinematic || m_Radius <= 0f) return;
             Vector3 forward = WheelForward, side = WheelSideways, point = WorldCenter, up = body.transform.up;
-            float grip = Grip(m_ForwardFriction, body), k = 2f / Mathf.Max(m_Mass, 0.01f) * dt;
+            float load = Load(body), grip = m_ForwardFriction.extremumValue * load, k = 2f / Mathf.Max(m_Mass, 0.01f) * dt;
             float along = Vector3.Dot(body.velocity, forward);
             float change = Mathf.Min(Mathf.Abs(along), Mathf.Min(Mathf.Max(brakeTorqueField, 0f) / m_Radius, grip) / body.mass * dt);
             body.velocity -= forward * (along < 0f ? -change : change);
@@ -441,7 +442,7 @@ namespace UnityEngine
             if (brakeTorqueField / m_Radius > grip) slipSpeed = -Vector3.Dot(body.GetPointVelocity(point), forward);
 
             float lever = Vector3.Dot(Vector3.Cross(point - body.worldCenterOfMass, side), up);
-            float inertia = Mathf.Max(body.inertiaTensor.y, 1e-4f), most = Grip(m_SidewaysFriction, body) * dt;
+            float inertia = Mathf.Max(body.inertiaTensor.y, 1e-4f), most = m_SidewaysFriction.extremumValue * load * dt;
             float push = -Vector3.Dot(body.GetPointVelocity(point), side) / (1f / body.mass + lever * lever / inertia);
             push = Mathf.Clamp(push, -most, most);
             body.velocity += side * (push / body.mass);
