@@ -187,12 +187,22 @@ namespace Game.Tests
             Assert.Equal(5000 + p.missionCash, MnSave.ins.player.Cash);
             Assert.Equal(Mathf.Clamp(4 + p.distance * .01f + p.speedMax * .01f, 0, 5), p.passengerStar, 4);
 
-            // The next mission to the same destination: its wait area counts down again.
+            // The next mission to the same destination: its wait area counts down again. The next
+            // offer turns it off with the car parked inside (no exits come); it comes back empty.
             long cash = MnSave.ins.player.Cash;
             scene.missionSuccess.SetActive(false);
-            Put(Vector3.zero);
+            AreaPark park = M.randomDestinationPoint.GetComponentInChildren<AreaPark>();
+            AreaWait wait = M.randomDestinationPoint.GetComponentInChildren<AreaWait>();
+            scene.passengerPoints[1].position = new Vector3(0, 0, 190);
+            M.destinationPoint = new[] { scene.destinationPoints[1] };
             Offer();
+            Put(Vector3.zero);
+            M.destinationPoint = new[] { scene.destinationPoints[0] };
+            Offer();
+            Assert.True(park.countTrigger == 0 && park.refIndicator.activeSelf && park.spriteArea.color == park.colorArea[0]);
+            Assert.True(wait.refIndicator.activeSelf && wait.spriteArea.color == wait.colors[0]);
             Assert.True(Program.RunMission(scene));
+            Assert.Equal(4, park.countTrigger);
             Assert.Equal(cash + p.missionCash, MnSave.ins.player.Cash);
         }
     }

@@ -60,6 +60,17 @@ namespace soltaLix.xProject {
             enabled = false;
         }
 
+        /// <summary>
+        /// No trigger counted, the mark shown and the first colour. The engine sends no exits to an
+        /// area turned off with a car inside, so AreaWait calls this when the destination is turned
+        /// on again. The enabled state is left as it is.
+        /// </summary>
+        public void Empty() {
+            countTrigger = 0;
+            refIndicator.SetActive(true);
+            spriteArea.color = colorArea[0];
+        }
+
         private void SetSensor(Collider collider, bool value) {
             enabled = value;
             refIndicator.SetActive(!value);

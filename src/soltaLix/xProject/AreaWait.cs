@@ -21,10 +21,18 @@ namespace soltaLix.xProject {
         }
 
         /// <summary>
-        /// Each time the area is turned on for a mission, the countdown starts again.
+        /// Each time the area is turned on for a mission, it starts as an empty area does: the
+        /// countdown starts again, its mark shows and it has its first colour. So does the park
+        /// area beside it, which, turned off while parked (and so disabled), gets no OnDisable.
         /// </summary>
         private void OnEnable() {
             waitTime = waitTimeStart;
+            refIndicator.SetActive(true);
+            spriteArea.color = colors[0];
+
+            AreaPark park = transform.parent.GetComponentInChildren<AreaPark>();
+            if (park)
+                park.Empty();
         }
 
         private void OnTriggerEnter(Collider other) {
