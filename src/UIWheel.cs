@@ -51,8 +51,9 @@ public class UIWheel : MonoBehaviour , IPointerDownHandler, IPointerUpHandler , 
 		isPressed = true;
 
 		// The pivot's screen point is cached once per press, and every drag angle is measured
-		// around it.
-		pivotPos = pointer.pressEventCamera.WorldToScreenPoint(pivot.position);
+		// around it. A Screen Space Overlay canvas has no press camera; there the world point is the
+		// screen point.
+		pivotPos = pointer.pressEventCamera ? pointer.pressEventCamera.WorldToScreenPoint(pivot.position) : pivot.position;
 
 		prevAngle = MathAngle.Angle360(pivotPos, pointer.position);
 	}

@@ -56,6 +56,17 @@ namespace Game.Tests
             Assert.Equal(new UIBinding[] { game, other }, MnBinding.bindingList);
             Host.Frame();
             Assert.Equal(new[] { 1f }, sent);
+
+            // A binding covered while pressed ends its press: the axis sends 0, the button releases.
+            List<string> log = new List<string>();
+            UIBindingButton button = Binding<UIBindingButton>("Horizontal", PressIf.Greater, true);
+            button.onPress.AddListener(() => log.Add("press"));
+            button.onRelease.AddListener(() => log.Add("release"));
+            Host.Frame();
+            menu.gameObject.SetActive(true);
+            Host.Frame();
+            Assert.Equal(new[] { 1f, 0f }, sent);
+            Assert.Equal("press release", string.Join(" ", log));
         }
 
         [Theory]

@@ -161,9 +161,11 @@ namespace Game.Tests
             p.onPause.AddListener(() => got.Add(p.scripts[0].enabled + " " + car.isKinematic));
             car.gameObject.SetActive(true);
             Messenger<string, bool>.Broadcast("Pause", "", true);
+            Messenger<string, bool>.Broadcast("Pause", "", false);
+            got.Add(car.velocity.z + "");
             car.gameObject.SetActive(false);
             Messenger<string, bool>.Broadcast("Pause", "", true);
-            Assert.Equal("False True", Said);
+            Assert.Equal("False True 5", Said);
         }
 
         [Fact]

@@ -223,7 +223,7 @@ namespace Game.Tests
             p.MissionOnFinish();
             Assert.Equal(stars, p.passengerStar, 4);
             Assert.Equal(Mathf.Lerp(3, stars, .1f), PlayerPrefs.GetFloat("PlayerStar"), 4);
-            Assert.Equal((long)stars, ((UnityEngine.SocialPlatforms.Local)Social.Active).reportedScores.Single().Value);
+            Assert.Equal(stars * 100, ((UnityEngine.SocialPlatforms.Local)Social.Active).reportedScores.Single().Value, 0);
             Assert.Equal(5000 + pay, MnSave.ins.player.Cash);
             Assert.Equal("$" + fare + " $" + pay, Text("TotalIncome") + " " + Text("TotalIncomeNet"));
         }

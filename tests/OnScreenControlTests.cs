@@ -48,9 +48,12 @@ namespace Game.Tests
         [Theory]
         [InlineData(true, 320, 360, 0.6f, 0.8f)]    // (120, 160) onto the circle of 100
         [InlineData(false, 350, 250, 1f, 0.5f)]     // (150, 50) into the square of 100
-        public void StickClampsItsKnobAndDrivesTheTouchAxes(bool circle, float x, float y, float horizontal, float vertical)
+        [InlineData(true, 320, 360, 0.6f, 0.8f, true)]
+        [InlineData(false, 350, 250, 1f, 0.5f, true)]
+        public void StickClampsItsKnobAndDrivesTheTouchAxes(bool circle, float x, float y, float horizontal, float vertical, bool overlay = false)
         {
             Scene();
+            if (overlay) uiCamera = null;   // Screen Space - Overlay: no press camera
             InputTouch h = Touch("Horizontal"), v = Touch("Vertical");
             GameObject go = new GameObject("Stick");
             go.transform.position = new Vector3(200, 200, 0);
@@ -84,10 +87,13 @@ namespace Game.Tests
             Assert.Equal(0f, v.valueCurrent);
         }
 
-        [Fact]
-        public void WheelTurnsWithTheDragAndEasesBackAfterRelease()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void WheelTurnsWithTheDragAndEasesBackAfterRelease(bool overlay)
         {
             Scene();
+            if (overlay) uiCamera = null;
             UIWheel wheel = Make<UIWheel>();
             wheel.canLerp = true;
             wheel.transform.position = new Vector3(640, 360, 0);

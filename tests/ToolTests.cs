@@ -66,13 +66,14 @@ namespace Game.Tests
         public void MoversFollowRotateTranslateAndFreezeWithTheGameClock()
         {
             PlayScene.Build();
-            TransformFollow follow = S<TransformFollow>(f => { f.target = At(10).transform; f.lerpSpeed = 5; });
+            TransformFollow follow = S<TransformFollow>(f => { f.target = At(10).transform; f.lerpSpeed = 5; f.target.eulerAngles = new Vector3(0, 10, 0); f.transform.eulerAngles = new Vector3(0, 350, 0); });
             TransformRotate rotate = S<TransformRotate>(r => r.speed = new Vector3(0, 90, 0));
             TransformTranslate move = S<TransformTranslate>(m => { m.transform.rotation = Quaternion.Euler(0, 90, 0); m.speed = new Vector3(0, 0, 2); });
             TransformFreezePosition holdY = S<TransformFreezePosition>(h => { h.freezeAxis = new[] { false, true, false }; h.target = Vector3.up; h.onFixedUpdate = true; h.transform.position = new Vector3(4, 7, 4); });
             TransformFreezeEuler holdX = S<TransformFreezeEuler>(h => { h.freezeAxis = new[] { true, false, false }; h.onUpdate = true; h.transform.eulerAngles = new Vector3(30, 20, 0); });
             Host.Run(1);
             Assert.Equal(10 * (1 - Mathf.Pow(0.9f, 50)), follow.transform.position.x, 2);
+            Assert.Equal(10, follow.transform.eulerAngles.y, 0);   // the short way over 0
             Assert.Equal("0 90 0, 2 0 0, 4 1 4, 0 20 0", string.Join(", ", R(rotate.transform.eulerAngles), R(move.transform.position), R(holdY.transform.position), R(holdX.transform.eulerAngles)));
             Make<SetPause>().Set(true);
             Host.Run(1);

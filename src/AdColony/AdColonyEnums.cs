@@ -52,7 +52,7 @@ namespace AdColony {
 		None = 0,
 		Badge = 1,
 		Sound = 2,
-		Alert = Badge | Sound
+		Alert = 4
 	}
 //------------------------------------
 	[Flags]

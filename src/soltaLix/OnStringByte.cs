@@ -74,7 +74,7 @@ namespace soltaLix
 
         public void SetValue(byte value)
         {
-            if (value == 0) keyValue.Set(value); //强制发送0
+            if (value == 0) { keyValue.Set(value); return; } //强制发送0
             // Operands promote to int, so there is no wraparound: with value_ 10 and threshold 3,
             // 12 is dropped and 14 is sent.
             if (Mathf.Abs(keyValue.value_ - value) < threshold)

@@ -76,7 +76,7 @@ namespace soltaLix
 
         public void SetValue(float value)
         {
-            if (value == 0) keyValue.Set(value); //强制发送0
+            if (value == 0) { keyValue.Set(value); return; } //强制发送0
             // With value_ 1.0 and threshold 0.5, 1.3 is dropped and 1.6 is sent; threshold 0 sends
             // everything, repeats included.
             if (Mathf.Abs(keyValue.value_ - value) < threshold)

@@ -74,7 +74,7 @@ namespace soltaLix
 
         public void SetValue(int value)
         {
-            if (value == 0) keyValue.Set(value); //强制发送0
+            if (value == 0) { keyValue.Set(value); return; } //强制发送0
             // Strict less-than: with value_ 100 and threshold 5, 104 is dropped but 95 is sent.
             if (Mathf.Abs(keyValue.value_ - value) < threshold)
                 return;

@@ -26,7 +26,7 @@ namespace soltaLix {
             {SystemLanguage.Unknown, "000"},
             {SystemLanguage.Afrikaans, "ZAF"},
             {SystemLanguage.Arabic, "SAU"},
-            {SystemLanguage.Basque, "USA"},
+            {SystemLanguage.Basque, "ESP"},
             {SystemLanguage.Belarusian, "BLR"},
             {SystemLanguage.Bulgarian, "BGR"},
             {SystemLanguage.Catalan, "ESP"},

@@ -70,6 +70,7 @@ namespace soltaLix
         {
             acceleration = (velocity - velocityPrevious) / MnTime.fixedDeltaTime;
             velocityPrevious = velocity;
+            accelerationSmooth = Vector3.Lerp(accelerationSmooth, acceleration, valueLerp * MnTime.fixedDeltaTime);
 
             accelerationLocal = target.InverseTransformDirection(acceleration);
             accelerationLocalSmooth = Vector3.Lerp(accelerationLocalSmooth, accelerationLocal, valueLerp * MnTime.deltaTime);

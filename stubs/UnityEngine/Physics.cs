@@ -32,12 +32,12 @@ namespace UnityEngine
         public float mass { get { return m_Mass; } set { m_Mass = Mathf.Max(value, 1e-7f); } }
         /// <summary>Kept as a setting: this stand-in applies no gravity.</summary>
         public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
-        /// <summary>A kinematic body is frozen: forces are ignored and its velocity is not integrated.</summary>
-        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
+        /// <summary>A kinematic body is frozen: forces are ignored and its velocity is not integrated. Turning it kinematic clears its velocities, and velocities set while it is kinematic are ignored.</summary>
+        public bool isKinematic { get { return m_IsKinematic; } set { if (value) velocityField = angularVelocityField = Vector3.zero; m_IsKinematic = value; } }
 
-        public Vector3 velocity { get { return velocityField; } set { velocityField = value; } }
+        public Vector3 velocity { get { return velocityField; } set { if (!m_IsKinematic) velocityField = value; } }
         /// <summary>World space, radians per second.</summary>
-        public Vector3 angularVelocity { get { return angularVelocityField; } set { angularVelocityField = value; } }
+        public Vector3 angularVelocity { get { return angularVelocityField; } set { if (!m_IsKinematic) angularVelocityField = value; } }
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }

@@ -32,6 +32,8 @@ namespace soltaLix.Msn {
 					velocity = rigid.velocity;
 					angularVelocity = rigid.angularVelocity;
 				} else {
+					// A kinematic body ignores velocity, so it is released before the restore.
+					rigid.isKinematic = false;
 					rigid.velocity = velocity;
 					rigid.angularVelocity = angularVelocity;
 				}

@@ -59,7 +59,7 @@ namespace soltaLix.Save
 		/// </summary>
 		public string Name { get { return name; } set { if(string.IsNullOrEmpty(value)) return; if(name == value) return; name = value; onName(value); Save(); } }
 		public Sprite Sprite { get { return sprite; } set { if(value == null) return; sprite = value; onSprite(value); Save(); } }
-		public Texture2D Texture { get { return sprite.texture; } set { if(value == null) return; Sprite = Sprite.Create(value, new Rect(0, 0, value.width, value.height), new Vector2(0.5f, 0.5f)); } }
+		public Texture2D Texture { get { return sprite != null ? sprite.texture : null; } set { if(value == null) return; Sprite = Sprite.Create(value, new Rect(0, 0, value.width, value.height), new Vector2(0.5f, 0.5f)); } }
 
 	}
 

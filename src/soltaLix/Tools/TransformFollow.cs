@@ -9,7 +9,7 @@ namespace soltaLix.Tools {
 		void Update () {
 			// Closes a lerpSpeed * deltaTime share of the gap each frame; 0 freezes it in place.
 			transform.position = Vector3.Lerp (transform.position, target.position, lerpSpeed * MnTime.deltaTime);
-			transform.eulerAngles = Vector3.Lerp (transform.eulerAngles, target.eulerAngles, lerpSpeed * MnTime.deltaTime);
+			transform.rotation = Quaternion.Lerp (transform.rotation, target.rotation, lerpSpeed * MnTime.deltaTime);
 		}
 	}
 }

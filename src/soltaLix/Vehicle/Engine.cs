@@ -183,7 +183,7 @@ namespace soltaLix.Vehicle {
 		/// stays cut until then.
 		/// </summary>
 		public void ManuelGear (float val) {
-			if (curGear != val) {
+			if (curGear != (int) val) {
 				curGear = (int) val;
 				gearTime = 0.5f;
 				Invoke("OnGearChanged", 0.5f);

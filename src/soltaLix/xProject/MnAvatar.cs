@@ -33,7 +33,7 @@ namespace soltaLix.xProject {
         }
 
         private void OnDestroy() {
-            controller.onCrash -= OnCrash;
+            if (controller) controller.onCrash -= OnCrash;
         }
 
         private void FixedUpdate() {

@@ -40,8 +40,8 @@ namespace soltaLix.xProject {
 			passengerStar += distance * .01f;
 			passengerStar += speedMax * .01f;
 			passengerStar = Mathf.Clamp(passengerStar, 0, 5);
-			// The cast to long drops the fraction, so 4.73 reports 4.
-			Singleton<MnSocial>.ins.ReportScore("Leaderboard", (long)System.Math.Round(passengerStar, 2));
+			// Reported in hundredths, two decimals kept, so 4.73 reports 473.
+			Singleton<MnSocial>.ins.ReportScore("Leaderboard", (long)System.Math.Round(passengerStar * 100));
 			// The player rating moves 10% toward this mission's rating: 3 and 5 give 3.2.
 			playerStar = Mathf.Lerp(playerStar, passengerStar, .1f);
 			PlayerPrefs.SetFloat("PlayerStar", playerStar);

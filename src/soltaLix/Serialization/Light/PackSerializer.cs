@@ -99,7 +99,7 @@ namespace soltaLix.Serialization.Light
 	}
 	public class StringPack : BasePack
 	{
-		public string data;
+		public string data="";
 		override public TypeID typeID{get{return TypeID.StringPack;}}
 	}
 }

@@ -14,8 +14,8 @@ namespace soltaLix.UI.Binding {
 
         //=================
         void Update() {
-            // Only the front binding reacts; a covered binding keeps its pressed state unchanged.
-            if (!isFront) { return; }
+            // Only the front binding reacts; a covered binding ends its press with a final 0.
+            if (!isFront) { if (pressed) { pressed = false; OnBindingRange(0); } return; }
             
             axisValue = Input.GetAxis(axisName);
             if (!pressed) {

@@ -14,7 +14,8 @@ namespace soltaLix.UI.Binding {
 
         //=================
         void Update() {
-            if (!isFront) { return; }
+            // A covered binding ends its press with onRelease alone.
+            if (!isFront) { if (pressed) { pressed = false; OnBindingPress(false); } return; }
 
             // axisName must be defined in the Input Manager; Unity throws for unknown axis names.
             axisValue = Input.GetAxis(axisName);

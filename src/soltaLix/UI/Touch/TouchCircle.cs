@@ -36,8 +36,8 @@ namespace soltaLix.UI.Touch {
 
         //=================
         void UpdatePoint(PointerEventData pointer) {
-            // Requires pressEventCamera, which is null on a Screen Space Overlay canvas.
-            knob.position = pointer.pressEventCamera.ScreenToWorldPoint(pointer.position);
+            // pressEventCamera is null on a Screen Space Overlay canvas, whose world point is the screen point.
+            knob.position = pointer.pressEventCamera ? pointer.pressEventCamera.ScreenToWorldPoint(pointer.position) : (Vector3)pointer.position;
             // Clamped to a circle; with range 100, a knob at (120, 160) becomes (60, 80) and
             // reports (0.6, 0.8).
             knob.localPosition = Vector2.ClampMagnitude(knob.localPosition, range);

@@ -30,8 +30,8 @@ namespace soltaLix.UI.Touch {
 
         //=================
         void UpdatePoint(PointerEventData pointer) {
-            // Requires pressEventCamera, which is null on a Screen Space Overlay canvas.
-            knob.position = pointer.pressEventCamera.ScreenToWorldPoint(pointer.position);
+            // pressEventCamera is null on a Screen Space Overlay canvas, whose world point is the screen point.
+            knob.position = pointer.pressEventCamera ? pointer.pressEventCamera.ScreenToWorldPoint(pointer.position) : (Vector3)pointer.position;
             // Bounds come from MathVector2.Clamp between -range and range, not from a radius;
             // dividing by range then maps those bounds to -1 and 1.
             knob.localPosition = MathVector2.Clamp(knob.localPosition, -range, range);
