@@ -28,9 +28,9 @@ public class VehicleHud : MonoBehaviour {
 
         // The ids index the arrays, so iconSignals needs at least two entries and iconLights at
         // least one.
-        SetIconSignal((byte)0, false);
-        SetIconSignal((byte)1, false);
-        SetIconLight((byte)0);
+        SetIconSignal(0, false);
+        SetIconSignal(1, false);
+        SetIconLight(0);
         SetIconBelt(true);
     }
 

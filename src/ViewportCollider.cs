@@ -22,8 +22,8 @@ public class ViewportCollider : MonoBehaviour {
 	}
 
 	bool isVisible() {
-		Vector3 cameraSpacePos = cam.WorldToViewportPoint(transform.position);
+		Vector3 viewportPos = cam.WorldToViewportPoint(transform.position);
 
-		return cameraSpacePos.x > 0f && cameraSpacePos.x < 1f && cameraSpacePos.y > 0f && cameraSpacePos.y < 1f;
+		return viewportPos.x > 0f && viewportPos.x < 1f && viewportPos.y > 0f && viewportPos.y < 1f;
 	}
 }
