@@ -143,9 +143,9 @@ namespace soltaLix.xProject
             Singleton<MnProject>.ins.NewMission();
 
             // Rounds the distance up to whole tens, e.g. 23.4 gives 30.
-            int num = Mathf.CeilToInt(distanceToPassenger * 0.1f) * 10;
+            int distanceRounded = Mathf.CeilToInt(distanceToPassenger * 0.1f) * 10;
 
-            OnStringString.GetPair("PassengerDistance").Set(num.ToString());
+            OnStringString.GetPair("PassengerDistance").Set(distanceRounded.ToString());
 
             // Fare = (random 0..19 + destination distance × 0.2) × (tier + 1); e.g. 200 units,
             // roll 5, tier 1 gives 90.

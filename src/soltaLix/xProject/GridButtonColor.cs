@@ -26,14 +26,14 @@ namespace soltaLix.xProject {
 			button = new ButtonColor[db.asset.Length];
 			// The byte counter only stays valid while the database holds fewer than 256 entries.
 			for (byte i = 0; i < db.asset.Length; i++) {
-				ButtonColor bm0 = Instantiate(prefab).GetComponent<ButtonColor>();
-				bm0.transform.SetParent(transform);
-				ExtTransform.Reset(bm0.transform);
-				button[i] = bm0;
-				bm0.index = i;
+				ButtonColor buttonColor = Instantiate(prefab).GetComponent<ButtonColor>();
+				buttonColor.transform.SetParent(transform);
+				ExtTransform.Reset(buttonColor.transform);
+				button[i] = buttonColor;
+				buttonColor.index = i;
 				// Every entry in this database must be an AssetColor, or the cast throws.
-				bm0.asset = (AssetColor)db.asset[i];
-				bm0.Setup();
+				buttonColor.asset = (AssetColor)db.asset[i];
+				buttonColor.Setup();
 			}
 		}
 //--------------------------------------------------------------------------------

@@ -26,14 +26,14 @@ namespace soltaLix.xProject {
 			button = new ButtonWheel[db.asset.Length];
 			// The byte counter only stays valid while the database holds fewer than 256 entries.
 			for (byte i = 0; i < db.asset.Length; i++) {
-				ButtonWheel bm0 = Instantiate(prefab).GetComponent<ButtonWheel>();
-				bm0.transform.SetParent(transform);
-				ExtTransform.Reset(bm0.transform);
-				button[i] = bm0;
-				bm0.index = i;
+				ButtonWheel buttonWheel = Instantiate(prefab).GetComponent<ButtonWheel>();
+				buttonWheel.transform.SetParent(transform);
+				ExtTransform.Reset(buttonWheel.transform);
+				button[i] = buttonWheel;
+				buttonWheel.index = i;
 				// Every entry in this database must be an AssetWheel, or the cast throws.
-				bm0.asset = (AssetWheel)db.asset[i];
-				bm0.Setup();
+				buttonWheel.asset = (AssetWheel)db.asset[i];
+				buttonWheel.Setup();
 			}
 		}
 //--------------------------------------------------------------------------------

@@ -45,9 +45,9 @@ namespace soltaLix.xProject {
 			// The preview is rebuilt from scratch each time. builderData must already point at a
 			// live builder on the first call.
 			Destroy(builderData.gameObject);
-			GameObject bm0 = Instantiate(builderPrefab, buildPivot);
-			ExtTransform.Reset(bm0.transform);
-			builderData = bm0.GetComponent<BuilderData>();
+			GameObject builderObject = Instantiate(builderPrefab, buildPivot);
+			ExtTransform.Reset(builderObject.transform);
+			builderData = builderObject.GetComponent<BuilderData>();
 			builderData.stringByte = bodyTemp.GetBuilderData();
 			builderData.TryBuildBase();
 		}

@@ -9,13 +9,13 @@ namespace soltaLix.xProject {
         /// built parts.
         /// </summary>
         public void Call() {
-            GameObject gameObject = Instantiate(prefab, transform.position, transform.rotation);
+            GameObject avatar = Instantiate(prefab, transform.position, transform.rotation);
 
-            var builder = gameObject.GetComponent<Builder.BuilderData>();
+            var builder = avatar.GetComponent<Builder.BuilderData>();
             builder.stringByte = MnSave.ins.asset.BodyCurrent.GetBuilderData();
             builder.TryBuildBase();
 
-            MnAvatar.ins.SetAvatar(gameObject);
+            MnAvatar.ins.SetAvatar(avatar);
         }
     }
 }
