@@ -24,16 +24,16 @@ namespace soltaLix {
 			// and this throws.
 			dataXml.LoadXml(dataFile.text);
 
-			string txt1 = "key";
-			txt1 = "idAndroid";
+			string idTag = "key";
+			idTag = "idAndroid";
 			XmlNodeList nodelist = dataXml.GetElementsByTagName("InfoIdPlatform");
 			foreach (XmlNode info in nodelist) {
-				string txtkey = ((XmlNode)info["key"]).InnerText;
+				string txtkey = info["key"].InnerText;
 				// Only the idAndroid value of each entry is stored, whatever platform is running.
-				string txt1id = ((XmlNode)info[txt1]).InnerText;
+				string txtId = info[idTag].InnerText;
 				// Dictionary.Add throws on a repeated key, so each key may appear only once in the
 				// file.
-				infoIdPlatform.Add(txtkey, txt1id);
+				infoIdPlatform.Add(txtkey, txtId);
 			}
 		}
 

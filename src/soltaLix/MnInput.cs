@@ -35,8 +35,8 @@ namespace soltaLix
             // so FixedUpdate order among scripts decides which step a value lands in.
             for (int i = 0; i < this.stringFloat.dictionary.Keys.Count; i++)
             {
-                var key = this.stringFloat.dictionary.ElementAt(i);
-                key.Value.Consume();
+                var entry = this.stringFloat.dictionary.ElementAt(i);
+                entry.Value.Consume();
             }
         }
         // [ static ] ============================================================

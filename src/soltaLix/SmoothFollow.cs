@@ -19,24 +19,24 @@ namespace soltaLix {
 			
 			if (target) {
 				
-				float wantedRotationAngle = transform.eulerAngles.y;
-				float wantedHeight = transform.position.y;
+				float currentRotationAngle = transform.eulerAngles.y;
+				float currentHeight = transform.position.y;
 				
-				float currentRotationAngle = target.transform.eulerAngles.y;
-				float currentHeight = target.transform.position.y + height;
+				float wantedRotationAngle = target.transform.eulerAngles.y;
+				float wantedHeight = target.transform.position.y + height;
 				
-				wantedRotationAngle = Mathf.LerpAngle(wantedRotationAngle, currentRotationAngle, rotationDamping*MnTime.unscaledDeltaTime);
-				wantedHeight = Mathf.Lerp(wantedHeight, currentHeight, heightDamping*MnTime.unscaledDeltaTime);
+				currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping*MnTime.unscaledDeltaTime);
+				currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping*MnTime.unscaledDeltaTime);
 		
 				// Pitch and roll are zeroed so the backward offset stays level. Height is applied
 				// separately below.
-				transform.eulerAngles = new Vector3(0, wantedRotationAngle, 0);
+				transform.eulerAngles = new Vector3(0, currentRotationAngle, 0);
 				transform.position = target.transform.position;
 				transform.position -= transform.forward * distance;
 				
 				Vector3 end = transform.position;
 				// Only y is eased; x and z snap to the follow position every frame.
-				end.y = wantedHeight;
+				end.y = currentHeight;
 				transform.position = end;
 				
 				// Aiming last overrides the level rotation set above.

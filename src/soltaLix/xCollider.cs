@@ -30,10 +30,10 @@ namespace soltaLix
             // Each peer first drops this one, then this one drops its peers; the copy is needed
             // because OnCollider removes from list during the loop.
             for (int i = 0; i < list.Count; i++) { list[i].OnCollider(this, false); }
-                xCollider[] array = new xCollider[list.Count];
-            list.CopyTo(array);
-            for (int i = 0; i < array.Length; i++) { OnCollider(array[i], false); }
-            array = null;
+                xCollider[] peers = new xCollider[list.Count];
+            list.CopyTo(peers);
+            for (int i = 0; i < peers.Length; i++) { OnCollider(peers[i], false); }
+            peers = null;
         }
 
         void OnCollider(xCollider other, bool status)

@@ -5,7 +5,7 @@ namespace soltaLix.Builder
     public class BuilderPart : BuilderBase {
         public string key;
         private byte value;
-        private GameObject temp;
+        private GameObject partInstance;
 
         protected override void TryBuild() {
             if (!enabled)
@@ -20,14 +20,14 @@ namespace soltaLix.Builder
         private void Build() {
             // Drop the previous instance so rebuilds leave one child; Destroy completes at frame
             // end.
-            if (temp)
-                Object.Destroy(temp);
+            if (partInstance)
+                Object.Destroy(partInstance);
             var prefab = Singleton<MnAsset>.ins.database.GetDB(key).GetByID(value).gameObject;
             if (!prefab)
                 return;
-            temp = Instantiate(prefab);
-            temp.transform.parent = transform;
-            temp.transform.Reset();
+            partInstance = Instantiate(prefab);
+            partInstance.transform.parent = transform;
+            partInstance.transform.Reset();
         }
     }
 }

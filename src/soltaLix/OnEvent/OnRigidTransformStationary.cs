@@ -14,24 +14,24 @@ namespace soltaLix.OnEvent {
         public EventUnity eventFalse;
 
         private void Start () {
-            SetTrue (isStationary);
+            SetStationary (isStationary);
         }
 
         private void FixedUpdate () {
             // A speed equal to magnitude counts as still; anything faster resets the timer.
             if (target.velocity.magnitude > magnitude) {
                 timeCurrent = 0;
-                SetTrue (false);
+                SetStationary (false);
             } else {
                 timeCurrent += MnTime.fixedDeltaTime;
                 // Strictly greater: with time 0.5 and a 0.2 step, stillness is reported on the
                 // third step.
                 if (timeCurrent > time)
-                    SetTrue (true);
+                    SetStationary (true);
             }
         }
 
-        void SetTrue (bool value) {
+        void SetStationary (bool value) {
             // Events fire only on a state change, eventBool first.
             if (isStationary == value)
                 return;

@@ -26,9 +26,9 @@ namespace soltaLix.Save
 			body=new SvAssetBody[size+1];
 			for(int i=0;i<body.Length;i++)
 			{
-				var tmpvar=new SvAssetBody();
-				tmpvar.id=(byte)i;tmpvar.Load();
-				ExtArray.Set(ref body,(byte)i,tmpvar,false);
+				var entry=new SvAssetBody();
+				entry.id=(byte)i;entry.Load();
+				ExtArray.Set(ref body,(byte)i,entry,false);
 			}
 		}
 		public SvAssetBody BodyCurrent{

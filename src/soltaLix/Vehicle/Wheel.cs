@@ -11,7 +11,7 @@ namespace soltaLix.Vehicle {
         [Header("Objects")]
         [HideInInspector] public WheelCollider wheelCollider;
         [HideInInspector] public WheelFriction friction;
-        Transform rot, wh;
+        Transform pivot, wheelMesh;
 
         [Header("Outputs")]
         public float speed;
@@ -29,8 +29,8 @@ namespace soltaLix.Vehicle {
         void Awake() {
             wheelCollider = GetComponent<WheelCollider>();
             friction = GetComponent<WheelFriction>();
-            rot = transform.GetChild(0);
-            wh = rot.GetChild(0);
+            pivot = transform.GetChild(0);
+            wheelMesh = pivot.GetChild(0);
 
             wheelCollider.wheelDampingRate = wheelCollider.wheelDampingRate;
             // Torque scale is radius over wheel mass times 100; radius 0.5 and mass 20 give 2.5.
@@ -56,7 +56,7 @@ namespace soltaLix.Vehicle {
             // The Abs term always adds the same sign as the offset, so one steering direction is
             // enlarged and the other reduced.
             wheelCollider.steerAngle = steerMultiplier * (val + Mathf.Abs(val) * steerCorrection);
-            rot.localEulerAngles = Vector3.up * wheelCollider.steerAngle;
+            pivot.localEulerAngles = Vector3.up * wheelCollider.steerAngle;
         }
 
         //=================
@@ -74,7 +74,7 @@ namespace soltaLix.Vehicle {
         //=================
         public void Speed() {
             speed = radiusCorrection * wheelCollider.rpm;
-            wh.Rotate(Vector3.right * wheelCollider.rpm * 6 * Time.deltaTime);
+            wheelMesh.Rotate(Vector3.right * wheelCollider.rpm * 6 * Time.deltaTime);
         }
 
         //=================
@@ -87,7 +87,7 @@ namespace soltaLix.Vehicle {
             } else { compression = 0; }
             relaxation = 1 - compression;
 
-            rot.localPosition = Vector3.down * wheelCollider.suspensionDistance * relaxation;
+            pivot.localPosition = Vector3.down * wheelCollider.suspensionDistance * relaxation;
         }
 
         //=================
@@ -101,7 +101,7 @@ namespace soltaLix.Vehicle {
         void Visual() {
             Vector3 pos; Quaternion rot;
             wheelCollider.GetWorldPose(out pos, out rot);
-            this.rot.rotation = rot; this.rot.position = pos;
+            this.pivot.rotation = rot; this.pivot.position = pos;
         }
 
         //=================

@@ -31,8 +31,8 @@ namespace soltaLix.xInput
             {
                 // The entry's key_ is used as the MnInput key, so both dictionaries must share
                 // action names.
-                var key = this.stringFloat.dictionary.ElementAt(i).Value;
-                this.SetAxisValue(key.key_, key.value_);
+                var entry = this.stringFloat.dictionary.ElementAt(i).Value;
+                this.SetAxisValue(entry.key_, entry.value_);
             }
         }
         // [ static ] ============================================================

@@ -18,10 +18,10 @@ namespace soltaLix.xPhysics {
 			rigid = GetComponent<Rigidbody>(); 
 			
 			// Only "PauseRigidbody" messages whose string matches layer are acted on.
-			Messenger<string, bool>.AddListener("PauseRigidbody", Function);
+			Messenger<string, bool>.AddListener("PauseRigidbody", Listener);
 		}
 		
-		void Function (string _layer, bool pause) {
+		void Listener (string _layer, bool pause) {
 			if (_layer != layer) {
 				return;
 			}
@@ -43,7 +43,7 @@ namespace soltaLix.xPhysics {
 		}
 		
 		void OnDestroy () {
-			Messenger<string, bool>.RemoveListener("PauseRigidbody", Function);
+			Messenger<string, bool>.RemoveListener("PauseRigidbody", Listener);
 		}
 	}
 }

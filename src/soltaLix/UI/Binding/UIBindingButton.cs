@@ -20,13 +20,13 @@ namespace soltaLix.UI.Binding {
             // axisName must be defined in the Input Manager; Unity throws for unknown axis names.
             axisValue = Input.GetAxis(axisName);
 
-            bool val = false, click = false;
-            // val is true only on the frame the press starts, so onPress fires once per press.
+            bool pressStarted = false, click = false;
+            // pressStarted is true only on the frame the press starts, so onPress fires once per press.
             if (!pressed && axisValue != 0) {
-                if (pressIf == PressIf.Down && axisValue != 0) { val = true; }
-                if (pressIf == PressIf.Greater && axisValue > 0) { val = true; }
-                if (pressIf == PressIf.Smaller && axisValue < 0) { val = true; }
-                pressed = val;
+                if (pressIf == PressIf.Down && axisValue != 0) { pressStarted = true; }
+                if (pressIf == PressIf.Greater && axisValue > 0) { pressStarted = true; }
+                if (pressIf == PressIf.Smaller && axisValue < 0) { pressStarted = true; }
+                pressed = pressStarted;
             }
 
             // Release waits for exactly zero, so a pressed Greater binding stays pressed even if
@@ -36,7 +36,7 @@ namespace soltaLix.UI.Binding {
                 pressed = false;
             }
 
-            if (val) { OnBindingPress(true); }
+            if (pressStarted) { OnBindingPress(true); }
             // onClick fires before onRelease.
             if (click) { OnBindingClick(); OnBindingPress(false); }
         }
