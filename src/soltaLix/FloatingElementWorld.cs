@@ -14,7 +14,7 @@ namespace soltaLix
 		{
 			if (MnFloatingUI.ins) {
 				// From here on, pair holds the spawned copy, not the prefab.
-				pair = (GameObject)GameObject.Instantiate (pair);
+				pair = GameObject.Instantiate (pair);
 				pair.transform.parent = MnFloatingUI.ins.transform;
 
 				pair.GetComponent<FloatingElementUI>().pair = transform;

@@ -45,7 +45,7 @@ namespace soltaLix {
 				while (!www.isDone) {
 					if (sleepTime > maxSleep) break;
 					sleepTime += stepSleep;
-					Thread.Sleep((int)stepSleep);
+					Thread.Sleep(stepSleep);
 				}
 				Debug.Log("sleepTime: " + sleepTime);
 			} else {

@@ -94,14 +94,14 @@ namespace soltaLix.Math {
 	public static class MathByte {
 		public static byte Repeat(byte value, byte lenght) {
 			// Wraps into 0..lenght, e.g. 7 with 5 gives 2.
-			return (byte)Mathf.Repeat((float)value, (float)lenght);
+			return (byte)Mathf.Repeat(value, lenght);
 		}
 	}
 
 	public static class MathInt {
 		public static int Repeat(int value, int lenght) {
 			// Negatives wrap too: -1 with 5 gives 4.
-			return (int)Mathf.Repeat((float)value, (float)lenght);
+			return (int)Mathf.Repeat(value, lenght);
 		}
 	}
 

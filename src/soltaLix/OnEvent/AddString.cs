@@ -11,8 +11,7 @@ namespace soltaLix.OnEvent
 
         public void OnCall(string value)
         {
-            var result = value;
-            result = front + result + end;
+            var result = front + value + end;
             // front and end join before formatting, so they may hold {0} placeholders filled from
             // arg.
             if(arg.Length > 0)
